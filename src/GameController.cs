@@ -591,7 +591,7 @@ public class GameController : MonoBehaviour
 				UnitController unitController = unit.GetComponent<UnitController>();
 				if (unitController != null) {
 					if (unit.CompareTag("Player")) {
-						if (unitController.unitType == UnitType.Offense) {
+						if (unitController.unitType == UnitType.Normal) {
 							holder = playerOffenseLines[lineNumber];
 							// The count changes only for offense units, and only by changeCount,
 							// so a changeCount of 0 just reads the holder.
@@ -600,7 +600,7 @@ public class GameController : MonoBehaviour
 							holder = playerDefenseUnits;
 						}
 					} else if (unit.CompareTag("Enemy") || unit.CompareTag("Boss")) {
-						if (unitController.unitType == UnitType.Offense) {
+						if (unitController.unitType == UnitType.Normal) {
 							holder = enemyOffenseLines[lineNumber];
 							enemyOffenseUnitCount += changeCount;
 						} else if (unitController.unitType == UnitType.Defense) {

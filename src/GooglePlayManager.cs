@@ -3,7 +3,6 @@ using UnityEngine;
 //GooglePlay
 using GooglePlayGames;
 using UnityEngine.SocialPlatforms.GameCenter;
-using GooglePlayGames.BasicApi;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 

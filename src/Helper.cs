@@ -158,7 +158,7 @@ public class Helper
 				}
 			}
 			else
-				if (unit.GetComponent<UnitController>().unitType == UnitType.melee)
+				if (unit.GetComponent<UnitController>().unitType == UnitType.Normal)
 			{
 				if (gameController.GetLineNumber(unit.position) == gameController.GetLineNumber(unitOrSpot.position))
 				{
@@ -181,7 +181,7 @@ public class Helper
 	
 	public static SpotOccupant Tag2SpotOccupant(string tag)
 	{
-		return (tag == playerTag) ? SpotOccupant.player : ((tag == enemyTag || tag == bossTag) ? SpotOccupant.enemy : SpotOccupant.none);
+		return (tag == playerTag) ? SpotOccupant.Player : ((tag == enemyTag || tag == bossTag) ? SpotOccupant.Enemy : SpotOccupant.Neutral);
 	}
 	
 	public static Quaternion RandomRotation2D(bool faceToCamera = true)

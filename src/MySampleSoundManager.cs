@@ -230,7 +230,7 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
     public int BGMIndexInPlaying = -1;
     
     //BGMのリニアにフェードする用
-        public void FadeBGMTo(float vol, float time, int index)
+        public void FadeBGMTo(float vol, float time, int index = SoundIndex.bgm00_title)
     {
         StartCoroutine(FadingBGM(vol, time, index));
     }

@@ -529,4 +529,6 @@ public class MySavedataManager : Garvevik.SaveDataManager {
         }
     }
 
+    public class Mute { public const int OFF = 0; }    // IsMute の値: OFF = サウンドあり
+    public enum UnitReleaseFlag_N { Not_Release = 0, Release = 1 }    // GetUnitReleaseFlagN の値
 }

@@ -9,8 +9,7 @@ public class Otameshi : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		stageText = GameObject.Find("Panel/Text").GetComponent<Text>();
-		// GetInt returns 0 when the key has never been saved, so a fresh install shows stage 0.
-		currentStageNum = PlayerPrefs.GetInt("currentStageNum").ToString ();
+		currentStageNum = MySavedataManager.currentStage.ToString ();
 		stageText.text = "バトル(ステージ" + currentStageNum + ")";
 	}
 	

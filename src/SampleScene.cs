@@ -8,6 +8,7 @@ using Garvevik;
 using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
 using Debug = UnityEngine.Debug;
+using SampleSoundManager = MySampleSoundManager;
 
 /// <summary>
 /// Sample scene.

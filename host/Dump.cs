@@ -1,0 +1,93 @@
+// The screen as text: what `show` and `prefs` print.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using Garvevik;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+	public static class Dump
+	{
+		static string N(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
+
+		public static string Path(Transform t)
+		{
+			return t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name;
+		}
+
+		/// <summary>The scene name, then a line per active object that shows something, then the IMGUI of the last frame.</summary>
+		public static string Show(string path = null)
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.Append("== ").Append(Application.loadedLevelName).Append('\n');
+			Transform from = null;
+			if (path != null)
+			{
+				GameObject go = GameObject.Find(path);
+				if (go == null) return sb.Append("(nothing at ").Append(path).Append(")\n").ToString();
+				from = go.transform;
+			}
+			foreach (GameObject root in UnityEngine.Engine.Roots)
+			{
+				if (from == null || from.root == root.transform) Walk(from ?? root.transform, sb);
+			}
+			if (path == null)
+			{
+				foreach (string entry in GUI.Shown) sb.Append(entry).Append('\n');
+				if (Native.PendingDialog != null) sb.Append("[Dialog] ").Append(Native.PendingDialog).Append('\n');
+			}
+			return sb.ToString();
+		}
+
+		static void Walk(Transform t, StringBuilder sb)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			string line = Describe(t.gameObject);
+			if (line.Length > 0) sb.Append(Path(t)).Append(line).Append('\n');
+			foreach (Transform child in t) Walk(child, sb);
+		}
+
+		static string Describe(GameObject go)
+		{
+			StringBuilder sb = new StringBuilder();
+			Text text = go.GetComponent<Text>();
+			if (text != null && text.enabled) sb.Append(" text=\"").Append(text.text.Replace("\n", "\\n")).Append('"');
+			GUIText guiText = go.GetComponent<GUIText>();
+			if (guiText != null && guiText.enabled) sb.Append(" guitext=\"").Append(guiText.text.Replace("\n", "\\n")).Append('"');
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.enabled)
+			{
+				sb.Append(" image=").Append(image.sprite != null ? image.sprite.name : "-");
+				if (image.color.a < 1f) sb.Append(" alpha=").Append(N(image.color.a));
+			}
+			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+			if (sr != null) sb.Append(" sprite=").Append(sr.sprite != null ? sr.sprite.name : "-");
+			Button button = go.GetComponent<Button>();
+			if (button != null) sb.Append(button.interactable ? " [button]" : " [button disabled]");
+			Slider slider = go.GetComponent<Slider>();
+			if (slider != null) sb.Append(" slider=").Append(N(slider.value));
+			Camera camera = go.GetComponent<Camera>();
+			if (camera != null && camera.enabled) sb.Append(" camera");
+			if (sb.Length == 0) return "";
+			if (go.transform is RectTransform rt && rt.anchoredPosition != Vector2.zero)
+			{
+				sb.Append(" at (").Append(N(rt.anchoredPosition.x)).Append(", ").Append(N(rt.anchoredPosition.y)).Append(')');
+			}
+			else if (!(go.transform is RectTransform) && go.transform.position != Vector3.zero)
+			{
+				Vector3 p = go.transform.position;
+				sb.Append(" at (").Append(N(p.x)).Append(", ").Append(N(p.y)).Append(", ").Append(N(p.z)).Append(')');
+			}
+			return sb.ToString();
+		}
+
+		public static string Prefs()
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (KeyValuePair<string, string> kv in PlayerPrefs.All()) sb.Append(kv.Key).Append(" = ").Append(kv.Value).Append('\n');
+			return sb.ToString();
+		}
+	}
+}

@@ -1,0 +1,162 @@
+// The console program's engine part: it registers the scenes and assets built in code, loads a
+// scene, steps frames and turns typed commands into input.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Garvevik;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Host
+{
+	public class GameHost
+	{
+		static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+
+		public bool Quit { get { return UnityEngine.Engine.quitRequested; } }
+
+		/// <summary>A fresh start: engine, stand-ins and the game's statics reset, PlayerPrefs read from prefsPath, then scene loaded.</summary>
+		public GameHost(string scene, string prefsPath = null, int seed = 0)
+		{
+			Fresh();
+			UnityEngine.Random.InitState(seed);
+			PlayerPrefs.LoadFrom(prefsPath);
+			Registry.RegisterAll();
+			UnityEngine.Engine.LoadScene(scene);
+		}
+
+		static void Fresh()
+		{
+			UnityEngine.Engine.Reset();
+			foreach (Type t in typeof(MySavedataManager).Assembly.GetTypes())
+			{
+				if (t.IsGenericTypeDefinition || t.TypeInitializer == null && !t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any()) continue;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsLiteral || f.IsInitOnly) continue;
+					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				}
+				if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+			}
+		}
+
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n && !Quit; i++) UnityEngine.Engine.Step();
+		}
+
+		public void Wait(float seconds) { Frames(Mathf.RoundToInt(seconds / UnityEngine.Engine.FrameTime)); }
+
+		/// <summary>Runs one typed command; returns what it shows (show, prefs), else "".</summary>
+		public string Run(string line)
+		{
+			int hash = line.IndexOf('#');
+			if (hash >= 0) line = line.Substring(0, hash);
+			string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0) return "";
+			switch (w[0])
+			{
+				case "frames": Frames(int.Parse(w[1])); break;
+				case "wait": Wait(F(w[1])); break;
+				case "click": Click(w[1]); break;
+				case "key":
+					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
+					Frames(1);
+					break;
+				case "tap": Hold(F(w[1]), F(w[2]), 0f); break;
+				case "hold": Hold(F(w[1]), F(w[2]), F(w[3])); break;
+				case "drag":
+					if (w.Length == 6) Drag(w[1], F(w[2]), F(w[3]), F(w[4]), F(w[5]));
+					else Drag(null, F(w[1]), F(w[2]), F(w[3]), F(w[4]));
+					break;
+				case "pinch": Pinch(F(w[1])); break;
+				case "gui": GUI.Click(line.Trim().Substring(3).Trim()); Frames(1); break;
+				case "dialog": Native.AnswerDialog(w[1] == "1"); Frames(1); break;
+				case "signin": Social.SignInFails = w[1] == "fail"; break;
+				case "pause": UnityEngine.Engine.Broadcast("OnApplicationPause", w[1] == "1"); Frames(1); break;
+				case "focus": UnityEngine.Engine.Broadcast("OnApplicationFocus", w[1] == "1"); Frames(1); break;
+				case "send":
+					Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+					Frames(1);
+					break;
+				case "load": Application.LoadLevel(w[1]); Frames(1); break;
+				case "show": return Dump.Show(w.Length > 1 ? w[1] : null);
+				case "prefs": return Dump.Prefs();
+				case "quit": Application.Quit(); break;
+				default: Console.WriteLine("unknown command: " + w[0]); break;
+			}
+			return "";
+		}
+
+		static float F(string s) { return float.Parse(s, Inv); }
+
+		static GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null) throw new ArgumentException("no active object at " + path);
+			return go;
+		}
+
+		public void Click(string path)
+		{
+			EventSystem.Click(Find(path));
+			Frames(1);
+		}
+
+		public void Hold(float x, float y, float seconds)
+		{
+			EventSystem.ClearSelection();
+			Input.SetMouse(new Vector2(x, y), true);
+			Frames(1);
+			Wait(seconds);
+			Input.SetMouse(new Vector2(x, y), false);
+			Frames(1);
+		}
+
+		public void Drag(string path, float x1, float y1, float x2, float y2)
+		{
+			GameObject go = path != null ? Find(path) : null;
+			if (go != null) EventSystem.PointerDown(go);
+			else EventSystem.ClearSelection();
+			Input.SetMouse(new Vector2(x1, y1), true);
+			Frames(1);
+			const int steps = 10;
+			for (int i = 1; i <= steps; i++)
+			{
+				Input.SetMouse(new Vector2(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps), true);
+				Frames(1);
+			}
+			Input.SetMouse(new Vector2(x2, y2), false);
+			if (go != null) EventSystem.PointerUp(go);
+			Frames(1);
+		}
+
+		public void Pinch(float factor)
+		{
+			Vector2 c = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			float d0 = 200f;
+			const int steps = 10;
+			for (int i = 0; i <= steps + 1; i++)
+			{
+				float d = d0 * (1f + (factor - 1f) * Mathf.Min(i, steps) / steps) / 2f;
+				TouchPhase phase = i == 0 ? TouchPhase.Began : i > steps ? TouchPhase.Ended : TouchPhase.Moved;
+				Input.SetTouches(Touch(0, c - new Vector2(d, 0), phase), Touch(1, c + new Vector2(d, 0), phase));
+				Frames(1);
+			}
+			Input.SetTouches();
+			Frames(1);
+		}
+
+		static Touch Touch(int id, Vector2 position, TouchPhase phase)
+		{
+			return new Touch { fingerId = id, position = position, phase = phase };
+		}
+
+		/// <summary>Saves PlayerPrefs as the player does on quit.</summary>
+		public void End() { PlayerPrefs.Save(); }
+	}
+}

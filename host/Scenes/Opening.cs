@@ -1,0 +1,27 @@
+// The Opening scene: the story text scrolling over a darkening background.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host.Scenes
+{
+	public static class Opening
+	{
+		public static void Register() { UnityEngine.Engine.RegisterScene("Opening", Build); }
+
+		static void Build()
+		{
+			Common.MainCamera();
+			Common.Events();
+			GameObject canvas = Host.Build.Canvas();
+			Common.Touch(Host.Build.Image("BackGround", canvas.transform, "opening_bg", 0, 0, 1920, 1080).gameObject);
+			Image black = Host.Build.Image("BlackPanel", canvas.transform, null, 0, 0, 1920, 1080);
+			black.color = new Color(0, 0, 0, 0);
+			GameObject text = Host.Build.Ui("TextPanel", canvas.transform, 0, -500, 1200, 1000);
+			Host.Build.Text("Text", text.transform, "戦国の世、各地の大名が天下を競っていた……");
+			Host.Build.Go("SceanManager").AddComponent<SceanSwitch>();
+			Host.Build.Go("OpeningManager").AddComponent<OpeningManager>();
+			Common.Fade();
+			Common.Sound();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 拠点 (SpotController) を占領している側。
+/// </summary>
+public enum SpotOccupant
+{
+	Neutral,
+	Player,
+	Enemy
+}

@@ -1,0 +1,31 @@
+// Stand-in for the Google Play Games plugin: PlayGamesPlatform is the shared local Social platform
+// with the Play Games extras the callers use (Activate, SignOut, leaderboard UI by id).
+using System;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform : Local
+	{
+		public static PlayGamesPlatform Instance { get; private set; }
+
+		public static PlayGamesPlatform Activate()
+		{
+			if (Instance == null) Instance = new PlayGamesPlatform();
+			Social.Active = Instance;
+			Console.WriteLine("[PlayGames] Activate");
+			return Instance;
+		}
+
+		public void SignOut()
+		{
+			Console.WriteLine("[PlayGames] SignOut");
+			Social.signedIn = false;
+		}
+
+		public void ShowLeaderboardUI(string leaderboardId) { Check("ShowLeaderboardUI " + leaderboardId); }
+
+		internal static void Reset() { Instance = null; }
+	}
+}

@@ -1,0 +1,146 @@
+// Stand-in for UnityEngine.EventSystems: the EventSystem's selection, pointer events sent to the
+// handlers on an object, and EventTrigger. The host presses UI objects through EventSystem's statics.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData
+	{
+		internal BaseEventData() { }
+	}
+
+	public class PointerEventData : BaseEventData
+	{
+		internal PointerEventData() { }
+	}
+
+	public interface IEventSystemHandler { }
+
+	public interface IPointerDownHandler : IEventSystemHandler
+	{
+		void OnPointerDown(PointerEventData eventData);
+	}
+
+	public enum EventTriggerType
+	{
+		PointerDown = 2,
+		PointerUp = 3,
+		PointerClick = 4,
+	}
+
+	public class EventTrigger : MonoBehaviour
+	{
+		public class TriggerEvent : UnityEvent<BaseEventData> { }
+
+		public class Entry
+		{
+			public EventTriggerType eventID = EventTriggerType.PointerClick;
+			public TriggerEvent callback = new TriggerEvent();
+		}
+
+		public List<Entry> triggers = new List<Entry>();
+
+		internal void Execute(EventTriggerType id, BaseEventData eventData)
+		{
+			foreach (Entry entry in triggers.ToArray())
+			{
+				if (entry.eventID == id && entry.callback != null) entry.callback.Invoke(eventData);
+			}
+		}
+	}
+
+	public class EventSystem : Behaviour
+	{
+		static EventSystem active;
+		static EventSystem hidden;
+		GameObject selected;
+
+		/// <summary>The first active and enabled EventSystem in the scene; without one, a hidden one
+		/// that belongs to no object, so the selection can always be read.</summary>
+		public static EventSystem current
+		{
+			get
+			{
+				if (active == null || !active.isActiveAndEnabled)
+				{
+					active = null;
+					foreach (Component c in Engine.AllComponents())
+					{
+						if (c is EventSystem es && !es.destroyed && es.isActiveAndEnabled)
+						{
+							active = es;
+							break;
+						}
+					}
+				}
+				if (active != null) return active;
+				return hidden ?? (hidden = new EventSystem());
+			}
+		}
+
+		public GameObject currentSelectedGameObject { get { return selected; } }
+
+		/// <summary>Host: a press and release on go (a UI click). Selects go, sends pointer down, pointer up,
+		/// then the click (its Button's onClick when interactable, PointerClick entries).</summary>
+		public static void Click(GameObject go)
+		{
+			if (go == null || !go.activeInHierarchy) return;
+			PointerEventData eventData = Press(go);
+			Send(go, EventTriggerType.PointerUp, eventData);
+			Send(go, EventTriggerType.PointerClick, eventData);
+		}
+
+		/// <summary>Host: the press that starts a drag on go (selection and pointer down).</summary>
+		public static void PointerDown(GameObject go)
+		{
+			if (go == null || !go.activeInHierarchy) return;
+			Press(go);
+		}
+
+		/// <summary>Host: the release that ends a drag on go (pointer up only).</summary>
+		public static void PointerUp(GameObject go)
+		{
+			if (go == null || !go.activeInHierarchy) return;
+			Send(go, EventTriggerType.PointerUp, new PointerEventData());
+		}
+
+		/// <summary>Host: a press on the field, outside the UI, clears the selection.</summary>
+		public static void ClearSelection() { current.selected = null; }
+
+		/// <summary>As Unity's input module: a press selects go if it is an enabled, interactable
+		/// Selectable, and otherwise clears the selection; then pointer down is sent.</summary>
+		static PointerEventData Press(GameObject go)
+		{
+			Selectable selectable = go.GetComponent<Selectable>();
+			current.selected = selectable != null && selectable.enabled && selectable.interactable ? go : null;
+			PointerEventData eventData = new PointerEventData();
+			Send(go, EventTriggerType.PointerDown, eventData);
+			return eventData;
+		}
+
+		/// <summary>Sends one event to the handlers on go that are active and enabled when it starts, in component order.</summary>
+		static void Send(GameObject go, EventTriggerType id, PointerEventData eventData)
+		{
+			List<Component> receivers = new List<Component>();
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				if (c is Behaviour b && !b.isActiveAndEnabled) continue;
+				receivers.Add(c);
+			}
+			foreach (Component c in receivers)
+			{
+				if (c is EventTrigger trigger) trigger.Execute(id, eventData);
+				else if (id == EventTriggerType.PointerDown && c is IPointerDownHandler handler) handler.OnPointerDown(eventData);
+				else if (id == EventTriggerType.PointerClick && c is Button button && button.interactable) button.onClick.Invoke();
+			}
+		}
+
+		internal static void Reset()
+		{
+			active = null;
+			hidden = null;
+		}
+	}
+}
