@@ -71,7 +71,7 @@ namespace Host
 			Camera camera = go.GetComponent<Camera>();
 			if (camera != null && camera.enabled) sb.Append(" camera");
 			if (sb.Length == 0) return "";
-			if (go.transform is RectTransform rt && rt.anchoredPosition != Vector2.zero)
+			if (go.transform is RectTransform rt && (rt.anchoredPosition.x != 0 || rt.anchoredPosition.y != 0))
 			{
 				sb.Append(" at (").Append(N(rt.anchoredPosition.x)).Append(", ").Append(N(rt.anchoredPosition.y)).Append(')');
 			}

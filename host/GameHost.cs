@@ -29,18 +29,19 @@ namespace Host
 			UnityEngine.Engine.LoadScene(scene);
 		}
 
-		static void Fresh()
+		/// <summary>Engine and stand-ins reset; every static field of the game back to its initial value.</summary>
+		static unsafe void Fresh()
 		{
 			UnityEngine.Engine.Reset();
 			foreach (Type t in typeof(MySavedataManager).Assembly.GetTypes())
 			{
-				if (t.IsGenericTypeDefinition || t.TypeInitializer == null && !t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any()) continue;
+				if (t.IsGenericTypeDefinition) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsLiteral || f.IsInitOnly) continue;
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 				}
-				if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+				// Reflection runs a type initializer only once, so its body is called directly.
+				if (t.TypeInitializer != null) ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())();
 			}
 		}
 

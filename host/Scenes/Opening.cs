@@ -16,8 +16,7 @@ namespace Host.Scenes
 			Common.Touch(Host.Build.Image("BackGround", canvas.transform, "opening_bg", 0, 0, 1920, 1080).gameObject);
 			Image black = Host.Build.Image("BlackPanel", canvas.transform, null, 0, 0, 1920, 1080);
 			black.color = new Color(0, 0, 0, 0);
-			GameObject text = Host.Build.Ui("TextPanel", canvas.transform, 0, -500, 1200, 1000);
-			Host.Build.Text("Text", text.transform, "戦国の世、各地の大名が天下を競っていた……");
+			Host.Build.Text("TextPanel", canvas.transform, "戦国の世、各地の大名が天下を競っていた……", 0, -500);
 			Host.Build.Go("SceanManager").AddComponent<SceanSwitch>();
 			Host.Build.Go("OpeningManager").AddComponent<OpeningManager>();
 			Common.Fade();

@@ -28,6 +28,7 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
+		public Color color = new Color(1f, 1f, 1f, 1f);
 	}
 
 	public class LineRenderer : Renderer { }
