@@ -19,13 +19,15 @@ namespace Host
 
 		public bool Quit { get { return UnityEngine.Engine.quitRequested; } }
 
-		/// <summary>A fresh start: engine, stand-ins and the game's statics reset, PlayerPrefs read from prefsPath, then scene loaded.</summary>
-		public GameHost(string scene, string prefsPath = null, int seed = 0)
+		/// <summary>A fresh start: engine, stand-ins and the game's statics reset, PlayerPrefs read from prefsPath,
+		/// save (a test's saved state, written before the scene loads) run, then the scene loaded.</summary>
+		public GameHost(string scene, string prefsPath = null, int seed = 0, Action save = null)
 		{
 			Fresh();
 			UnityEngine.Random.InitState(seed);
 			PlayerPrefs.LoadFrom(prefsPath);
 			Registry.RegisterAll();
+			if (save != null) save();
 			UnityEngine.Engine.LoadScene(scene);
 		}
 
