@@ -145,8 +145,15 @@ namespace UnityEngine
 				Guard(inv.Value);
 			}
 			ForEachRunning("LateUpdate");
+			bool guiClick = GUI.ClickPending;
 			GUI.BeginFrame();
 			ForEachRunning("OnGUI");
+			// As Unity repaints after an input event, a frame with a click draws again, showing what it changed.
+			if (guiClick)
+			{
+				GUI.BeginFrame();
+				ForEachRunning("OnGUI");
+			}
 			EndOfFrame();
 		}
 

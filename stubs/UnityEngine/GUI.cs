@@ -33,6 +33,9 @@ namespace UnityEngine
 
 		public static void DrawTexture(Rect position, Texture image) { }
 
+		/// <summary>Engine: a click waits for the next OnGUI pass.</summary>
+		internal static bool ClickPending { get { return pendingClick != null; } }
+
 		internal static void BeginFrame()
 		{
 			drawn.Clear();
