@@ -29,6 +29,8 @@ namespace Host
 			Registry.RegisterAll();
 			if (save != null) save();
 			UnityEngine.Engine.LoadScene(scene);
+			// As in Unity, the first frame (Start, Update, OnGUI) runs before the screen shows or takes input.
+			Frames(1);
 		}
 
 		/// <summary>Engine and stand-ins reset; every static field of the game back to its initial value.</summary>

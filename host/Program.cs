@@ -7,7 +7,7 @@ namespace Host
 	{
 		public static int Main(string[] args)
 		{
-			string prefs = null, scene = "Opening";
+			string prefs = null, scene = "Title";
 			int seed = 0;
 			for (int i = 0; i < args.Length; i++)
 			{

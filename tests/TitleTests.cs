@@ -1,0 +1,274 @@
+using System;
+using System.IO;
+using Garvevik;
+using Host;
+using UnityEngine;
+using Xunit;
+
+public class TitleTests
+{
+	/// <summary>Runs the commands (separated by ';'); returns what they printed and showed.</summary>
+	static string Do(GameHost host, string commands)
+	{
+		StringWriter w = new StringWriter();
+		TextWriter old = Console.Out;
+		Console.SetOut(w);
+		try { foreach (string c in commands.Split(';')) w.Write(host.Run(c)); }
+		finally { Console.SetOut(old); }
+		return w.ToString();
+	}
+
+	static TitleManager Manager() { return GameObject.Find("TitleManager").GetComponent<TitleManager>(); }
+
+	static void Error(bool alert, bool url)
+	{
+		Manager().ShowVersionUpPanel(new GarvevikWWWERROR { message = "新しいバージョンがあります", show_alert = alert, url_flg = url, url = "https://store.example/wasawasa", url_button = "更新", cancel_button = "あとで" });
+	}
+
+	[Fact]
+	public void StartShowsGuestIdVersionAndTitleBgmAfterHalfASecond()
+	{
+		GameHost host = new GameHost("Title");
+		string shown = Do(host, "show");
+		Assert.Contains("Canvas/ID text=\"ID: guest\"", shown);
+		Assert.Contains("Canvas/Version text=\"Version:1.0.0\"", shown);
+		Assert.DoesNotContain("bgm00_title", Do(host, "wait 0.4"));
+		Assert.Contains("[Audio] play bgm00_title", Do(host, "wait 0.2"));
+		Assert.Equal(0, MySampleSoundManager.Instance.BGMIndexInPlaying);
+		Assert.Empty(UnityEngine.Engine.errors);
+	}
+
+	[Fact]
+	public void SavedIdIsGroupedByThreeAndSavedMuteIsApplied()
+	{
+		GameHost host = new GameHost("Title", save: () => { SaveDataManager.user_id = "1234567"; MySavedataManager.IsMute = 1; });
+		string shown = Do(host, "show");
+		Assert.Contains("Canvas/ID text=\"ID: 123 456 7\"", shown);
+		Assert.Contains("Canvas/SoundButton image=sound_off", shown);
+		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:OFF\"", shown);
+		Assert.Equal(0f, AudioListener.volume);
+	}
+
+	[Fact]
+	public void ReturningToTitleKeepsTheTitleBgmAndOneSetOfManagers()
+	{
+		GameHost host = new GameHost("Title");
+		host.Run("wait 1");
+		Assert.DoesNotContain("bgm00_title", Do(host, "load Title;wait 1"));
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<MySampleSoundManager>());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<DebugManager>());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<VersusManager>());
+		Assert.Empty(UnityEngine.Engine.errors);
+	}
+
+	[Fact]
+	public void FirstRunInitialisesTheSaveOnlyWhileStage1IsUncleared()
+	{
+		Assert.Contains("SYSTEM_PARTY_LIST0_KEY = Ashigaru", Do(new GameHost("Title"), "prefs"));
+		GameHost host = new GameHost("Title", save: () => { MySavedataManager.stageClear1 = 3; MySavedataManager.exp = 50; });
+		Assert.Contains("SYSTEM_EXP_KEY = 50", Do(host, "prefs"));
+		Assert.DoesNotContain("SYSTEM_PARTY_LIST0_KEY", Do(host, "prefs"));
+	}
+
+	[Fact]
+	public void OptionPanelSlidesInAndCloses()
+	{
+		GameHost host = new GameHost("Title");
+		Assert.Contains("[Audio] play se10_button_show_popup", Do(host, "click OptionButton"));
+		Assert.False(Manager().optionPanelPop.isCompleteTween);
+		string shown = Do(host, "wait 1;show");
+		Assert.True(Manager().optionPanelPop.isCompleteTween);
+		Assert.Contains("Canvas/OptionPanel/OptionMainPanel image=popup_frame at (0, 1)", shown);
+		Assert.DoesNotContain("OptionPanel", Do(host, "click OptionMainPanel/CloseButton;show"));
+	}
+
+	[Fact]
+	public void InquiryPanelOpensFromOptionsAndCloses()
+	{
+		GameHost host = new GameHost("Title");
+		Assert.Contains("Canvas/InquiryPanel/InquiryMainPanel/Text", Do(host, "click OptionButton;click InquiryButton;show"));
+		string shown = Do(host, "click InquiryMainPanel/CloseButton;show");
+		Assert.DoesNotContain("InquiryPanel", shown);
+		Assert.Contains("Canvas/OptionPanel image", shown);
+	}
+
+	[Fact]
+	public void ExitPanelNoClosesItAndYesSignsOutThenQuits()
+	{
+		GameHost host = new GameHost("Title");
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;click NoButton;show"));
+		string printed = Do(host, "key Escape;click YesButton");
+		Assert.True(printed.IndexOf("[PlayGames] SignOut") < printed.IndexOf("[Application] Quit"));
+		Assert.Contains("[PlayGames] SignOut", printed);
+		Assert.True(host.Quit);
+	}
+
+	[Fact]
+	public void BackKeyClosesTheFirstOpenPanelInOrderThenOpensExit()
+	{
+		GameHost host = new GameHost("Title");
+		Do(host, "click GoogleButton;click OptionButton;click InquiryButton");
+		Assert.DoesNotContain("InquiryPanel", Do(host, "key Escape;show"));
+		string shown = Do(host, "key Escape;show");
+		Assert.DoesNotContain("OptionPanel", shown);
+		Assert.Contains("CompletePanel", shown);
+		Assert.DoesNotContain("CompletePanel", Do(host, "key Escape;show"));
+		Assert.Contains("Canvas/ExitPanel image", Do(host, "key Escape;show"));
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;show"));
+	}
+
+	[Fact]
+	public void BackKeyOpensNoExitPanelOverNoConnectOrMaintenanceAndNoConnectCloses()
+	{
+		GameHost host = new GameHost("Title");
+		Manager().noConnectPanel.SetActive(true);
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;show"));
+		Assert.DoesNotContain("NoConnectPanel", Do(host, "click NoConnectMainPanel/CloseButton;show"));
+		Manager().mentenancePanel.SetActive(true);
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;show"));
+		Manager().mentenancePanel.SetActive(false);
+		Assert.Contains("ExitPanel", Do(host, "key Escape;show"));
+	}
+
+	[Fact]
+	public void SoundButtonTogglesTextSavesMuteAndMutesTheGame()
+	{
+		GameHost host = new GameHost("Title");
+		string shown = Do(host, "click SoundButton;show");
+		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:OFF\"", shown);
+		Assert.Contains("IS_MUTE = 1", Do(host, "prefs"));
+		Assert.Equal(0f, AudioListener.volume);
+		Assert.True(Garvevik.MySoundManager.doesPlayerSetMute);
+		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:ON\"", Do(host, "wait 0.2;click SoundButton;show"));
+		Assert.Contains("IS_MUTE = 0", Do(host, "prefs"));
+		Assert.Equal(1f, AudioListener.volume);
+	}
+
+	[Fact]
+	public void GoogleSignInShowsCompletePanelAndResendsSavedAchievements()
+	{
+		GameHost host = new GameHost("Title", save: () => SaveDataManager.SetInt("ACHIEVEMENT_3", 1));
+		Assert.Contains("Canvas/CompletePanel image", Do(host, "click GoogleButton;show"));
+		Assert.Contains(("YOUR_ACHIEVEMENT_ID_03", 100.0), Social.Achievements);
+		Assert.DoesNotContain("CompletePanel", Do(host, "click CompleteMainPanel/CloseButton;show"));
+	}
+
+	[Fact]
+	public void GoogleSignInFailureShowsFailedPanelAndASignedInUserGetsNoPanel()
+	{
+		GameHost host = new GameHost("Title");
+		string shown = Do(host, "signin fail;click GoogleButton;show");
+		Assert.Contains("Canvas/FailedPanel image", shown);
+		Assert.DoesNotContain("CompletePanel", shown);
+		Do(host, "click FailedMainPanel/CloseButton;signin ok;click GoogleButton;click CompleteMainPanel/CloseButton");
+		string again = Do(host, "click GoogleButton;show");
+		Assert.DoesNotContain("Authenticate", again);
+		Assert.DoesNotContain("CompletePanel", again);
+	}
+
+	[Fact]
+	public void RankingSignsInFirstThenShowsTheLeaderboard()
+	{
+		GameHost host = new GameHost("Title");
+		string printed = Do(host, "click RankingButton;show");
+		Assert.Contains("[Social] Authenticate ok", printed);
+		Assert.Contains("[Social] ShowLeaderboardUI YOUR_LEADERBOARD_ID", printed);
+		Assert.Contains("Canvas/GoogleButton image=- [button disabled]", printed);
+		printed = Do(host, "wait 0.2;click RankingButton");
+		Assert.DoesNotContain("Authenticate", printed);
+		Assert.Contains("ShowLeaderboardUI YOUR_LEADERBOARD_ID", printed);
+	}
+
+	[Fact]
+	public void TrophyShowsAchievements()
+	{
+		GameHost host = new GameHost("Title");
+		Do(host, "click GoogleButton");
+		string printed = Do(host, "click TrophyButton");
+		Assert.DoesNotContain("Authenticate", printed);
+		Assert.Contains("[Social] ShowAchievementsUI", printed);
+	}
+
+	[Fact]
+	public void RankingAndTrophyShowTheFailedPanelWhenSignInFails()
+	{
+		GameHost host = new GameHost("Title");
+		string shown = Do(host, "signin fail;click RankingButton;show");
+		Assert.DoesNotContain("ShowLeaderboardUI", shown);
+		Assert.Contains("Canvas/FailedPanel image", shown);
+		Assert.Contains("Canvas/GoogleButton image=- [button]", shown);
+		shown = Do(host, "click FailedMainPanel/CloseButton;click TrophyButton;show");
+		Assert.DoesNotContain("ShowAchievementsUI", shown);
+		Assert.Contains("Canvas/FailedPanel image", shown);
+	}
+
+	[Fact]
+	public void TwitterSharePrintsTheShareAndReportsAchievement3()
+	{
+		GameHost host = new GameHost("Title");
+		string printed = Do(host, "click TwitterButton;prefs");
+		Assert.Contains("[SNSShare] Twitter text=\"かわいいキャラをわさわさ召喚！", printed);
+		Assert.Contains("url=https://studio.example/product/wasawasa/ tags=\"戦国WASAWASA #サンプルスタジオ\" image=feature_graphic2\n", printed);
+		Assert.Contains("ReportProgress YOUR_ACHIEVEMENT_ID_03 100", printed);
+		Assert.Contains("ACHIEVEMENT_3 = 1", printed);
+	}
+
+	[Fact]
+	public void TapToStartPlaysTheJingleSavesTheDoorFlagAndLoadsStageSelect()
+	{
+		GameHost host = new GameHost("Title");
+		// Until the stage select scene is built, a blank one stands for it.
+		if (!UnityEngine.Engine.HasScene("StageSelect0")) UnityEngine.Engine.RegisterScene("StageSelect0", () => { });
+		string printed = Do(host, "click TapToStart;prefs");
+		Assert.Contains("[Audio] play jingle03_gamestart", printed);
+		Assert.Contains("SYSTEM_TITLE_STAGESELECT_FLAG = 1", printed);
+		Assert.Equal("StageSelect0", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ForcedUpdateShowsOnlyTheCentredUrlButtonAndIgnoresTheBackKey()
+	{
+		GameHost host = new GameHost("Title");
+		Error(true, true);
+		string shown = Do(host, "wait 1;show");
+		Assert.Contains("VersionUpMainPanel/Text text=\"新しいバージョンがあります\"", shown);
+		Assert.Contains("VersionUpMainPanel/UpdateButton image=- [button] at (0, -200)", shown);
+		Assert.Contains("UpdateButton/Text text=\"更新\"", shown);
+		Assert.DoesNotContain("CancelButton", shown);
+		Assert.DoesNotContain("ExitButton", shown);
+		Assert.Contains("[Application] OpenURL https://store.example/wasawasa", Do(host, "click UpdateButton"));
+		shown = Do(host, "key Escape;show");
+		Assert.Contains("Canvas/VersionUpPanel image", shown);
+		Assert.DoesNotContain("ExitPanel", shown);
+	}
+
+	[Fact]
+	public void ForcedExitShowsOnlyExitWhichQuits()
+	{
+		GameHost host = new GameHost("Title");
+		Error(true, false);
+		string shown = Do(host, "show");
+		Assert.Contains("VersionUpMainPanel/ExitButton", shown);
+		Assert.DoesNotContain("UpdateButton", shown);
+		Assert.DoesNotContain("CancelButton", shown);
+		Assert.Contains("[Application] Quit", Do(host, "click ExitButton"));
+		Assert.True(host.Quit);
+	}
+
+	[Fact]
+	public void OptionalUpdateOffersUpdateAndCancelAndWithoutUrlOnlyCentredCancel()
+	{
+		GameHost host = new GameHost("Title");
+		Error(false, true);
+		string shown = Do(host, "show");
+		Assert.Contains("VersionUpMainPanel/UpdateButton/Text text=\"更新\"", shown);
+		Assert.Contains("VersionUpMainPanel/CancelButton/Text text=\"あとで\"", shown);
+		Assert.Contains("OpenURL https://store.example/wasawasa", Do(host, "click UpdateButton"));
+		Assert.DoesNotContain("VersionUpPanel", Do(host, "click CancelButton;show"));
+		Error(false, false);
+		shown = Do(host, "show");
+		Assert.Contains("VersionUpMainPanel/CancelButton image=- [button] at (0, -200)", shown);
+		Assert.DoesNotContain("UpdateButton", shown);
+		Assert.DoesNotContain("VersionUpPanel", Do(host, "key Escape;show"));
+	}
+}
