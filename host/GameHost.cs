@@ -106,9 +106,15 @@ namespace Host
 			return go;
 		}
 
+		/// <summary>A finger down on the object and up again: the UI events, and a press the gestures see too.</summary>
 		public void Click(string path)
 		{
-			EventSystem.Click(Find(path));
+			GameObject go = Find(path);
+			EventSystem.PointerDown(go);
+			Input.SetMouse(Input.mousePosition, true);
+			Frames(1);
+			Input.SetMouse(Input.mousePosition, false);
+			EventSystem.Release(go);
 			Frames(1);
 		}
 

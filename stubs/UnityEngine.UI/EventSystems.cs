@@ -86,8 +86,15 @@ namespace UnityEngine.EventSystems
 		/// then the click (its Button's onClick when interactable, PointerClick entries).</summary>
 		public static void Click(GameObject go)
 		{
+			PointerDown(go);
+			Release(go);
+		}
+
+		/// <summary>Host: the release that ends a click on go (pointer up, then the click).</summary>
+		public static void Release(GameObject go)
+		{
 			if (go == null || !go.activeInHierarchy) return;
-			PointerEventData eventData = Press(go);
+			PointerEventData eventData = new PointerEventData();
 			Send(go, EventTriggerType.PointerUp, eventData);
 			Send(go, EventTriggerType.PointerClick, eventData);
 		}

@@ -109,7 +109,7 @@ namespace UnityEngine
 			pendingAwake.Clear();
 			foreach (Component c in queued)
 			{
-				if (!c.destroyed && c.gameObject.activeInHierarchy) AwakeAndEnable(c);
+				if (!c.destroyed && !awoken.Contains(c) && c.gameObject.activeInHierarchy) AwakeAndEnable(c);
 			}
 			Broadcast("OnLevelWasLoaded", null);
 		}
