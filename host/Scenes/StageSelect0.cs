@@ -1,0 +1,156 @@
+// The StageSelect0 scene: the stage-select map (StageSelectMapManager) with its 15 stages, the
+// character, the doors, the confirm and not-release popups, the first-visit tutorial, the player
+// info, the unit release notice and the party button.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host.Scenes
+{
+	public static class StageSelect0
+	{
+		/// <summary>Stage positions on the map (map-local), from the upper left along the road.</summary>
+		static readonly Vector2[] StagePos =
+		{
+			new Vector2(-1000, 380), new Vector2(-760, 470), new Vector2(-500, 400), new Vector2(-250, 480), new Vector2(0, 380),
+			new Vector2(250, 250), new Vector2(520, 320), new Vector2(800, 200), new Vector2(950, -20), new Vector2(720, -150),
+			new Vector2(420, -100), new Vector2(120, -200), new Vector2(-180, -120), new Vector2(-480, -250), new Vector2(-800, -420),
+		};
+
+		public static void Register() { UnityEngine.Engine.RegisterScene("StageSelect0", Build); }
+
+		static void Build()
+		{
+			Common.MainCamera();
+			Common.Events();
+			GameObject canvas = Host.Build.Canvas();
+			Transform c = canvas.transform;
+
+			GameObject managerGo = Host.Build.Go("StageSelectMapManager");
+			Common.Touch(managerGo);
+			StageSelectMapManager m = managerGo.AddComponent<StageSelectMapManager>();
+			SceanSwitch ss = Host.Build.Go("SceanManager").AddComponent<SceanSwitch>();
+			m.ss = ss;
+
+			// The map, scaled 1.5 (the range CalcMapRange allows assumes that scale).
+			Image map = Host.Build.Image("Map", c, "stageselect_map", 0, 0, 2400, 1350);
+			map.transform.localScale = new Vector3(1.5f, 1.5f, 1f);
+			m.map = map.gameObject;
+			m.mapSize = new Vector2(2400, 1350);
+			m.path = new GameObject[StagePos.Length - 1];
+			for (int i = 0; i < m.path.Length; i++)
+			{
+				Vector2 mid = (StagePos[i] + StagePos[i + 1]) / 2f;
+				m.path[i] = Host.Build.Image("Path" + (i + 1), map.transform, "stageselect_path", mid.x, mid.y, 200, 40).gameObject;
+			}
+			m.stageIcon = new Sprite[]
+			{
+				Assets.Sprite("stage_icon_next"), Assets.Sprite("stage_icon_lock"), Assets.Sprite("stage_icon_clear"),
+				Assets.Sprite("stage_icon_boss_next"), Assets.Sprite("stage_icon_boss_lock"), Assets.Sprite("stage_icon_boss_clear"),
+			};
+			m.stage = new GameObject[StagePos.Length];
+			for (int i = 0; i < m.stage.Length; i++) m.stage[i] = Stage(map.transform, i + 1, StagePos[i]);
+			m.chara = Host.Build.Image("Chara", map.transform, "stageselect_chara", 0, 0, 80, 100).gameObject;
+
+			// Player info: PlayerInfoManager finds Castle/Value, Exp/Value and HP/Value.
+			Image info = Host.Build.Image("PlayerInfo", c, "playerinfo_panel", -700, 440, 480, 180);
+			info.gameObject.AddComponent<PlayerInfoManager>();
+			string[,] rows = { { "Castle", "城レベル" }, { "Exp", "経験値" }, { "HP", "城HP" } };
+			for (int i = 0; i < 3; i++)
+			{
+				Text label = Host.Build.Text(rows[i, 0], info.transform, rows[i, 1], -100, 50 - 50 * i);
+				Host.Build.Text("Value", label.transform, "", 220, 0);
+			}
+
+			m.partyButton = Host.Build.Button("PartyButton", c, m.PartyButtonManager, "編成", 800, -430);
+
+			// The unit release notice: UnitReleaseController announces the next unit as it wakes.
+			GameObject release = Host.Build.Image("UnitReleasePanel", c, "popup_window", 560, 330, 600, 200).gameObject;
+			Host.Build.Text("Text", release.transform, "", 0, 30).gameObject.AddComponent<UnitReleaseController>().obj = release;
+			Host.Build.Button("OKButton", release.transform, release.transform.Find("Text").GetComponent<UnitReleaseController>().DestroyMe, "OK", 0, -60);
+
+			// The first-visit tutorial: navigator, text window with its next button, and the hand over stage 1.
+			GameObject tutorial = Host.Build.Inactive(Host.Build.Ui("TutorialPanel", c, 0, 0, 1920, 1080));
+			m.tutorialPanel = tutorial;
+			m.navi = Host.Build.Image("Navi", tutorial.transform, "navi", -1300, -300, 300, 400).gameObject.AddComponent<iTweenMoveController>();
+			m.navi.moveTo = new Vector3(-700, -300, 0);
+			Image window = Host.Build.Image("TextWindow", tutorial.transform, "text_window", 100, -380, 1200, 240);
+			Host.Build.Text("Text", window.transform, "ここではステージを選んで出陣できますぞ。", 0, 20);
+			m.stageImage = Host.Build.Inactive(Host.Build.Image("StageImage", window.transform, "stage_icon_next", -330, 40, 80, 80).gameObject);
+			m.nextButton = Host.Build.Button("NextButton", window.transform, m.ChangeTutorialText, "次へ", 450, -70).gameObject;
+			m.hand1 = Host.Build.Inactive(Host.Build.Image("Hand1", tutorial.transform, "hand", -640, 180, 100, 100).gameObject);
+			m.hand1.AddComponent<HandController>();
+
+			// The stage confirm panel: title, exp, missions and prizes, start and back.
+			GameObject confirm = Popup("StageConfirmPanel", c, out m.stageConfirmPanelPop);
+			m.stageConfirmPanel = confirm;
+			Transform w = Host.Build.Image("Window", confirm.transform, "popup_window", 0, 0, 900, 640).transform;
+			m.titleText = Host.Build.Text("Title", w, "", 0, 250);
+			m.expText = Host.Build.Text("Exp", w, "", 0, 170);
+			m.mission1Text = Host.Build.Text("Mission1", w, "", -150, 80);
+			m.mission2Text = Host.Build.Text("Mission2", w, "", -150, -20);
+			m.mission3Text = Host.Build.Text("Mission3", w, "", -150, -120);
+			m.prize1 = Host.Build.Image("Prize1", w, "prize_gray", 250, 80, 80, 80);
+			m.prize2 = Host.Build.Image("Prize2", w, "prize_gray", 250, -20, 80, 80);
+			m.prize3 = Host.Build.Image("Prize3", w, "prize_gray", 250, -120, 80, 80);
+			m.goldPrize = Assets.Sprite("prize_gold");
+			m.grayPrize = Assets.Sprite("prize_gray");
+			Button start = Host.Build.Button("StartButton", w, ss.Here2Battle, "出陣", 200, -240);
+			m.undo = Host.Build.Button("CloseButton", w, m.DestroyStageConfirmPanel, "戻る", -200, -240);
+			// The tutorial's second hand slides from HandBase to the start button.
+			GameObject handBase = Host.Build.Ui("HandBase", confirm.transform, 40, -240, 10, 10);
+			m.hand2 = Host.Build.Inactive(Host.Build.Image("Hand2", confirm.transform, "hand", 40, -240, 100, 100).gameObject);
+			HandMove move = m.hand2.AddComponent<HandMove>();
+			move.baseObj = handBase;
+			move.destinateObj = start.gameObject;
+
+			GameObject notRelease = Popup("NotReleasePanel", c, out m.notReleasePanelPop);
+			m.notReleasePanel = notRelease;
+			Transform nw = Host.Build.Image("Window", notRelease.transform, "popup_window", 0, 0, 800, 400).transform;
+			Host.Build.Text("Text", nw, "ステージ1をクリアすると\n編成できるようになります", 0, 60);
+			Host.Build.Button("CloseButton", nw, m.DestroyNotReleasePanel, "閉じる", 0, -120);
+
+			// The doors (husuma) cover the screen; they slide open only when coming from the title.
+			m.doors = new GameObject[]
+			{
+				Host.Build.Image("DoorLeft", c, "husuma_left", -480, 0, 960, 1080).gameObject,
+				Host.Build.Image("DoorRight", c, "husuma_right", 480, 0, 960, 1080).gameObject,
+			};
+			m.doorsMoveTime = 1f;
+			m.doorsPosX = 1440f;
+
+			BackKeyManagerStageSelect back = Host.Build.Go("BackKeyManager").AddComponent<BackKeyManagerStageSelect>();
+			back.ss = ss;
+			back.manager = m;
+			Common.Fade();
+			Common.Sound();
+		}
+
+		/// <summary>A stage: its icon, NEW (hidden), StageText, and a Button whose hidden Text names the stage
+		/// and whose EventTrigger has the PointerDown entry the map manager adds the locked sound to.</summary>
+		static GameObject Stage(Transform map, int n, Vector2 pos)
+		{
+			GameObject stage = Host.Build.Image("Stage" + n, map, "stage_icon_lock", pos.x, pos.y, 120, 120).gameObject;
+			Host.Build.Inactive(Host.Build.Text("NEW", stage.transform, "NEW", 0, 75).gameObject);
+			Host.Build.Text("StageText", stage.transform, "ステージ" + n, 0, -75);
+			Button button = Host.Build.Button("Button", stage.transform, null, "Stage" + n);
+			((RectTransform)button.transform).sizeDelta = new Vector2(120, 120);
+			button.image.color = new Color(1, 1, 1, 0);
+			button.transform.Find("Text").GetComponent<Text>().enabled = false;
+			button.gameObject.AddComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerDown });
+			return stage;
+		}
+
+		/// <summary>A closed popup: a full-screen dimmed panel whose POPUPController tweens the panel itself in (so its
+		/// CompleteHandler is reached); yPos 0 keeps it centred, as this canvas has its centre at world 0 in pixels.</summary>
+		internal static GameObject Popup(string name, Transform parent, out POPUPController pop)
+		{
+			Image panel = Host.Build.Image(name, parent, null, 0, 0, 1920, 1080);
+			panel.color = new Color(0, 0, 0, 0.5f);
+			pop = panel.gameObject.AddComponent<POPUPController>();
+			pop.obj = panel.gameObject;
+			pop.yPos = 0f;
+			return Host.Build.Inactive(panel.gameObject);
+		}
+	}
+}

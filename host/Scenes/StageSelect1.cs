@@ -1,0 +1,79 @@
+// The StageSelect1 scene: StageSelectManager's grid of stage buttons (made from a prefab under
+// LinePanel), the doors, the confirm panels (a stage, and the tutorial stage with
+// StageSelect1ConfirmManager), the tutorial panels, the not-release panel and the party button.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host.Scenes
+{
+	public static class StageSelect1
+	{
+		public static void Register() { UnityEngine.Engine.RegisterScene("StageSelect1", Build); }
+
+		static void Build()
+		{
+			Common.MainCamera();
+			Common.Events();
+			GameObject canvas = Host.Build.Canvas();
+			Transform c = canvas.transform;
+			SceanSwitch ss = Host.Build.Go("SceanManager").AddComponent<SceanSwitch>();
+			StageSelectManager m = Host.Build.Go("StageSelectManager").AddComponent<StageSelectManager>();
+			m.ss = ss;
+			m.stageNum = 15;
+			m.numPerLine = 5;
+			m.initialPos = new Vector2(-260, 260);
+			m.img = Assets.Sprite("stage_button_boss");
+			m.stagePrefab = UnityEngine.Engine.Prefab(() =>
+			{
+				Button b = Host.Build.Button("StageButton", null, null, "Stage");
+				b.image.sprite = Assets.Sprite("stage_button");
+				b.gameObject.AddComponent<TextFlussher>();
+				return b.gameObject;
+			});
+			Host.Build.Ui("LinePanel", c, 0, 0, 800, 600);
+
+			Host.Build.Button("TutorialButton", c, () => m.ShowStageConfirmPanel("チュートリアル"), "チュートリアル", -600, 400);
+			Host.Build.Button("HelpButton", c, m.ShowTutorialPanel1, "遊び方", 600, 400);
+			Host.Build.Button("PartyButton", c, m.PartyButtonManager, "編成", 800, -430);
+
+			GameObject confirm = StageSelect0.Popup("StageConfirmPanel", c, out m.stageConfirmPanelPop);
+			m.stageConfirmPanel = confirm;
+			Transform w = Host.Build.Image("MainConfirmPanel", confirm.transform, "popup_window", 0, 0, 800, 400).transform;
+			Host.Build.Text("Text", w, "", 0, 60);
+			Host.Build.Button("YesButton", w, ss.Here2Battle, "はい", 150, -120);
+			Host.Build.Button("NoButton", w, m.DestroyStageConfirmPanel, "いいえ", -150, -120);
+
+			GameObject confirm1 = StageSelect0.Popup("Stage1ConfirmPanel", c, out m.stage1ConfirmPanelPop);
+			m.stage1ConfirmPanel = confirm1;
+			Transform w1 = Host.Build.Image("MainConfirmPanel", confirm1.transform, "popup_window", 0, 0, 800, 400).transform;
+			Host.Build.Text("Text", w1, "チュートリアルステージで\n戦い方を覚えますか？", 0, 60);
+			Host.Build.Button("YesButton", w1, ss.Here2Battle, "はい", 150, -120);
+			Button no = Host.Build.Button("NoButton", w1, m.DestroyStage1ConfirmPanel, "いいえ", -150, -120);
+			confirm1.AddComponent<StageSelect1ConfirmManager>().unableObj = new GameObject[] { no.gameObject };
+
+			// The how-to panels: the first one's next shows the second, whose close hides it.
+			m.tutorialPanel1 = Host.Build.Inactive(Host.Build.Image("TutorialPanel1", c, "tutorial_1", 0, 0, 1200, 700).gameObject);
+			m.tutorialPanel2 = Host.Build.Inactive(Host.Build.Image("TutorialPanel2", c, "tutorial_2", 0, 0, 1200, 700).gameObject);
+			Host.Build.Text("Text", m.tutorialPanel1.transform, "ステージを選んで出陣しよう", 0, 250);
+			Host.Build.Button("NextButton", m.tutorialPanel1.transform, () => { m.tutorialPanel1.SetActive(false); m.tutorialPanel2.SetActive(true); }, "次へ", 450, -280);
+			Host.Build.Text("Text", m.tutorialPanel2.transform, "クリアすると次のステージに進めます", 0, 250);
+			Host.Build.Button("CloseButton", m.tutorialPanel2.transform, () => m.tutorialPanel2.SetActive(false), "閉じる", 450, -280);
+
+			GameObject notRelease = StageSelect0.Popup("NotReleasePanel", c, out m.notReleasePanelPop);
+			m.notReleasePanel = notRelease;
+			Transform nw = Host.Build.Image("Window", notRelease.transform, "popup_window", 0, 0, 800, 400).transform;
+			Host.Build.Text("Text", nw, "ステージ1をクリアすると\n編成できるようになります", 0, 60);
+			Host.Build.Button("CloseButton", nw, m.DestroyNotReleasePanel, "閉じる", 0, -120);
+
+			m.doors = new GameObject[]
+			{
+				Host.Build.Image("DoorLeft", c, "husuma_left", -480, 0, 960, 1080).gameObject,
+				Host.Build.Image("DoorRight", c, "husuma_right", 480, 0, 960, 1080).gameObject,
+			};
+			m.doorsMoveTime = 1f;
+			m.doorsPosX = 1440f;
+			Common.Fade();
+			Common.Sound();
+		}
+	}
+}
