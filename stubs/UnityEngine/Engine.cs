@@ -48,7 +48,7 @@ namespace UnityEngine
 			foreach (GameObject go in roots.ToArray()) DestroyNow(go, false);
 			roots.Clear(); components.Clear(); pendingAwake.Clear(); pendingStart.Clear();
 			coroutines.Clear(); invokes.Clear(); destroys.Clear(); awoken.Clear(); errors.Clear();
-			pendingLoad = null; quitRequested = false; frameCount = 0; loadedLevelName = "";
+			pendingLoad = null; quitRequested = false; frameCount = 0; loadedLevelName = ""; platform = RuntimePlatform.Android;
 			Time.Reset();
 			Input.Reset(); GUI.Reset(); AudioListener.Reset(); PlayerPrefs.Reset(); Social.Reset();
 			EventSystems.EventSystem.Reset(); GooglePlayGames.PlayGamesPlatform.Reset();
