@@ -88,7 +88,7 @@ namespace Host
 					Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 					Frames(1);
 					break;
-				case "load": Application.LoadLevel(w[1]); Frames(1); break;
+				case "load": Application.LoadLevel(string.Join(" ", w.Skip(1))); Frames(1); break;
 				case "show": return Dump.Show(w.Length > 1 ? w[1] : null);
 				case "prefs": return Dump.Prefs();
 				case "quit": Application.Quit(); break;
@@ -148,6 +148,7 @@ namespace Host
 
 		public void Pinch(float factor)
 		{
+			EventSystem.ClearSelection();
 			Vector2 c = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			float d0 = 200f;
 			const int steps = 10;

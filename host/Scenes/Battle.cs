@@ -262,6 +262,8 @@ namespace Host.Scenes
 			Transform panel = menu.stageClearMenu.transform.Find("Panel");
 			Build.Button("NextButton", panel, menu.ToNextStage, "次のステージへ", 200f, -150f);
 			Build.Button("StageButton", panel, menu.ToStageSelect, "ステージ選択", -200f, -150f);
+			// The party button: NewText marks it when a unit is unlocked.
+			Build.Button("PartyButton", panel, menu.ToParty, "編成", 0f, -150f);
 			menu.NewText = Build.Inactive(Build.Text("NewText", panel, "NEW", 300f, -100f).gameObject);
 
 			menu.stageFailedMenu = Panel("StageFailedMenu", sub, "敗北…");
