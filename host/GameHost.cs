@@ -1,12 +1,9 @@
 // The console program's engine part: it registers the scenes and assets built in code, loads a
 // scene, steps frames and turns typed commands into input.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using Garvevik;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -67,7 +64,7 @@ namespace Host
 			{
 				case "frames": Frames(int.Parse(w[1])); break;
 				case "wait": Wait(F(w[1])); break;
-				case "click": Click(w[1]); break;
+				case "click": Click(Rest(w)); break;
 				case "key":
 					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 					Frames(1);
@@ -88,8 +85,8 @@ namespace Host
 					Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 					Frames(1);
 					break;
-				case "load": Application.LoadLevel(string.Join(" ", w.Skip(1))); Frames(1); break;
-				case "show": return Dump.Show(w.Length > 1 ? w[1] : null);
+				case "load": Application.LoadLevel(Rest(w)); Frames(1); break;
+				case "show": return Dump.Show(w.Length > 1 ? Rest(w) : null);
 				case "prefs": return Dump.Prefs();
 				case "quit": Application.Quit(); break;
 				default: Console.WriteLine("unknown command: " + w[0]); break;
@@ -98,6 +95,9 @@ namespace Host
 		}
 
 		static float F(string s) { return float.Parse(s, Inv); }
+
+		/// <summary>The words after the command, as one name (object and scene names may hold spaces).</summary>
+		static string Rest(string[] w) { return string.Join(" ", w.Skip(1)); }
 
 		static GameObject Find(string path)
 		{

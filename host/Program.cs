@@ -20,8 +20,9 @@ namespace Host
 			while (!host.Quit && (line = Console.ReadLine()) != null)
 			{
 				Console.WriteLine("> " + line);
-				string shown = host.Run(line);
-				if (shown.Length > 0) Console.Write(shown);
+				// A mistyped command (no such object, a missing number) is reported and the session goes on.
+				try { Console.Write(host.Run(line)); }
+				catch (Exception e) { Console.WriteLine("error: " + e.Message); }
 			}
 			host.End();
 			return 0;

@@ -2,21 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// ナビなどを iTween で moveTo (ローカル座標) へスライドさせ (Execute)、元の位置へ戻す (MoveBack)。
-/// ポーズ中 (timeScale 0) も動く。元の位置は最初の呼び出しまでに覚える。
+/// ポーズ中 (timeScale 0) も動く。
 /// </summary>
 public class iTweenMoveController : MonoBehaviour
 {
 	public Vector3 moveTo;
-	public float time = 0.5f;
-	public iTween.EaseType easeType = iTween.EaseType.easeOutBack;
 
 	private Vector3 homePosition;
 	private bool hasHomePosition;
-
-	void Awake()
-	{
-		SaveHomePosition();
-	}
 
 	public void Execute()
 	{
@@ -30,7 +23,7 @@ public class iTweenMoveController : MonoBehaviour
 		Move(homePosition);
 	}
 
-	// 他のスクリプトの Awake から先に呼ばれることがあるので、ここでも覚える
+	// 元の位置は最初の呼び出しで覚える (他のスクリプトの Awake から呼ばれることもある)
 	private void SaveHomePosition()
 	{
 		if (!hasHomePosition)
@@ -45,8 +38,8 @@ public class iTweenMoveController : MonoBehaviour
 		iTween.MoveTo(gameObject, iTween.Hash(
 			iTweenHelper.x, position.x,
 			iTweenHelper.y, position.y,
-			iTweenHelper.time, time,
-			iTweenHelper.easeType, easeType,
+			iTweenHelper.time, 0.5f,
+			iTweenHelper.easeType, iTween.EaseType.easeOutBack,
 			iTweenHelper.isLocal, true,
 			iTweenHelper.ignoreTimeScale, true));
 	}

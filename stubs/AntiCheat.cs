@@ -23,8 +23,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
 		public static ObscuredInt operator ++(ObscuredInt value) { return new ObscuredInt(value.Value + 1); }
 
-		public static ObscuredInt operator --(ObscuredInt value) { return new ObscuredInt(value.Value - 1); }
-
 		public override string ToString() { return Value.ToString(); }
 	}
 
@@ -59,7 +57,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		{
 			return value is null ? null : new string(Mask((char[])value.hidden.Clone(), value.key));
 		}
-
-		public override string ToString() { return this; }
 	}
 }

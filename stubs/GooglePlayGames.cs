@@ -8,14 +8,14 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : Local
 	{
-		public static PlayGamesPlatform Instance { get; private set; }
+		static PlayGamesPlatform instance;
 
 		public static PlayGamesPlatform Activate()
 		{
-			if (Instance == null) Instance = new PlayGamesPlatform();
-			Social.Active = Instance;
+			if (instance == null) instance = new PlayGamesPlatform();
+			Social.Active = instance;
 			Console.WriteLine("[PlayGames] Activate");
-			return Instance;
+			return instance;
 		}
 
 		public void SignOut()
@@ -26,6 +26,6 @@ namespace GooglePlayGames
 
 		public void ShowLeaderboardUI(string leaderboardId) { Check("ShowLeaderboardUI " + leaderboardId); }
 
-		internal static void Reset() { Instance = null; }
+		internal static void Reset() { instance = null; }
 	}
 }

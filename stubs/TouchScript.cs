@@ -22,8 +22,9 @@ namespace TouchScript.Gestures
 		protected Vector2 previousScreenPosition;
 		protected Vector2 startPosition;
 		protected float spread, previousSpread, startSpread;
-		protected bool down, moved, held, scaled;
+		protected bool moved, held, scaled;
 		protected int count;
+		bool down;
 		float downTime;
 
 		public Vector2 ScreenPosition { get { return screenPosition; } }

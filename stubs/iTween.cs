@@ -7,11 +7,11 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	/// <summary>iTween's default is easeOutExpo.</summary>
-	public enum EaseType { easeOutExpo, easeOutBack, easeOutElastic, linear }
+	public enum EaseType { easeOutExpo, easeOutBack, easeOutElastic }
 
 	Hashtable args;
 	bool scale, isLocal, ignoreTimeScale, running, hasEnd;
-	float time, delay, percentage;
+	float time, percentage;
 	EaseType easeType;
 	Vector3 start, end;
 
@@ -61,9 +61,7 @@ public class iTween : MonoBehaviour
 		tween.isLocal = args.Contains("islocal") && (bool)args["islocal"];
 		tween.ignoreTimeScale = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
 		tween.time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
-		tween.delay = args.Contains("delay") ? Convert.ToSingle(args["delay"]) : 0f;
-		tween.easeType = !args.Contains("easetype") ? EaseType.easeOutExpo
-			: args["easetype"] is string name ? (EaseType)Enum.Parse(typeof(EaseType), name, true) : (EaseType)args["easetype"];
+		tween.easeType = args.Contains("easetype") ? (EaseType)args["easetype"] : EaseType.easeOutExpo;
 		if (from)
 		{
 			tween.end = tween.Current();
@@ -74,14 +72,8 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
-		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (!running)
 		{
-			if (delay > 0f)
-			{
-				delay -= dt;
-				return;
-			}
 			running = true;
 			start = Current();
 			if (!hasEnd) end = Target(start);
@@ -89,8 +81,8 @@ public class iTween : MonoBehaviour
 		}
 		if (percentage < 1f)
 		{
-			float t = Curve(percentage);
-			Apply(start + (end - start) * t);
+			Apply(start + (end - start) * Curve(percentage));
+			float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 			percentage += time > 0f ? dt / time : 1f;
 			return;
 		}
@@ -124,14 +116,13 @@ public class iTween : MonoBehaviour
 		else transform.position = value;
 	}
 
-	/// <summary>The "position" or "scale" value, then "x", "y", "z" over it; missing parts keep current.</summary>
+	/// <summary>The "position" or "scale" value, then "x", "y" over it; missing parts keep current.</summary>
 	Vector3 Target(Vector3 current)
 	{
 		string key = scale ? "scale" : "position";
 		Vector3 v = args.Contains(key) ? (Vector3)args[key] : current;
 		if (args.Contains("x")) v.x = Convert.ToSingle(args["x"]);
 		if (args.Contains("y")) v.y = Convert.ToSingle(args["y"]);
-		if (args.Contains("z")) v.z = Convert.ToSingle(args["z"]);
 		return v;
 	}
 
@@ -140,8 +131,6 @@ public class iTween : MonoBehaviour
 	{
 		switch (easeType)
 		{
-			case EaseType.linear:
-				return t;
 			case EaseType.easeOutBack:
 				t -= 1f;
 				return t * t * (2.70158f * t + 1.70158f) + 1f;

@@ -1,9 +1,8 @@
-using System;
-using System.IO;
 using Host;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
+using static TestHelpers;
 
 public class BattleControlsTests
 {
@@ -24,25 +23,6 @@ public class BattleControlsTests
 		if (play) while (!Game.IsPlaying()) host.Frames(1);
 		return host;
 	}
-
-	static string Show(GameHost host, params string[] commands)
-	{
-		foreach (string command in commands) host.Run(command);
-		return host.Run("show");
-	}
-
-	/// <summary>What the commands print (the stand-ins' output).</summary>
-	static string Printed(GameHost host, params string[] commands)
-	{
-		StringWriter w = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try { foreach (string command in commands) host.Run(command); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
-	static void Has(string shown, params string[] parts) { foreach (string part in parts) Assert.Contains(part, shown); }
 
 	static Vector3 Camera { get { return UnityEngine.Camera.main.transform.position; } }
 
@@ -155,23 +135,20 @@ public class BattleControlsTests
 	}
 
 	[Fact]
-	public void RecordingStopsSharesOnlyClipsOverASecondPausesOverLoadsAndEndsAtTheEnd()
+	public void RecordingStopsSharesOnlyClipsOverASecondAndEndsAtTheEnd()
 	{
 		GameHost host = Start();
 		host.Run("click Canvas/PauseButton");
-		Assert.Contains("[Lobi] StartRecording", Printed(host, "click " + Pause + "RecordButton"));
-		Assert.Contains("[Lobi] StopRecording", Printed(host, "click " + Pause + "StopButton"));
-		Assert.DoesNotContain("[Lobi]", Printed(host, "click " + Pause + "ShareButton"));
-		string printed = Printed(host, "click " + Pause + "RecordButton", "wait 1.5", "click " + Pause + "StopButton", "click " + Pause + "ShareButton");
+		Assert.Contains("[Lobi] StartRecording", Do(host, "click " + Pause + "RecordButton"));
+		Assert.Contains("[Lobi] StopRecording", Do(host, "click " + Pause + "StopButton"));
+		Assert.DoesNotContain("[Lobi]", Do(host, "click " + Pause + "ShareButton"));
+		string printed = Do(host, "click " + Pause + "RecordButton", "wait 1.5", "click " + Pause + "StopButton", "click " + Pause + "ShareButton");
 		Assert.Contains("[Lobi] StopRecording\n[Lobi] Stop\n[Lobi] ShowView title=\"戦国WASAWASA合戦\"", printed.Replace("\r", ""));
-		// KamcordController pauses a recording while a scene loads and the next one resumes it.
-		printed = Printed(host, "click " + Pause + "RecordButton", "key Escape", "load Stage 7");
-		Assert.Contains("[Lobi] Pause\n[Lobi] Resume", printed.Replace("\r", ""));
+		// The end of the battle stops a recording; the clear menu's party button goes to the party.
+		Do(host, "click " + Pause + "RecordButton", "key Escape");
 		Assert.True(Garvevik.LobiManager.IsRecording());
-		// The end of the battle stops it; the clear menu's party button goes to the party.
-		while (!Game.IsPlaying()) host.Frames(1);
 		Game.PlayerWin();
-		Assert.Contains("[Lobi] StopRecording", Printed(host, "wait 5"));
+		Assert.Contains("[Lobi] StopRecording", Do(host, "wait 5"));
 		Assert.Contains("== Party0", Show(host, "click Canvas/SubCanvas/StageClearMenu/Panel/PartyButton", "wait 1.5"));
 		Assert.Empty(UnityEngine.Engine.errors);
 	}

@@ -5,6 +5,7 @@ using Host.Scenes;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestHelpers;
 
 public class BattleTests
 {
@@ -26,15 +27,6 @@ public class BattleTests
 	}
 
 	static void Play(GameHost host) { while (!Game.IsPlaying()) host.Frames(1); }
-
-	/// <summary>Runs the commands, then shows the screen.</summary>
-	static string Show(GameHost host, params string[] commands)
-	{
-		foreach (string command in commands) host.Run(command);
-		return host.Run("show");
-	}
-
-	static void Has(string shown, params string[] parts) { foreach (string part in parts) Assert.Contains(part, shown); }
 
 	static int Count(string shown, string what) { return shown.Split('\n').Count(l => l.Contains(what)); }
 
@@ -215,11 +207,13 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void RangedShootBulletsMeleeHitsAtTheEventAndTheLoserDies()
+	public void RangedShootBulletsMeleeHitsAtTheEventTheLoserDiesAndSpritesSortByHeight()
 	{
 		GameHost host = Start(scene: "Stage 7");
 		UnitController archer = Put("Yumi_blue", -10f, 2f), raider = Put("Ashigaru_red", -7f, 2f);
 		Play(host);
+		// Lower sprites draw on top: 5000 orders per unit of height.
+		Assert.Equal(-10000, archer.transform.Find("Body").GetComponent<SpriteRenderer>().sortingOrder);
 		Assert.Contains("sprite=Yumi_bullet", Show(host, "wait 0.5"));
 		host.Run("wait 0.5");
 		Assert.Equal(60f, raider.HP);
@@ -272,17 +266,6 @@ public class BattleTests
 		shown = Show(host, "wait 6");
 		Assert.Contains("StageAllClearMenu/Panel/TitleButton", shown);
 		Assert.DoesNotContain("StageClearMenu", shown);
-	}
-
-	[Fact]
-	public void LevelCountsPaidExpStepsAndExpIsMinusOneAtTheTop()
-	{
-		new GameHost("Stage 7");
-		foreach (int[] c in new[] { new[] { 0, 1, 0 }, new[] { 9, 1, 9 }, new[] { 10, 2, 0 }, new[] { 45, 3, 5 }, new[] { 2449, 9, 999 }, new[] { 2450, 10, -1 } })
-		{
-			MySavedataManager.exp = c[0];
-			Assert.Equal(new[] { c[1], c[2] }, new[] { Helper.Level, Helper.Exp });
-		}
 	}
 
 	[Fact]

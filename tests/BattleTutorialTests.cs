@@ -1,6 +1,7 @@
 using System.Linq;
 using Host;
 using Xunit;
+using static TestHelpers;
 
 public class BattleTutorialTests
 {
@@ -30,10 +31,6 @@ public class BattleTutorialTests
 		}
 		return host.Run("show");
 	}
-
-	static void Has(string shown, params string[] parts) { foreach (string part in parts) Assert.Contains(part, shown); }
-
-	static void Lacks(string shown, params string[] parts) { foreach (string part in parts) Assert.DoesNotContain(part, shown); }
 
 	/// <summary>The tutorial's end: hints and next button gone, navigator home, pause button back, the game running.</summary>
 	static void Ended(GameHost host, string shown)

@@ -7,7 +7,7 @@ public class OpeningTests
 	static float TextY() { return ((RectTransform)GameObject.Find("TextPanel").transform).anchoredPosition.y; }
 
 	[Fact]
-	public void TextScrollsFasterWhilePressedThenTutorialFlagAndStageSelectRequested()
+	public void TextScrollsFasterWhilePressedThenTheTutorialFlagIsSavedAndStageSelectLoads()
 	{
 		GameHost host = new GameHost("Opening");
 		host.Run("wait 4");
@@ -23,5 +23,6 @@ public class OpeningTests
 		host.Run("wait 8");
 		Assert.Equal(1, (int)MySavedataManager.tutorialFlag);
 		Assert.Contains("SYSTEM_TUTORIAL_FLAG_KEY = 1", host.Run("prefs"));
+		Assert.Equal("StageSelect0", Application.loadedLevelName);
 	}
 }

@@ -1,9 +1,8 @@
-using System;
-using System.IO;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestHelpers;
 
 public class PartyTests
 {
@@ -24,30 +23,12 @@ public class PartyTests
 
 	static GameHost Party(params string[] party) { return Party(true, new int[0], party); }
 
-	/// <summary>Runs the commands; returns what they show and print.</summary>
-	static string Do(GameHost host, params string[] commands)
-	{
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
-		{
-			foreach (string command in commands) output.Write(host.Run(command));
-		}
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
 
 	/// <summary>Drags a unit panel from its place to (x, y), then lets the drop settle.</summary>
 	static string Drag(GameHost host, string unit, string from, string to) { return Do(host, "drag " + Units + unit + " " + from + " " + to, "wait 1"); }
 
 	/// <summary>A short press on a unit panel (selecting it), seen by MyTouch as a tap.</summary>
 	static string Tap(GameHost host, string unit) { return Do(host, "drag " + Units + unit + " 960 540 960 540", "wait 0.5"); }
-
-	static void AssertStageSelectRequested(string output)
-	{
-		Assert.True(Application.loadedLevelName == "StageSelect0" || output.Contains("Level 'StageSelect0' couldn't be loaded"), output);
-	}
 
 	static Color TextColor(string path) { return GameObject.Find(path).GetComponent<Text>().color; }
 
@@ -119,7 +100,7 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void ConfirmYesSavesThePartyAndRequestsStageSelect()
+	public void ConfirmYesSavesThePartyAndLoadsStageSelect()
 	{
 		GameHost host = Party("Ashigaru", "null", "null", "null", "null");
 		Do(host, "frames 1");
@@ -134,7 +115,7 @@ public class PartyTests
 		Assert.Empty(UnityEngine.Engine.errors);
 		string output = Do(host, "click Canvas/PartyConfirmPanel/Window/YesButton", "wait 1", "prefs");
 		Assert.Contains("SYSTEM_PARTY_LIST0_KEY = Ashigaru\nSYSTEM_PARTY_LIST1_KEY = Yari\nSYSTEM_PARTY_LIST2_KEY = null", output);
-		AssertStageSelectRequested(output);
+		Assert.Equal("StageSelect0", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -150,7 +131,7 @@ public class PartyTests
 		Assert.Empty(UnityEngine.Engine.errors);
 		string output = Do(host, "click Canvas/BackButton", "wait 1", "prefs");
 		Assert.Contains("SYSTEM_PARTY_LIST0_KEY = Ashigaru", output);
-		AssertStageSelectRequested(output);
+		Assert.Equal("StageSelect0", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -185,7 +166,7 @@ public class PartyTests
 		string output = Do(host, "click " + Tutorial + "NextButton", "wait 1", "prefs");
 		Assert.Contains("SYSTEM_PARTY_LIST0_KEY = Ashigaru\nSYSTEM_PARTY_LIST1_KEY = Yari\nSYSTEM_PARTY_LIST2_KEY = null", output);
 		Assert.Contains("SYSTEM_PARTY_TUTORIAL = 1", output);
-		AssertStageSelectRequested(output);
+		Assert.Equal("StageSelect0", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -1,10 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using Garvevik;
 using Host;
 using UnityEngine;
 using Xunit;
+using static TestHelpers;
 
 public class SampleSceneTests
 {
@@ -13,17 +13,6 @@ public class SampleSceneTests
 		GameHost host = new GameHost("SampleScene", save: save);
 		host.Run("frames 2");
 		return host;
-	}
-
-	/// <summary>Runs the commands and returns what they printed (stand-ins, logs) and showed.</summary>
-	static string Run(GameHost host, params string[] commands)
-	{
-		StringWriter w = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try { foreach (string c in commands) w.Write(host.Run(c)); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
 	}
 
 	static AudioSource Bgm(string clip)
@@ -35,7 +24,7 @@ public class SampleSceneTests
 	public void StartShowsVersionsTopMenuAndSignsUpOnlyWithoutSavedId()
 	{
 		GameHost host = Start();
-		string shown = Run(host, "wait 0.6", "show");
+		string shown = Do(host, "wait 0.6", "show");
 		Assert.Contains("GarvevikFWVerText guitext=\"v1.0.3 42\"", shown);
 		Assert.Contains("AppVerText guitext=\"Version:1.0.0\"", shown);
 		Assert.Contains("IDText guitext=\"100000001\"", shown);
@@ -47,82 +36,75 @@ public class SampleSceneTests
 		Assert.Contains("GARVEVIK_USER_ID = 100000001", host.Run("prefs"));
 
 		host = new GameHost("SampleScene", save: () => SaveDataManager.user_id = "777");
-		Assert.DoesNotContain("SignUp", Run(host, "frames 2"));
+		Assert.DoesNotContain("SignUp", Do(host, "frames 2"));
 		Assert.Contains("IDText guitext=\"777\"", host.Run("show"));
 		Assert.Empty(UnityEngine.Engine.errors);
 	}
 
 	[Fact]
-	public void DebugLogMenuShowsClearsAndHidesTheOnScreenLog()
+	public void DebugLogMenuShowsTheNewestTwentyLinesClearsAndHidesTheOnScreenLog()
 	{
 		GameHost host = Start();
-		string shown = Run(host, "gui 1 DebugLog", "gui Log Test", "show");
+		string shown = Do(host, "gui 1 DebugLog", "gui Log Test", "show");
 		Assert.Contains("[Button] <Back\n[Button] Log Test\n[Button] Log Clear\n[Button] Log On\n", shown);
 		Assert.Contains("[Label] Log Normal Test\n[Label] Log Warning Test\n[Label] Log Error Test\n", shown);
-		shown = Run(host, "gui Log On", "show");
-		Assert.Contains("[Button] Log Off", shown);
-		Assert.DoesNotContain("Log Normal Test", shown);
-		shown = Run(host, "gui Log Clear", "gui Log Off", "show");
-		Assert.Contains("[Button] Log On", shown);
-		Assert.DoesNotContain("Test", shown.Replace("[Button] Log Test", ""));
-		Assert.Contains("[Button] 1 DebugLog", Run(host, "gui <Back", "show"));
-	}
-
-	[Fact]
-	public void OnScreenLogKeepsTheNewestTwentyLines()
-	{
-		GameHost host = Start();
-		Run(host, "gui 1 DebugLog");
-		for (int i = 0; i < 7; i++) host.Run("gui Log Test");
+		for (int i = 0; i < 6; i++) host.Run("gui Log Test");
 		string[] labels = host.Run("show").Split('\n').Where(l => l.Contains(" Test")).ToArray();
 		Assert.Equal(21, labels.Length); // 20 log lines and the Log Test button
 		Assert.Equal("[Label] Log Warning Test", labels[1]);
+		shown = Do(host, "gui Log On", "show");
+		Assert.Contains("[Button] Log Off", shown);
+		Assert.DoesNotContain("Log Normal Test", shown);
+		shown = Do(host, "gui Log Clear", "gui Log Off", "show");
+		Assert.Contains("[Button] Log On", shown);
+		Assert.DoesNotContain("Test", shown.Replace("[Button] Log Test", ""));
+		Assert.Contains("[Button] 1 DebugLog", Do(host, "gui <Back", "show"));
 	}
 
 	[Fact]
 	public void DialogMenuOpensDialogsAndTheCallbackGetsTheAnswer()
 	{
 		GameHost host = Start();
-		Assert.Contains("[Dialog] \"Title\": Text Msg ! [OK]", Run(host, "gui 2 Dialog", "gui Dialog", "show"));
-		Run(host, "dialog 1");
-		Assert.Contains("[Dialog] \"Title\": Text Msg ! And callback. [OK/Cancel]", Run(host, "gui Dialog 2", "show"));
-		Assert.Contains("CallbackNative param = 0", Run(host, "dialog 0"));
+		Assert.Contains("[Dialog] \"Title\": Text Msg ! [OK]", Do(host, "gui 2 Dialog", "gui Dialog", "show"));
+		Do(host, "dialog 1");
+		Assert.Contains("[Dialog] \"Title\": Text Msg ! And callback. [OK/Cancel]", Do(host, "gui Dialog 2", "show"));
+		Assert.Contains("CallbackNative param = 0", Do(host, "dialog 0"));
 	}
 
 	[Fact]
 	public void ChangeEffectSwitchesBetweenParticleAndAnimation()
 	{
 		GameHost host = Start();
-		Assert.Contains("[Button] <Back\n[Button] Effect Particle\n", Run(host, "gui 3 Change Effect", "show"));
-		string shown = Run(host, "gui Effect Particle", "show");
+		Assert.Contains("[Button] <Back\n[Button] Effect Particle\n", Do(host, "gui 3 Change Effect", "show"));
+		string shown = Do(host, "gui Effect Particle", "show");
 		Assert.Contains("CursorAnim sprite=cursor_anim", shown);
 		Assert.DoesNotContain("CursorParticle", shown);
 		Assert.Contains("[Button] Effect Animation", shown);
-		Assert.Contains("CursorParticle sprite=cursor_particle", Run(host, "gui Effect Animation", "show"));
+		Assert.Contains("CursorParticle sprite=cursor_particle", Do(host, "gui Effect Animation", "show"));
 	}
 
 	[Fact]
 	public void SoundMenuPlaysStopsAndFadesBgmPlaysSeAndTurnsThemOff()
 	{
 		GameHost host = Start();
-		Assert.Contains("[Audio] play sample_bgm01", Run(host, "gui 4 Sound", "gui BGM"));
+		Assert.Contains("[Audio] play sample_bgm01", Do(host, "gui 4 Sound", "gui BGM"));
 		Assert.True(Bgm("sample_bgm01").isPlaying);
-		Run(host, "gui FadeOut BGM", "frames 45");
+		Do(host, "gui FadeOut BGM", "frames 45");
 		Assert.InRange(Bgm("sample_bgm01").volume, 0.05f, 0.15f);
-		Run(host, "gui FadeIn BGM", "frames 50");
+		Do(host, "gui FadeIn BGM", "frames 50");
 		Assert.Equal(1f, Bgm("sample_bgm01").volume);
-		Run(host, "gui BGM2");
+		Do(host, "gui BGM2");
 		Assert.False(Bgm("sample_bgm01").isPlaying);
 		Assert.True(Bgm("sample_bgm02").isPlaying);
-		Run(host, "gui STOP BGM");
+		Do(host, "gui STOP BGM");
 		Assert.False(Bgm("sample_bgm02").isPlaying);
-		Assert.Equal("[Audio] play sample_se01\n[Audio] play sample_se02\n", Run(host, "gui SE1", "gui SE2"));
-		string shown = Run(host, "gui ON", "show");
+		Assert.Equal("[Audio] play sample_se01\n[Audio] play sample_se02\n", Do(host, "gui SE1", "gui SE2"));
+		string shown = Do(host, "gui ON", "show");
 		Assert.Contains("[Label] BGM = False\n[Button] OFF\n[Label]  SE = True\n[Button] ON\n", shown);
-		Run(host, "gui BGM");
+		Do(host, "gui BGM");
 		Assert.True(Bgm("sample_bgm01").isPlaying);
 		Assert.Equal(0f, Bgm("sample_bgm01").volume);
-		Assert.Contains("[Label]  SE = False\n[Button] OFF\n", Run(host, "gui ON", "show"));
+		Assert.Contains("[Label]  SE = False\n[Button] OFF\n", Do(host, "gui ON", "show"));
 		Assert.Empty(UnityEngine.Engine.errors);
 	}
 
@@ -131,7 +113,7 @@ public class SampleSceneTests
 	{
 		GameHost host = Start();
 		string[] labels = { "Tweet", "TwitterSS", "TwitterImg", "LINE", "LINESS", "LineImg", "Google", "GoogleSS" };
-		string printed = Run(host, new[] { "gui 5 SNSShare" }.Concat(labels.Select(l => "gui " + l)).ToArray());
+		string printed = Do(host, new[] { "gui 5 SNSShare" }.Concat(labels.Select(l => "gui " + l)).ToArray());
 		Assert.Equal(8, printed.Split("[SNSShare]").Length - 1);
 		Assert.Contains("[SNSShare] Twitter text=\"twitter\" url=http://twitter.com/ tags=\"dortedor,garvevik\" image=(screenshot)", printed);
 		Assert.Contains("[SNSShare] LINE image=TestShareResourcesImgToTwitter (not in Resources)", printed);
@@ -142,24 +124,24 @@ public class SampleSceneTests
 	public void GameCenterMenuLogsInShowsBoardsReportsAndLogsOut()
 	{
 		GameHost host = Start();
-		Assert.Contains("[Label] isLogin = False", Run(host, "gui 6 GameCenter", "show"));
-		string printed = Run(host, "gui LeadrBoard CB", "gui Achievements CB", "gui Report Socre with CB", "gui Report Achievement", "gui Report Achiev with CB", "gui Report Achiev with CB");
+		Assert.Contains("[Label] isLogin = False", Do(host, "gui 6 GameCenter", "show"));
+		string printed = Do(host, "gui LeadrBoard CB", "gui Achievements CB", "gui Report Socre with CB", "gui Report Achievement", "gui Report Achiev with CB", "gui Report Achiev with CB");
 		Assert.Contains("[Social] Authenticate ok\nSocialManager Login success\n[Social] ShowLeaderboardUI\n", printed);
 		Assert.Single(printed.Split("Authenticate").Skip(1));
 		Assert.Contains("[Social] ShowAchievementsUI", printed);
 		Assert.Contains("Score reported(This msg is from out side CB)", printed);
 		Assert.Equal(new[] { ("sample_leaderboard00", 1L) }, Social.Scores);
 		Assert.Equal(new[] { "sample_achievement00", "sample_achievement01", "sample_achievement01" }, Social.Achievements.Select(a => a.id));
-		Assert.Contains("[Label] isLogin = True", Run(host, "show"));
-		Assert.Contains("[Label] isLogin = False", Run(host, "gui LogOut", "show"));
-		Assert.Contains("[Label] isLogin = True", Run(host, "gui Login", "show"));
+		Assert.Contains("[Label] isLogin = True", Do(host, "show"));
+		Assert.Contains("[Label] isLogin = False", Do(host, "gui LogOut", "show"));
+		Assert.Contains("[Label] isLogin = True", Do(host, "gui Login", "show"));
 	}
 
 	[Fact]
 	public void GameCenterWithoutSignInShowsNothingAndReportsFail()
 	{
 		GameHost host = Start();
-		string printed = Run(host, "signin fail", "gui 6 GameCenter", "gui LeadrBoard CB", "gui AchievLoginCheck", "gui Report Socre", "gui Log", "show");
+		string printed = Do(host, "signin fail", "gui 6 GameCenter", "gui LeadrBoard CB", "gui AchievLoginCheck", "gui Report Socre", "gui Log", "show");
 		Assert.Contains("FAILED to login CANT show leaderboard !!!", printed);
 		Assert.Contains("SocialManager not logged in", printed);
 		Assert.DoesNotContain("ShowLeaderboardUI", printed);
@@ -174,17 +156,17 @@ public class SampleSceneTests
 	public void ServerApiMenuSignsUpShowsAnswersRefusesPaymentsAndDeletesTheSave()
 	{
 		GameHost host = Start();
-		Assert.Contains("IDText guitext=\"100000002\"", Run(host, "gui 7 ServerAPI", "gui Sign Up", "show"));
-		Assert.Contains("[Dialog] \"Sucess JSON\": {\"result_code\":0,\"stage\":2,\"price\":10}", Run(host, "gui StageRetry", "show"));
-		Run(host, "dialog 1");
+		Assert.Contains("IDText guitext=\"100000002\"", Do(host, "gui 7 ServerAPI", "gui Sign Up", "show"));
+		Assert.Contains("[Dialog] \"Sucess JSON\": {\"result_code\":0,\"stage\":2,\"price\":10}", Do(host, "gui StageRetry", "show"));
+		Do(host, "dialog 1");
 		foreach (string pay in new[] { "PaymentStart", "PaymentCancel", "PaymentFinish" })
 		{
-			Assert.Contains("[Dialog] \"Error\": Payment refused: garvevik_chogefw2_vmoney_000000 is unpaid [OK]", Run(host, "gui " + pay, "show"));
-			Run(host, "dialog 1");
+			Assert.Contains("[Dialog] \"Error\": Payment refused: garvevik_chogefw2_vmoney_000000 is unpaid [OK]", Do(host, "gui " + pay, "show"));
+			Do(host, "dialog 1");
 		}
-		Run(host, "gui Hight Score++", "gui Hight Score++");
+		Do(host, "gui Hight Score++", "gui Hight Score++");
 		Assert.Contains("SAMPLE_HIGH_SCORE = 2", host.Run("prefs"));
-		Assert.Contains("IDText guitext=\"\"", Run(host, "gui Delete Highscore", "show"));
+		Assert.Contains("IDText guitext=\"\"", Do(host, "gui Delete Highscore", "show"));
 		Assert.DoesNotContain("SAMPLE_HIGH_SCORE", host.Run("prefs"));
 		Assert.DoesNotContain("GARVEVIK_USER_ID", host.Run("prefs"));
 	}
@@ -193,40 +175,40 @@ public class SampleSceneTests
 	public void BatteryMenuLogsTheBatteryState()
 	{
 		GameHost host = Start();
-		Assert.Contains("GetBatteryState Full  GetBatteryLevel 100", Run(host, "gui 8 Battery", "gui GetBattery"));
-		Assert.Contains("[Button] 1 DebugLog", Run(host, "gui <Back", "show"));
+		Assert.Contains("GetBatteryState Full  GetBatteryLevel 100", Do(host, "gui 8 Battery", "gui GetBattery"));
+		Assert.Contains("[Button] 1 DebugLog", Do(host, "gui <Back", "show"));
 	}
 
 	[Fact]
 	public void KamcordLoadsTheRecordingMenuWhoseButtonsFollowTheRecording()
 	{
 		GameHost host = Start();
-		Run(host, "gui 9 Kamcord", "wait 1.1");
+		Do(host, "gui 9 Kamcord", "wait 1.1");
 		string shown = host.Run("show");
 		Assert.StartsWith("== KamcordTest", shown);
 		Assert.Contains("Canvas/PauseMenu/StopButton image=- alpha=0.5 [button]", shown);
-		Assert.DoesNotContain("ShowView", Run(host, "click Canvas/PauseMenu/StopShareButton"));
-		Assert.Contains("[Lobi] StartRecording", Run(host, "click Canvas/PauseMenu/RecordButton"));
+		Assert.DoesNotContain("ShowView", Do(host, "click Canvas/PauseMenu/StopShareButton"));
+		Assert.Contains("[Lobi] StartRecording", Do(host, "click Canvas/PauseMenu/RecordButton"));
 		Assert.Equal(0f, AudioListener.volume);
 		shown = host.Run("show");
 		Assert.Contains("RecordButton image=- alpha=0.5", shown);
 		Assert.Contains("ShareButton image=- alpha=0.5", shown);
 		Assert.Contains("StopButton image=- [button]", shown);
-		Assert.Equal("", Run(host, "click Canvas/PauseMenu/RecordButton", "click Canvas/PauseMenu/ShareButton"));
-		Assert.Equal("[Lobi] StopRecording\n", Run(host, "click Canvas/PauseMenu/StopButton"));
+		Assert.Equal("", Do(host, "click Canvas/PauseMenu/RecordButton", "click Canvas/PauseMenu/ShareButton"));
+		Assert.Equal("[Lobi] StopRecording\n", Do(host, "click Canvas/PauseMenu/StopButton"));
 		Assert.Equal(1f, AudioListener.volume);
-		Assert.Contains("[Lobi] ShowView", Run(host, "click Canvas/PauseMenu/ShareButton"));
-		Assert.Contains("[Lobi] StopRecording\n[Lobi] ShowView", Run(host, "click Canvas/PauseMenu/RecordButton", "click Canvas/PauseMenu/StopShareButton"));
+		Assert.Contains("[Lobi] ShowView", Do(host, "click Canvas/PauseMenu/ShareButton"));
+		Assert.Contains("[Lobi] StopRecording\n[Lobi] ShowView", Do(host, "click Canvas/PauseMenu/RecordButton", "click Canvas/PauseMenu/StopShareButton"));
 	}
 
 	[Fact]
 	public void BackKeyAsksAndQuitsOnlyOnYes()
 	{
 		GameHost host = Start();
-		Assert.Contains("[Dialog] \"Quit Game ?\":  [OK/Cancel]", Run(host, "key Escape", "show"));
-		Run(host, "dialog 0");
+		Assert.Contains("[Dialog] \"Quit Game ?\":  [OK/Cancel]", Do(host, "key Escape", "show"));
+		Do(host, "dialog 0");
 		Assert.False(host.Quit);
-		Run(host, "key Escape", "dialog 1");
+		Do(host, "key Escape", "dialog 1");
 		Assert.True(host.Quit);
 	}
 
@@ -234,19 +216,19 @@ public class SampleSceneTests
 	public void FadeDebugListReloadsSampleSceneKeepingOneSoundManagerAndItsBgm()
 	{
 		GameHost host = Start();
-		Run(host, "gui 4 Sound", "gui BGM", "gui <Back");
-		string shown = Run(host, "gui Load Level", "show");
+		Do(host, "gui 4 Sound", "gui BGM", "gui <Back");
+		string shown = Do(host, "gui Load Level", "show");
 		Assert.DoesNotContain("Fade Manager(Debug Mode)", shown);
 		Assert.Contains("FadeCanvas/BlockPanel", shown);
-		Assert.Contains("SampleScene Init", Run(host, "wait 1.05"));
-		shown = Run(host, "wait 0.15", "show");
+		Assert.Contains("SampleScene Init", Do(host, "wait 1.05"));
+		shown = Do(host, "wait 0.15", "show");
 		Assert.Contains("[Box] Fade Manager(Debug Mode)\n[Label] Current Scene : SampleScene\n[Button] Load Level\n[Label] SampleScene\n[Button] 1 DebugLog", shown);
 		Assert.DoesNotContain("BlockPanel", shown);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<MySampleSoundManager>());
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<FadeManager>());
 		Assert.True(Bgm("sample_bgm01").isPlaying);
 		Assert.Contains("IDText guitext=\"100000001\"", shown);
-		Run(host, "gui 4 Sound", "gui BGM2");
+		Do(host, "gui 4 Sound", "gui BGM2");
 		Assert.True(Bgm("sample_bgm02").isPlaying);
 		Assert.Empty(UnityEngine.Engine.errors);
 	}

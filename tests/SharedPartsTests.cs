@@ -1,27 +1,14 @@
-using System;
-using System.IO;
 using System.Linq;
 using Garvevik;
 using Host;
 using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
+using UnityEngine.UI;
 using Xunit;
+using static TestHelpers;
 
 public class SharedPartsTests
 {
-	/// <summary>Runs the commands (or the action); returns what they printed and showed.</summary>
-	static string Do(GameHost host, params string[] commands) { return Out(() => { foreach (string c in commands) Console.Write(host.Run(c)); }); }
-
-	static string Out(Action action)
-	{
-		StringWriter w = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	static int Count(string text, string part) { return text.Split(part).Length - 1; }
 
 	static MySampleSoundManager Sound { get { return MySampleSoundManager.Instance; } }
@@ -125,9 +112,13 @@ public class SharedPartsTests
 	}
 
 	[Fact]
-	public void TapMakesTheTapEffectAndAButtonPressTheButtonEffectEachGoneAfterHalfASecond()
+	public void StartTextBlinksAndATapOrAButtonPressMakesItsEffectGoneAfterHalfASecond()
 	{
 		GameHost host = new GameHost("Title");
+		Text start = GameObject.Find("Canvas/TapToStart/StartText").GetComponent<Text>();
+		float alpha = start.color.a;
+		host.Run("frames 3");
+		Assert.NotEqual(alpha, start.color.a);
 		string shown = Do(host, "tap 960 540", "show");
 		Assert.Contains("\nTapEffect(Clone) sprite=tap_effect at (0, 0, -5)\n", shown);
 		Assert.DoesNotContain("ButtonTapEffect", shown);

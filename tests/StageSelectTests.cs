@@ -1,9 +1,9 @@
 using System;
-using System.IO;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestHelpers;
 
 public class StageSelectTests
 {
@@ -20,29 +20,11 @@ public class StageSelectTests
 		};
 	}
 
-	static void Has(string shown, params string[] parts)
+	/// <summary>Runs the commands; the scene is loaded after them.</summary>
+	static void AssertLoads(string scene, GameHost host, params string[] commands)
 	{
-		foreach (string p in parts) Assert.Contains(p, shown);
-	}
-
-	/// <summary>What the stand-ins print while the action runs.</summary>
-	static string Output(Action action)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { action(); }
-		finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
-	static string Output(GameHost host, params string[] commands) { return Output(() => { foreach (string c in commands) host.Run(c); }); }
-
-	/// <summary>The scene was loaded, or asked for while this build has no builder for it.</summary>
-	static void AssertLoads(string output, params string[] scenes)
-	{
-		bool loaded = Array.IndexOf(scenes, Application.loadedLevelName) >= 0;
-		Assert.True(loaded || output.Contains("Level '" + scenes[0] + "' couldn't be loaded"), Application.loadedLevelName + "\n" + output);
+		Do(host, commands);
+		Assert.Equal(scene, Application.loadedLevelName);
 	}
 
 	static Vector2 At(string path) { return ((RectTransform)GameObject.Find(path).transform).anchoredPosition; }
@@ -50,7 +32,7 @@ public class StageSelectTests
 	static bool Closed(GameHost host, string panel) { return host.Run("show Canvas/" + panel).Contains("(nothing at"); }
 
 	[Fact]
-	public void MapShowsClearedNextAndDimmedLockedStagesAroundTheSavedStage()
+	public void MapShowsClearedNextAndDimmedLockedStagesAroundTheSavedStageAndNoNextOnceAllAreCleared()
 	{
 		GameHost host = Map(Cleared(3, () => MySavedataManager.charaPosInMap = 3));
 		string show = host.Run("show");
@@ -64,12 +46,9 @@ public class StageSelectTests
 		Assert.DoesNotContain("Door", show);
 		Assert.DoesNotContain("TutorialPanel", show);
 		Assert.Empty(UnityEngine.Engine.errors);
-	}
 
-	[Fact]
-	public void AllClearedMapHasNoNextStageAndBossStagesUseTheBossClearIcon()
-	{
-		string show = Map(Cleared(15)).Run("show");
+		// All cleared: no next stage, and the boss stages have the boss clear icon.
+		show = Map(Cleared(15)).Run("show");
 		Assert.DoesNotContain("NEW", show);
 		Assert.DoesNotContain("disabled", show);
 		Has(show, "Stage5 image=stage_icon_boss_clear", "Stage10 image=stage_icon_boss_clear", "Stage15 image=stage_icon_boss_clear", "Stage14 image=stage_icon_clear");
@@ -80,7 +59,7 @@ public class StageSelectTests
 	{
 		Action fromTitle = () => MySavedataManager.title2StageselectFlag = 1;
 		GameHost host = null;
-		Assert.Contains("[Audio] play se09_title_husuma", Output(() => host = Map(Cleared(1, fromTitle))));
+		Assert.Contains("[Audio] play se09_title_husuma", Out(() => host = Map(Cleared(1, fromTitle))));
 		host.Run("wait 1.1");
 		Has(host.Run("show"), "Canvas/DoorLeft image=husuma_left at (-1440, 0)", "Canvas/DoorRight image=husuma_right at (1440, 0)");
 		Assert.Contains("SYSTEM_TITLE_STAGESELECT_FLAG = 0", host.Run("prefs"));
@@ -105,7 +84,7 @@ public class StageSelectTests
 		host.Run("wait 1");
 		Assert.Equal(new Vector2(840f, -472.5f), At("Canvas/Map"));
 		Assert.Contains("Canvas/Map/Chara image=stageselect_chara at (-753, 450)", host.Run("show Canvas/Map"));
-		Assert.Contains("se01_button_no", Output(host, "click Canvas/StageConfirmPanel/Window/CloseButton"));
+		Assert.Contains("se01_button_no", Do(host, "click Canvas/StageConfirmPanel/Window/CloseButton"));
 		Assert.True(Closed(host, "StageConfirmPanel"));
 
 		// Every fifth stage is a boss stage; an uncleared stage has grey prizes.
@@ -115,7 +94,7 @@ public class StageSelectTests
 		// A locked stage plays the cancel sound and opens nothing.
 		host.Run("key Escape");
 		host.Run("wait 0.2");
-		Assert.Contains("se01_button_no", Output(host, "click Canvas/Map/Stage6/Button"));
+		Assert.Contains("se01_button_no", Do(host, "click Canvas/Map/Stage6/Button"));
 		Assert.True(Closed(host, "StageConfirmPanel"));
 		Assert.Equal(5, (int)MySavedataManager.currentStage);
 	}
@@ -127,11 +106,10 @@ public class StageSelectTests
 		host.Run("click Canvas/Map/Stage1/Button");
 		AudioSource bgm = Array.Find(SingletonMonoBehaviour<MySampleSoundManager>.Instance.GetComponents<AudioSource>(), s => s.clip.name == "bgm00_title");
 		Assert.Equal(1f, bgm.volume);
-		string output = Output(host, "click Canvas/StageConfirmPanel/Window/StartButton", "wait 0.3");
+		Do(host, "click Canvas/StageConfirmPanel/Window/StartButton", "wait 0.3");
 		Assert.InRange(bgm.volume, 0.6f, 0.8f);
 		Assert.Equal("StageSelect0", Application.loadedLevelName);
-		output += Output(host, "wait 0.5");
-		AssertLoads(output, "Battle", "Stage 1");
+		AssertLoads("Stage 1", host, "wait 0.5");
 		Assert.Equal(1, (int)MySavedataManager.currentStage);
 	}
 
@@ -146,7 +124,7 @@ public class StageSelectTests
 
 		host = Map(Cleared(1));
 		Assert.Contains("Canvas/PartyButton image=- [button]", host.Run("show"));
-		AssertLoads(Output(host, "click Canvas/PartyButton", "wait 1"), "Party0");
+		AssertLoads("Party0", host, "click Canvas/PartyButton", "wait 1");
 	}
 
 	[Fact]
@@ -181,7 +159,7 @@ public class StageSelectTests
 		host.Run("wait 0.6");
 		Assert.Equal(new Vector2(-700, -300), At("Canvas/TutorialPanel/Navi"));
 		Assert.Contains("TextWindow/Text text=\"ここではステージを選んで出陣できますぞ。\"", host.Run("show"));
-		Assert.Contains("se11_read_message", Output(host, "click Canvas/TutorialPanel/TextWindow/NextButton"));
+		Assert.Contains("se11_read_message", Do(host, "click Canvas/TutorialPanel/TextWindow/NextButton"));
 		string show = host.Run("show Canvas/TutorialPanel");
 		Has(show, "TextWindow/Text text=\"\\n\\nをタップしてみてくだされ\"", "TextWindow/StageImage image=stage_icon_next");
 		Assert.DoesNotContain("NextButton", show);
@@ -216,7 +194,7 @@ public class StageSelectTests
 		host.Run("key Escape");
 		Assert.True(Closed(host, "NotReleasePanel"));
 		Assert.Equal("StageSelect0", Application.loadedLevelName);
-		AssertLoads(Output(host, "key Escape", "wait 1"), "Title");
+		AssertLoads("Title", host, "key Escape", "wait 1");
 	}
 
 	[Fact]
@@ -263,7 +241,7 @@ public class StageSelectTests
 		Assert.Equal(1, (int)MySavedataManager.currentStage);
 		host.Run("click Canvas/StageConfirmPanel/MainConfirmPanel/NoButton");
 		Assert.True(Closed(host, "StageConfirmPanel"));
-		AssertLoads(Output(host, "click Canvas/LinePanel/StageButton(Clone)", "click Canvas/StageConfirmPanel/MainConfirmPanel/YesButton", "wait 1"), "Battle", "Stage 1");
+		AssertLoads("Stage 1", host, "click Canvas/LinePanel/StageButton(Clone)", "click Canvas/StageConfirmPanel/MainConfirmPanel/YesButton", "wait 1");
 	}
 
 	[Fact]
@@ -297,6 +275,6 @@ public class StageSelectTests
 		host.Run("click Canvas/NotReleasePanel/Window/CloseButton");
 		Assert.True(Closed(host, "NotReleasePanel"));
 
-		AssertLoads(Output(Grid(Cleared(1)), "click Canvas/PartyButton", "wait 1"), "Party0");
+		AssertLoads("Party0", Grid(Cleared(1)), "click Canvas/PartyButton", "wait 1");
 	}
 }

@@ -1,23 +1,11 @@
-using System;
-using System.IO;
 using Garvevik;
 using Host;
 using UnityEngine;
 using Xunit;
+using static TestHelpers;
 
 public class TitleTests
 {
-	/// <summary>Runs the commands (separated by ';'); returns what they printed and showed.</summary>
-	static string Do(GameHost host, string commands)
-	{
-		StringWriter w = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try { foreach (string c in commands.Split(';')) w.Write(host.Run(c)); }
-		finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
 	static TitleManager Manager() { return GameObject.Find("TitleManager").GetComponent<TitleManager>(); }
 
 	static void Error(bool alert, bool url)
@@ -54,7 +42,7 @@ public class TitleTests
 	{
 		GameHost host = new GameHost("Title");
 		host.Run("wait 1");
-		Assert.DoesNotContain("bgm00_title", Do(host, "load Title;wait 1"));
+		Assert.DoesNotContain("bgm00_title", Do(host, "load Title", "wait 1"));
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<MySampleSoundManager>());
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<DebugManager>());
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<VersusManager>());
@@ -76,18 +64,18 @@ public class TitleTests
 		GameHost host = new GameHost("Title");
 		Assert.Contains("[Audio] play se10_button_show_popup", Do(host, "click OptionButton"));
 		Assert.False(Manager().optionPanelPop.isCompleteTween);
-		string shown = Do(host, "wait 1;show");
+		string shown = Do(host, "wait 1", "show");
 		Assert.True(Manager().optionPanelPop.isCompleteTween);
 		Assert.Contains("Canvas/OptionPanel/OptionMainPanel image=popup_frame at (0, 1)", shown);
-		Assert.DoesNotContain("OptionPanel", Do(host, "click OptionMainPanel/CloseButton;show"));
+		Assert.DoesNotContain("OptionPanel", Do(host, "click OptionMainPanel/CloseButton", "show"));
 	}
 
 	[Fact]
 	public void InquiryPanelOpensFromOptionsAndCloses()
 	{
 		GameHost host = new GameHost("Title");
-		Assert.Contains("Canvas/InquiryPanel/InquiryMainPanel/Text", Do(host, "click OptionButton;click InquiryButton;show"));
-		string shown = Do(host, "click InquiryMainPanel/CloseButton;show");
+		Assert.Contains("Canvas/InquiryPanel/InquiryMainPanel/Text", Do(host, "click OptionButton", "click InquiryButton", "show"));
+		string shown = Do(host, "click InquiryMainPanel/CloseButton", "show");
 		Assert.DoesNotContain("InquiryPanel", shown);
 		Assert.Contains("Canvas/OptionPanel image", shown);
 	}
@@ -96,8 +84,8 @@ public class TitleTests
 	public void ExitPanelNoClosesItAndYesSignsOutThenQuits()
 	{
 		GameHost host = new GameHost("Title");
-		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;click NoButton;show"));
-		string printed = Do(host, "key Escape;click YesButton");
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape", "click NoButton", "show"));
+		string printed = Do(host, "key Escape", "click YesButton");
 		Assert.True(printed.IndexOf("[PlayGames] SignOut") < printed.IndexOf("[Application] Quit"));
 		Assert.Contains("[PlayGames] SignOut", printed);
 		Assert.True(host.Quit);
@@ -107,14 +95,14 @@ public class TitleTests
 	public void BackKeyClosesTheFirstOpenPanelInOrderThenOpensExit()
 	{
 		GameHost host = new GameHost("Title");
-		Do(host, "click GoogleButton;click OptionButton;click InquiryButton");
-		Assert.DoesNotContain("InquiryPanel", Do(host, "key Escape;show"));
-		string shown = Do(host, "key Escape;show");
+		Do(host, "click GoogleButton", "click OptionButton", "click InquiryButton");
+		Assert.DoesNotContain("InquiryPanel", Do(host, "key Escape", "show"));
+		string shown = Do(host, "key Escape", "show");
 		Assert.DoesNotContain("OptionPanel", shown);
 		Assert.Contains("CompletePanel", shown);
-		Assert.DoesNotContain("CompletePanel", Do(host, "key Escape;show"));
-		Assert.Contains("Canvas/ExitPanel image", Do(host, "key Escape;show"));
-		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;show"));
+		Assert.DoesNotContain("CompletePanel", Do(host, "key Escape", "show"));
+		Assert.Contains("Canvas/ExitPanel image", Do(host, "key Escape", "show"));
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape", "show"));
 	}
 
 	[Fact]
@@ -122,24 +110,24 @@ public class TitleTests
 	{
 		GameHost host = new GameHost("Title");
 		Manager().noConnectPanel.SetActive(true);
-		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;show"));
-		Assert.DoesNotContain("NoConnectPanel", Do(host, "click NoConnectMainPanel/CloseButton;show"));
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape", "show"));
+		Assert.DoesNotContain("NoConnectPanel", Do(host, "click NoConnectMainPanel/CloseButton", "show"));
 		Manager().mentenancePanel.SetActive(true);
-		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape;show"));
+		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape", "show"));
 		Manager().mentenancePanel.SetActive(false);
-		Assert.Contains("ExitPanel", Do(host, "key Escape;show"));
+		Assert.Contains("ExitPanel", Do(host, "key Escape", "show"));
 	}
 
 	[Fact]
 	public void SoundButtonTogglesTextSavesMuteAndMutesTheGame()
 	{
 		GameHost host = new GameHost("Title");
-		string shown = Do(host, "click SoundButton;show");
+		string shown = Do(host, "click SoundButton", "show");
 		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:OFF\"", shown);
 		Assert.Contains("IS_MUTE = 1", Do(host, "prefs"));
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.True(Garvevik.MySoundManager.doesPlayerSetMute);
-		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:ON\"", Do(host, "wait 0.2;click SoundButton;show"));
+		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:ON\"", Do(host, "wait 0.2", "click SoundButton", "show"));
 		Assert.Contains("IS_MUTE = 0", Do(host, "prefs"));
 		Assert.Equal(1f, AudioListener.volume);
 	}
@@ -148,43 +136,36 @@ public class TitleTests
 	public void GoogleSignInShowsCompletePanelAndResendsSavedAchievements()
 	{
 		GameHost host = new GameHost("Title", save: () => SaveDataManager.SetInt("ACHIEVEMENT_3", 1));
-		Assert.Contains("Canvas/CompletePanel image", Do(host, "click GoogleButton;show"));
+		Assert.Contains("Canvas/CompletePanel image", Do(host, "click GoogleButton", "show"));
 		Assert.Contains(("YOUR_ACHIEVEMENT_ID_03", 100.0), Social.Achievements);
-		Assert.DoesNotContain("CompletePanel", Do(host, "click CompleteMainPanel/CloseButton;show"));
+		Assert.DoesNotContain("CompletePanel", Do(host, "click CompleteMainPanel/CloseButton", "show"));
 	}
 
 	[Fact]
 	public void GoogleSignInFailureShowsFailedPanelAndASignedInUserGetsNoPanel()
 	{
 		GameHost host = new GameHost("Title");
-		string shown = Do(host, "signin fail;click GoogleButton;show");
+		string shown = Do(host, "signin fail", "click GoogleButton", "show");
 		Assert.Contains("Canvas/FailedPanel image", shown);
 		Assert.DoesNotContain("CompletePanel", shown);
-		Do(host, "click FailedMainPanel/CloseButton;signin ok;click GoogleButton;click CompleteMainPanel/CloseButton");
-		string again = Do(host, "click GoogleButton;show");
+		Do(host, "click FailedMainPanel/CloseButton", "signin ok", "click GoogleButton", "click CompleteMainPanel/CloseButton");
+		string again = Do(host, "click GoogleButton", "show");
 		Assert.DoesNotContain("Authenticate", again);
 		Assert.DoesNotContain("CompletePanel", again);
 	}
 
 	[Fact]
-	public void RankingSignsInFirstThenShowsTheLeaderboard()
+	public void RankingAndTrophySignInFirstThenShowTheBoards()
 	{
 		GameHost host = new GameHost("Title");
-		string printed = Do(host, "click RankingButton;show");
+		string printed = Do(host, "click RankingButton", "show");
 		Assert.Contains("[Social] Authenticate ok", printed);
 		Assert.Contains("[Social] ShowLeaderboardUI YOUR_LEADERBOARD_ID", printed);
 		Assert.Contains("Canvas/GoogleButton image=- [button disabled]", printed);
-		printed = Do(host, "wait 0.2;click RankingButton");
+		printed = Do(host, "wait 0.2", "click RankingButton");
 		Assert.DoesNotContain("Authenticate", printed);
 		Assert.Contains("ShowLeaderboardUI YOUR_LEADERBOARD_ID", printed);
-	}
-
-	[Fact]
-	public void TrophyShowsAchievements()
-	{
-		GameHost host = new GameHost("Title");
-		Do(host, "click GoogleButton");
-		string printed = Do(host, "click TrophyButton");
+		printed = Do(host, "click TrophyButton");
 		Assert.DoesNotContain("Authenticate", printed);
 		Assert.Contains("[Social] ShowAchievementsUI", printed);
 	}
@@ -193,11 +174,11 @@ public class TitleTests
 	public void RankingAndTrophyShowTheFailedPanelWhenSignInFails()
 	{
 		GameHost host = new GameHost("Title");
-		string shown = Do(host, "signin fail;click RankingButton;show");
+		string shown = Do(host, "signin fail", "click RankingButton", "show");
 		Assert.DoesNotContain("ShowLeaderboardUI", shown);
 		Assert.Contains("Canvas/FailedPanel image", shown);
 		Assert.Contains("Canvas/GoogleButton image=- [button]", shown);
-		shown = Do(host, "click FailedMainPanel/CloseButton;click TrophyButton;show");
+		shown = Do(host, "click FailedMainPanel/CloseButton", "click TrophyButton", "show");
 		Assert.DoesNotContain("ShowAchievementsUI", shown);
 		Assert.Contains("Canvas/FailedPanel image", shown);
 	}
@@ -206,7 +187,7 @@ public class TitleTests
 	public void TwitterSharePrintsTheShareAndReportsAchievement3()
 	{
 		GameHost host = new GameHost("Title");
-		string printed = Do(host, "click TwitterButton;prefs");
+		string printed = Do(host, "click TwitterButton", "prefs");
 		Assert.Contains("[SNSShare] Twitter text=\"かわいいキャラをわさわさ召喚！", printed);
 		Assert.Contains("url=https://studio.example/product/wasawasa/ tags=\"戦国WASAWASA #サンプルスタジオ\" image=feature_graphic2\n", printed);
 		Assert.Contains("ReportProgress YOUR_ACHIEVEMENT_ID_03 100", printed);
@@ -217,9 +198,7 @@ public class TitleTests
 	public void TapToStartPlaysTheJingleSavesTheDoorFlagAndLoadsStageSelect()
 	{
 		GameHost host = new GameHost("Title");
-		// Until the stage select scene is built, a blank one stands for it.
-		if (!UnityEngine.Engine.HasScene("StageSelect0")) UnityEngine.Engine.RegisterScene("StageSelect0", () => { });
-		string printed = Do(host, "click TapToStart;prefs");
+		string printed = Do(host, "click TapToStart", "prefs");
 		Assert.Contains("[Audio] play jingle03_gamestart", printed);
 		Assert.Contains("SYSTEM_TITLE_STAGESELECT_FLAG = 1", printed);
 		Assert.Equal("StageSelect0", Application.loadedLevelName);
@@ -230,14 +209,14 @@ public class TitleTests
 	{
 		GameHost host = new GameHost("Title");
 		Error(true, true);
-		string shown = Do(host, "wait 1;show");
+		string shown = Do(host, "wait 1", "show");
 		Assert.Contains("VersionUpMainPanel/Text text=\"新しいバージョンがあります\"", shown);
 		Assert.Contains("VersionUpMainPanel/UpdateButton image=- [button] at (0, -200)", shown);
 		Assert.Contains("UpdateButton/Text text=\"更新\"", shown);
 		Assert.DoesNotContain("CancelButton", shown);
 		Assert.DoesNotContain("ExitButton", shown);
 		Assert.Contains("[Application] OpenURL https://store.example/wasawasa", Do(host, "click UpdateButton"));
-		shown = Do(host, "key Escape;show");
+		shown = Do(host, "key Escape", "show");
 		Assert.Contains("Canvas/VersionUpPanel image", shown);
 		Assert.DoesNotContain("ExitPanel", shown);
 	}
@@ -264,11 +243,11 @@ public class TitleTests
 		Assert.Contains("VersionUpMainPanel/UpdateButton/Text text=\"更新\"", shown);
 		Assert.Contains("VersionUpMainPanel/CancelButton/Text text=\"あとで\"", shown);
 		Assert.Contains("OpenURL https://store.example/wasawasa", Do(host, "click UpdateButton"));
-		Assert.DoesNotContain("VersionUpPanel", Do(host, "click CancelButton;show"));
+		Assert.DoesNotContain("VersionUpPanel", Do(host, "click CancelButton", "show"));
 		Error(false, false);
 		shown = Do(host, "show");
 		Assert.Contains("VersionUpMainPanel/CancelButton image=- [button] at (0, -200)", shown);
 		Assert.DoesNotContain("UpdateButton", shown);
-		Assert.DoesNotContain("VersionUpPanel", Do(host, "key Escape;show"));
+		Assert.DoesNotContain("VersionUpPanel", Do(host, "key Escape", "show"));
 	}
 }

@@ -198,9 +198,7 @@ namespace Host.Scenes
 				gui.medals.Add(medal);
 			}
 			gui.lose = Build.Inactive(Build.Image("Lose", c, "lose", 0f, 200f, 800f, 200f).gameObject);
-			Image block = Build.Image("FullBlockPanel", c, null, 0f, 0f, 1920f, 1080f);
-			block.color = new Color(0f, 0f, 0f, 0f);
-			gui.fullBlockPanel = block.gameObject;
+			gui.fullBlockPanel = Build.Cover("FullBlockPanel", c, 0f).gameObject;
 
 			GameObject sub = Build.Ui("SubCanvas", c, 0f, 0f, 1920f, 1080f);
 			gui.subCanvas = sub.AddComponent<Canvas>();
@@ -287,8 +285,7 @@ namespace Host.Scenes
 		/// <summary>An inactive menu: a full-screen dimmer holding a Panel with its title text.</summary>
 		static GameObject Panel(string name, Transform parent, string title)
 		{
-			Image dim = Build.Image(name, parent, null, 0f, 0f, 1920f, 1080f);
-			dim.color = new Color(0f, 0f, 0f, 0.5f);
+			Image dim = Build.Cover(name, parent, 0.5f);
 			Image panel = Build.Image("Panel", dim.transform, "menu_frame", 0f, 0f, 900f, 600f);
 			if (title != null) Build.Text("Title", panel.transform, title, 0f, 200f);
 			return Build.Inactive(dim.gameObject);

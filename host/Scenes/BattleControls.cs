@@ -2,6 +2,7 @@
 // title, help, record, stop, share) and its popup, the failed menu's party button, the confirm menu's
 // yes/no, the help panel's six topics with their pages and arrows, the press triggers of the HUD and
 // menu buttons, the touch effects, KamcordController and the summon range line.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -53,12 +54,7 @@ namespace Host.Scenes
 			GameObject pause = gui.pauseButton.gameObject;
 			Trigger(pause, () => gui.PointerDown(pause), () => gui.PointerUp(pause));
 			Trigger(gui.PauseButtonRange.gameObject, () => gui.PointerDown(pause), () => gui.PointerUp(pause));
-			foreach (Button button in new[] { gui.levelUpButton, gui.skillButton })
-			{
-				GameObject go = button.gameObject;
-				Trigger(go, () => gui.PointerDown(go), () => gui.PointerUp(go));
-			}
-			foreach (Button button in gui.unitButtons)
+			foreach (Button button in new[] { gui.levelUpButton, gui.skillButton }.Concat(gui.unitButtons))
 			{
 				GameObject go = button.gameObject;
 				Trigger(go, () => gui.PointerDown(go), () => gui.PointerUp(go));

@@ -65,9 +65,7 @@ namespace Host.Scenes
 			c.hand3 = Hand(t, "Hand3", 800f, -350f);
 			c.info4 = Info(t, "Info4", "大砲は城の前の敵に\n大きな損害を与えますぞ");
 			c.info5 = Info(t, "Info5", "一度使うとしばらく使えないので\nここぞという時に使いましょう");
-			Image block = Build.Image("BlockPanel", t, null, 0f, 0f, 1920f, 1080f);
-			block.color = new Color(0f, 0f, 0f, 0f);
-			c.blockPanel = Build.Inactive(block.gameObject);
+			c.blockPanel = Build.Inactive(Build.Cover("BlockPanel", t, 0f).gameObject);
 			Button skill = Build.Button("SkillButton", t, null, null, 800f, -440f);
 			skill.image.sprite = Assets.Sprite("button_skill");
 			Build.Inactive(skill.gameObject);

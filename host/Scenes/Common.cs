@@ -3,7 +3,6 @@
 using TouchScript.Gestures;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 
 namespace Host.Scenes
 {
@@ -22,10 +21,7 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("FadeCanvas");
 			FadeManager fade = root.AddComponent<FadeManager>();
-			Image block = Build.Image("BlockPanel", root.transform, null, 0, 0, 1920, 1080);
-			block.color = new Color(0, 0, 0, 0);
-			block.gameObject.SetActive(false);
-			fade.blockPanel = block.gameObject;
+			fade.blockPanel = Build.Inactive(Build.Cover("BlockPanel", root.transform, 0).gameObject);
 			fade.DebugMode = debugMode;
 			return fade;
 		}
@@ -35,20 +31,20 @@ namespace Host.Scenes
 		{
 			GameObject go = Build.Go("MySampleSoundManager");
 			MySampleSoundManager sound = go.AddComponent<MySampleSoundManager>();
-			foreach (string name in Assets.SoundNames(false)) sound.seClip.Add(ClipHolder(name, go.transform));
-			foreach (string name in Assets.SoundNames(true)) sound.bgmClip.Add(ClipHolder(name, go.transform));
+			foreach (string name in Assets.SoundNames(false)) sound.seClip.Add(ClipHolder(go.transform, name, name));
+			foreach (string name in Assets.SoundNames(true)) sound.bgmClip.Add(ClipHolder(go.transform, name, name));
 			Garvevik.MySoundManager listener = Build.Go("MySoundManager").AddComponent<Garvevik.MySoundManager>();
 			listener.audioListener = listener.gameObject.AddComponent<AudioListener>();
 			return sound;
 		}
 
-		static GameObject ClipHolder(string name, Transform parent)
+		/// <summary>A sound manager's clip slot: an object with an AudioSource at full volume holding the clip (none when null).</summary>
+		public static GameObject ClipHolder(Transform parent, string name, string clip)
 		{
-			GameObject go = Build.Go(name, parent);
-			AudioSource source = go.AddComponent<AudioSource>();
-			source.clip = Assets.Clip(name);
+			AudioSource source = Build.Go(name, parent).AddComponent<AudioSource>();
+			if (clip != null) source.clip = Assets.Clip(clip);
 			source.volume = 1f;
-			return go;
+			return source.gameObject;
 		}
 
 		public static EventSystem Events()

@@ -1,6 +1,5 @@
 // The Opening scene: the story text scrolling over a darkening background.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host.Scenes
 {
@@ -14,8 +13,7 @@ namespace Host.Scenes
 			Common.Events();
 			GameObject canvas = Host.Build.Canvas();
 			Common.Touch(Host.Build.Image("BackGround", canvas.transform, "opening_bg", 0, 0, 1920, 1080).gameObject);
-			Image black = Host.Build.Image("BlackPanel", canvas.transform, null, 0, 0, 1920, 1080);
-			black.color = new Color(0, 0, 0, 0);
+			Host.Build.Cover("BlackPanel", canvas.transform, 0);
 			Host.Build.Text("TextPanel", canvas.transform, "戦国の世、各地の大名が天下を競っていた……", 0, -500);
 			Host.Build.Go("SceanManager").AddComponent<SceanSwitch>();
 			Host.Build.Go("OpeningManager").AddComponent<OpeningManager>();

@@ -73,8 +73,7 @@ namespace Host.Scenes
 			m.partyConfirmPanel = Popup(c, "PartyConfirmPanel", "この編成で確定しますか？", out m.partyConfirmPanelPop, out Transform window);
 			Host.Build.Button("YesButton", window, m.PartyCertificationYes, "はい", -200, -150);
 			Host.Build.Button("NoButton", window, m.DestroyPartyConfirmPanel, "いいえ", 200, -150);
-			m.hand3 = Hand("Hand3", window, -150, -220);
-			m.hand3.AddComponent<HandController>();
+			m.hand3 = Hand<HandController>("Hand3", window, -150, -220).gameObject;
 			m.partyCancelPanel = Popup(c, "PartyCancelPanel", "部隊に一人以上入れてくだされ", out m.partyCancelPanelPop, out window);
 			Host.Build.Button("CloseButton", window, m.DestroyPartyCancelPanel, "閉じる", 0, -150);
 
@@ -123,9 +122,7 @@ namespace Host.Scenes
 		{
 			Transform t = Host.Build.Ui("Tutorial", c, 0, 0, 1920, 1080).transform;
 			m.tutorialObj = Host.Build.Inactive(t.gameObject);
-			Image black = Host.Build.Image("BlackPanel", t, null, 960, 540, 1920, 1080);
-			black.color = new Color(0, 0, 0, 0.6f);
-			m.blackPanel = black.gameObject;
+			m.blackPanel = Host.Build.Cover("BlackPanel", t, 0.6f, 960, 540).gameObject;
 			m.navi = new iTweenMoveController[2];
 			m.navi[0] = Navigator(t, "Navigator1", -300, 250, 250);
 			m.navi[1] = Navigator(t, "Navigator2", 2220, 600, 1700);
@@ -135,16 +132,14 @@ namespace Host.Scenes
 			m.tutorialArrow = Host.Build.Image("Arrow", t, "tutorial_arrow", 1560, 260, 80, 80).gameObject;
 			m.tutorialHands = new GameObject[3];
 			// Hand0 points at Yari, Hand1 slides from Yari to the second slot, Hand2 points at the tutorial's confirm button.
-			m.tutorialHands[0] = Hand("Hand0", t, 0, 0);
-			m.tutorialHands[0].AddComponent<HandController>();
-			m.tutorialHands[1] = Hand("Hand1", t, 0, 0);
-			HandMove move = m.tutorialHands[1].AddComponent<HandMove>();
+			m.tutorialHands[0] = Hand<HandController>("Hand0", t, 0, 0).gameObject;
+			HandMove move = Hand<HandMove>("Hand1", t, 0, 0);
+			m.tutorialHands[1] = move.gameObject;
 			move.baseObj = m.candidateMemPanel[1];
 			move.destinateObj = m.startingMemPanelYobi[1];
 			m.certifyButtonTuto = Host.Build.Button("ConfirmButtonTuto", t, m.ShowPartyPanel, "確定", 1780, 1000);
 			m.certifyButtonTuto.gameObject.SetActive(false);
-			m.tutorialHands[2] = Hand("Hand2", t, 1700, 900);
-			m.tutorialHands[2].AddComponent<HandController>();
+			m.tutorialHands[2] = Hand<HandController>("Hand2", t, 1700, 900).gameObject;
 		}
 
 		static iTweenMoveController Navigator(Transform parent, string name, float x, float y, float toX)
@@ -154,17 +149,16 @@ namespace Host.Scenes
 			return navi;
 		}
 
-		/// <summary>An inactive hand image.</summary>
-		static GameObject Hand(string name, Transform parent, float x, float y)
+		/// <summary>An inactive hand image with its mover T (HandController shakes it, HandMove slides it).</summary>
+		static T Hand<T>(string name, Transform parent, float x, float y) where T : Component
 		{
-			return Host.Build.Inactive(Host.Build.Image(name, parent, "tutorial_hand", x, y, 100, 100).gameObject);
+			return Host.Build.Inactive(Host.Build.Image(name, parent, "tutorial_hand", x, y, 100, 100).gameObject).AddComponent<T>();
 		}
 
 		/// <summary>An inactive dimmed panel whose window slides in (POPUPController), with a Text; the window comes out.</summary>
 		static GameObject Popup(Transform c, string name, string text, out POPUPController pop, out Transform window)
 		{
-			Image dim = Host.Build.Image(name, c, null, 960, 540, 1920, 1080);
-			dim.color = new Color(0, 0, 0, 0.6f);
+			Image dim = Host.Build.Cover(name, c, 0.6f, 960, 540);
 			Image main = Host.Build.Image("Window", dim.transform, "popup_frame", 0, 0, 1000, 600);
 			pop = dim.gameObject.AddComponent<POPUPController>();
 			pop.obj = main.gameObject;

@@ -39,10 +39,10 @@ namespace Host.Scenes
 			// Index 0 is a slot SampleSoundID leaves unused; 1 and 2 are the sample's clips.
 			GameObject go = Host.Build.Go("MySampleSoundManager");
 			MySampleSoundManager sound = go.AddComponent<MySampleSoundManager>();
-			sound.bgmClip.Add(ClipHolder("BGM0", null, go.transform));
-			foreach (string name in bgm) sound.bgmClip.Add(ClipHolder(name, name, go.transform));
-			sound.seClip.Add(ClipHolder("SE0", null, go.transform));
-			foreach (string name in se) sound.seClip.Add(ClipHolder(name, name, go.transform));
+			sound.bgmClip.Add(Common.ClipHolder(go.transform, "BGM0", null));
+			foreach (string name in bgm) sound.bgmClip.Add(Common.ClipHolder(go.transform, name, name));
+			sound.seClip.Add(Common.ClipHolder(go.transform, "SE0", null));
+			foreach (string name in se) sound.seClip.Add(Common.ClipHolder(go.transform, name, name));
 			Common.Fade(true);
 		}
 
@@ -58,14 +58,6 @@ namespace Host.Scenes
 			GameObject go = Host.Build.Go(name);
 			go.AddComponent<SpriteRenderer>().sprite = Assets.Sprite(sprite);
 			return go;
-		}
-
-		static GameObject ClipHolder(string name, string clip, Transform parent)
-		{
-			AudioSource source = Host.Build.Go(name, parent).AddComponent<AudioSource>();
-			if (clip != null) source.clip = Assets.Clip(clip);
-			source.volume = 1f;
-			return source.gameObject;
 		}
 
 		static void BuildKamcord()

@@ -2,6 +2,7 @@
 // character, the doors, the confirm and not-release popups, the first-visit tutorial, the player
 // info, the unit release notice and the party button.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -82,9 +83,7 @@ namespace Host.Scenes
 			m.hand1.AddComponent<HandController>();
 
 			// The stage confirm panel: title, exp, missions and prizes, start and back.
-			GameObject confirm = Popup("StageConfirmPanel", c, out m.stageConfirmPanelPop);
-			m.stageConfirmPanel = confirm;
-			Transform w = Host.Build.Image("Window", confirm.transform, "popup_window", 0, 0, 900, 640).transform;
+			GameObject confirm = m.stageConfirmPanel = Popup("StageConfirmPanel", c, "Window", 900, 640, out m.stageConfirmPanelPop, out Transform w);
 			m.titleText = Host.Build.Text("Title", w, "", 0, 250);
 			m.expText = Host.Build.Text("Exp", w, "", 0, 170);
 			m.mission1Text = Host.Build.Text("Mission1", w, "", -150, 80);
@@ -104,18 +103,8 @@ namespace Host.Scenes
 			move.baseObj = handBase;
 			move.destinateObj = start.gameObject;
 
-			GameObject notRelease = Popup("NotReleasePanel", c, out m.notReleasePanelPop);
-			m.notReleasePanel = notRelease;
-			Transform nw = Host.Build.Image("Window", notRelease.transform, "popup_window", 0, 0, 800, 400).transform;
-			Host.Build.Text("Text", nw, "ステージ1をクリアすると\n編成できるようになります", 0, 60);
-			Host.Build.Button("CloseButton", nw, m.DestroyNotReleasePanel, "閉じる", 0, -120);
-
-			// The doors (husuma) cover the screen; they slide open only when coming from the title.
-			m.doors = new GameObject[]
-			{
-				Host.Build.Image("DoorLeft", c, "husuma_left", -480, 0, 960, 1080).gameObject,
-				Host.Build.Image("DoorRight", c, "husuma_right", 480, 0, 960, 1080).gameObject,
-			};
+			m.notReleasePanel = NotReleasePanel(c, m.DestroyNotReleasePanel, out m.notReleasePanelPop);
+			m.doors = Doors(c);
 			m.doorsMoveTime = 1f;
 			m.doorsPosX = 1440f;
 
@@ -142,15 +131,35 @@ namespace Host.Scenes
 		}
 
 		/// <summary>A closed popup: a full-screen dimmed panel whose POPUPController tweens the panel itself in (so its
-		/// CompleteHandler is reached); yPos 0 keeps it centred, as this canvas has its centre at world 0 in pixels.</summary>
-		internal static GameObject Popup(string name, Transform parent, out POPUPController pop)
+		/// CompleteHandler is reached); yPos 0 keeps it centred, as this canvas has its centre at world 0 in pixels.
+		/// It holds its window (a popup_window image of the given name and size).</summary>
+		internal static GameObject Popup(string name, Transform parent, string windowName, float w, float h, out POPUPController pop, out Transform window)
 		{
-			Image panel = Host.Build.Image(name, parent, null, 0, 0, 1920, 1080);
-			panel.color = new Color(0, 0, 0, 0.5f);
+			Image panel = Host.Build.Cover(name, parent, 0.5f);
 			pop = panel.gameObject.AddComponent<POPUPController>();
 			pop.obj = panel.gameObject;
 			pop.yPos = 0f;
+			window = Host.Build.Image(windowName, panel.transform, "popup_window", 0, 0, w, h).transform;
 			return Host.Build.Inactive(panel.gameObject);
+		}
+
+		/// <summary>The popup saying the party opens with stage 1 cleared, with its close button.</summary>
+		internal static GameObject NotReleasePanel(Transform parent, UnityAction close, out POPUPController pop)
+		{
+			GameObject panel = Popup("NotReleasePanel", parent, "Window", 800, 400, out pop, out Transform window);
+			Host.Build.Text("Text", window, "ステージ1をクリアすると\n編成できるようになります", 0, 60);
+			Host.Build.Button("CloseButton", window, close, "閉じる", 0, -120);
+			return panel;
+		}
+
+		/// <summary>The doors (husuma) covering the screen; they slide open only when coming from the title.</summary>
+		internal static GameObject[] Doors(Transform parent)
+		{
+			return new GameObject[]
+			{
+				Host.Build.Image("DoorLeft", parent, "husuma_left", -480, 0, 960, 1080).gameObject,
+				Host.Build.Image("DoorRight", parent, "husuma_right", 480, 0, 960, 1080).gameObject,
+			};
 		}
 	}
 }

@@ -2,6 +2,7 @@
 // LinePanel), the doors, the confirm panels (a stage, and the tutorial stage with
 // StageSelect1ConfirmManager), the tutorial panels, the not-release panel and the party button.
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host.Scenes
@@ -36,20 +37,10 @@ namespace Host.Scenes
 			Host.Build.Button("HelpButton", c, m.ShowTutorialPanel1, "遊び方", 600, 400);
 			Host.Build.Button("PartyButton", c, m.PartyButtonManager, "編成", 800, -430);
 
-			GameObject confirm = StageSelect0.Popup("StageConfirmPanel", c, out m.stageConfirmPanelPop);
-			m.stageConfirmPanel = confirm;
-			Transform w = Host.Build.Image("MainConfirmPanel", confirm.transform, "popup_window", 0, 0, 800, 400).transform;
-			Host.Build.Text("Text", w, "", 0, 60);
-			Host.Build.Button("YesButton", w, ss.Here2Battle, "はい", 150, -120);
-			Host.Build.Button("NoButton", w, m.DestroyStageConfirmPanel, "いいえ", -150, -120);
-
-			GameObject confirm1 = StageSelect0.Popup("Stage1ConfirmPanel", c, out m.stage1ConfirmPanelPop);
-			m.stage1ConfirmPanel = confirm1;
-			Transform w1 = Host.Build.Image("MainConfirmPanel", confirm1.transform, "popup_window", 0, 0, 800, 400).transform;
-			Host.Build.Text("Text", w1, "チュートリアルステージで\n戦い方を覚えますか？", 0, 60);
-			Host.Build.Button("YesButton", w1, ss.Here2Battle, "はい", 150, -120);
-			Button no = Host.Build.Button("NoButton", w1, m.DestroyStage1ConfirmPanel, "いいえ", -150, -120);
-			confirm1.AddComponent<StageSelect1ConfirmManager>().unableObj = new GameObject[] { no.gameObject };
+			Confirm(c, "StageConfirmPanel", "", ss.Here2Battle, m.DestroyStageConfirmPanel, out m.stageConfirmPanel, out m.stageConfirmPanelPop);
+			Button no = Confirm(c, "Stage1ConfirmPanel", "チュートリアルステージで\n戦い方を覚えますか？", ss.Here2Battle, m.DestroyStage1ConfirmPanel,
+				out m.stage1ConfirmPanel, out m.stage1ConfirmPanelPop);
+			m.stage1ConfirmPanel.AddComponent<StageSelect1ConfirmManager>().unableObj = new GameObject[] { no.gameObject };
 
 			// The how-to panels: the first one's next shows the second, whose close hides it.
 			m.tutorialPanel1 = Host.Build.Inactive(Host.Build.Image("TutorialPanel1", c, "tutorial_1", 0, 0, 1200, 700).gameObject);
@@ -59,21 +50,21 @@ namespace Host.Scenes
 			Host.Build.Text("Text", m.tutorialPanel2.transform, "クリアすると次のステージに進めます", 0, 250);
 			Host.Build.Button("CloseButton", m.tutorialPanel2.transform, () => m.tutorialPanel2.SetActive(false), "閉じる", 450, -280);
 
-			GameObject notRelease = StageSelect0.Popup("NotReleasePanel", c, out m.notReleasePanelPop);
-			m.notReleasePanel = notRelease;
-			Transform nw = Host.Build.Image("Window", notRelease.transform, "popup_window", 0, 0, 800, 400).transform;
-			Host.Build.Text("Text", nw, "ステージ1をクリアすると\n編成できるようになります", 0, 60);
-			Host.Build.Button("CloseButton", nw, m.DestroyNotReleasePanel, "閉じる", 0, -120);
-
-			m.doors = new GameObject[]
-			{
-				Host.Build.Image("DoorLeft", c, "husuma_left", -480, 0, 960, 1080).gameObject,
-				Host.Build.Image("DoorRight", c, "husuma_right", 480, 0, 960, 1080).gameObject,
-			};
+			m.notReleasePanel = StageSelect0.NotReleasePanel(c, m.DestroyNotReleasePanel, out m.notReleasePanelPop);
+			m.doors = StageSelect0.Doors(c);
 			m.doorsMoveTime = 1f;
 			m.doorsPosX = 1440f;
 			Common.Fade();
 			Common.Sound();
+		}
+
+		/// <summary>A closed yes/no popup (StageSelect0.Popup) with its text; yes goes to the battle, no closes it. Returns the no button.</summary>
+		static Button Confirm(Transform c, string name, string text, UnityAction yes, UnityAction no, out GameObject panel, out POPUPController pop)
+		{
+			panel = StageSelect0.Popup(name, c, "MainConfirmPanel", 800, 400, out pop, out Transform w);
+			Host.Build.Text("Text", w, text, 0, 60);
+			Host.Build.Button("YesButton", w, yes, "はい", 150, -120);
+			return Host.Build.Button("NoButton", w, no, "いいえ", -150, -120);
 		}
 	}
 }

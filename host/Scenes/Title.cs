@@ -60,18 +60,14 @@ namespace Host.Scenes
 			Transform main = Panel(c, "OptionPanel", "オプション", out m.optionPanel, out m.optionPanelPop);
 			Button(main, "InquiryButton", "お問い合わせ", 0, 50, 0, m.ShowOtoiawasePanel);
 			Button(main, "CloseButton", "閉じる", 0, -200, 1, m.DestroyOptionPanel);
-			main = Panel(c, "InquiryPanel", "お問い合わせ: support@studio.example", out m.otoiawasePanel, out _);
-			Button(main, "CloseButton", "閉じる", 0, -200, 1, m.DestroyOtoiawasePanel);
+			Panel(c, "InquiryPanel", "お問い合わせ: support@studio.example", out m.otoiawasePanel, out _, m.DestroyOtoiawasePanel);
 			main = Panel(c, "ExitPanel", "ゲームを終了しますか？", out m.exitPanel, out m.exitPanelPop);
 			Button(main, "YesButton", "はい", -200, -200, 1, m.GameExit);
 			Button(main, "NoButton", "いいえ", 200, -200, 1, m.DestroyExitPanel);
 			Panel(c, "ConnectingPanel", "接続中…", out m.onConnectPanel, out _);
-			main = Panel(c, "CompletePanel", "ログインしました", out m.completeConnectPanel, out m.completePanelPop);
-			Button(main, "CloseButton", "閉じる", 0, -200, 1, m.DestroyCompletePanel);
-			main = Panel(c, "FailedPanel", "ログインできませんでした", out m.failedPanel, out m.failedPanelPop);
-			Button(main, "CloseButton", "閉じる", 0, -200, 1, m.DestroyFailedPanel);
-			main = Panel(c, "NoConnectPanel", "通信できませんでした", out m.noConnectPanel, out m.noConncetPanelPop);
-			Button(main, "CloseButton", "閉じる", 0, -200, 1, m.DestroyNoConncetPanel);
+			Panel(c, "CompletePanel", "ログインしました", out m.completeConnectPanel, out m.completePanelPop, m.DestroyCompletePanel);
+			Panel(c, "FailedPanel", "ログインできませんでした", out m.failedPanel, out m.failedPanelPop, m.DestroyFailedPanel);
+			Panel(c, "NoConnectPanel", "通信できませんでした", out m.noConnectPanel, out m.noConncetPanelPop, m.DestroyNoConncetPanel);
 			Panel(c, "MaintenancePanel", "メンテナンス中です", out m.mentenancePanel, out _);
 			// The version-up panel: the message text and its buttons are set from the server's error.
 			main = Panel(c, "VersionUpPanel", "", out m.versionUpPanel, out m.versionUpPanelPop);
@@ -105,15 +101,16 @@ namespace Host.Scenes
 			return b;
 		}
 
-		/// <summary>An inactive dimmed panel with its main panel (POPUPController tweening itself) and a Text; returns the main panel.</summary>
-		static Transform Panel(Transform canvas, string name, string text, out GameObject panel, out POPUPController pop)
+		/// <summary>An inactive dimmed panel with its main panel (POPUPController tweening itself), a Text, and a
+		/// CloseButton when close is given; returns the main panel.</summary>
+		static Transform Panel(Transform canvas, string name, string text, out GameObject panel, out POPUPController pop, UnityAction close = null)
 		{
-			Image dim = Host.Build.Image(name, canvas, null, 0, 0, 1920, 1080);
-			dim.color = new Color(0, 0, 0, 0.6f);
+			Image dim = Host.Build.Cover(name, canvas, 0.6f);
 			Image main = Host.Build.Image(name.Replace("Panel", "MainPanel"), dim.transform, "popup_frame", 0, 0, 1000, 600);
 			pop = main.gameObject.AddComponent<POPUPController>();
 			pop.obj = main.gameObject;
 			Host.Build.Text("Text", main.transform, text, 0, 100);
+			if (close != null) Button(main.transform, "CloseButton", "閉じる", 0, -200, 1, close);
 			panel = Host.Build.Inactive(dim.gameObject);
 			return main.transform;
 		}

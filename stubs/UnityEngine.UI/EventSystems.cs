@@ -68,7 +68,7 @@ namespace UnityEngine.EventSystems
 					active = null;
 					foreach (Component c in Engine.AllComponents())
 					{
-						if (c is EventSystem es && !es.destroyed && es.isActiveAndEnabled)
+						if (c is EventSystem es && es.isActiveAndEnabled)
 						{
 							active = es;
 							break;
@@ -82,28 +82,22 @@ namespace UnityEngine.EventSystems
 
 		public GameObject currentSelectedGameObject { get { return selected; } }
 
-		/// <summary>Host: a press and release on go (a UI click). Selects go, sends pointer down, pointer up,
-		/// then the click (its Button's onClick when interactable, PointerClick entries).</summary>
-		public static void Click(GameObject go)
-		{
-			PointerDown(go);
-			Release(go);
-		}
-
-		/// <summary>Host: the release that ends a click on go (pointer up, then the click).</summary>
-		public static void Release(GameObject go)
-		{
-			if (go == null || !go.activeInHierarchy) return;
-			PointerEventData eventData = new PointerEventData();
-			Send(go, EventTriggerType.PointerUp, eventData);
-			Send(go, EventTriggerType.PointerClick, eventData);
-		}
-
-		/// <summary>Host: the press that starts a drag on go (selection and pointer down).</summary>
+		/// <summary>Host: the press that starts a click or a drag on go. As Unity's input module, it selects go
+		/// if it is an enabled, interactable Selectable, and otherwise clears the selection; then pointer down is sent.</summary>
 		public static void PointerDown(GameObject go)
 		{
 			if (go == null || !go.activeInHierarchy) return;
-			Press(go);
+			Selectable selectable = go.GetComponent<Selectable>();
+			current.selected = selectable != null && selectable.enabled && selectable.interactable ? go : null;
+			Send(go, EventTriggerType.PointerDown, new PointerEventData());
+		}
+
+		/// <summary>Host: the release that ends a click on go: pointer up, then the click (its Button's onClick
+		/// when interactable, PointerClick entries) to the handlers still active.</summary>
+		public static void Release(GameObject go)
+		{
+			PointerUp(go);
+			if (go != null) Send(go, EventTriggerType.PointerClick, new PointerEventData());
 		}
 
 		/// <summary>Host: the release that ends a drag on go (pointer up only).</summary>
@@ -115,17 +109,6 @@ namespace UnityEngine.EventSystems
 
 		/// <summary>Host: a press on the field, outside the UI, clears the selection.</summary>
 		public static void ClearSelection() { current.selected = null; }
-
-		/// <summary>As Unity's input module: a press selects go if it is an enabled, interactable
-		/// Selectable, and otherwise clears the selection; then pointer down is sent.</summary>
-		static PointerEventData Press(GameObject go)
-		{
-			Selectable selectable = go.GetComponent<Selectable>();
-			current.selected = selectable != null && selectable.enabled && selectable.interactable ? go : null;
-			PointerEventData eventData = new PointerEventData();
-			Send(go, EventTriggerType.PointerDown, eventData);
-			return eventData;
-		}
 
 		/// <summary>Sends one event to the handlers on go that are active and enabled when it starts, in component order.</summary>
 		static void Send(GameObject go, EventTriggerType id, PointerEventData eventData)

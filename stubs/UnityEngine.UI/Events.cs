@@ -10,9 +10,7 @@ namespace UnityEngine.Events
 
 	public class UnityEvent
 	{
-		readonly List<UnityAction> listeners;
-
-		public UnityEvent() { listeners = new List<UnityAction>(); }
+		readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 
@@ -25,9 +23,7 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEvent<T0>
 	{
-		readonly List<UnityAction<T0>> listeners;
-
-		protected UnityEvent() { listeners = new List<UnityAction<T0>>(); }
+		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 

@@ -42,14 +42,9 @@ namespace UnityEngine.UI
 	{
 		public bool interactable = true;
 		public ColorBlock colors = new ColorBlock { normalColor = new Color(1f, 1f, 1f, 1f), disabledColor = new Color(0.784f, 0.784f, 0.784f, 0.502f) };
-		Image targetImage;
 
-		/// <summary>The Image that shows the control: the one set, else the Image on the same object.</summary>
-		public Image image
-		{
-			get { return targetImage != null ? targetImage : GetComponent<Image>(); }
-			set { targetImage = value; }
-		}
+		/// <summary>The Image on the same object (the target graphic Unity's editor assigns a Button).</summary>
+		public Image image { get { return GetComponent<Image>(); } }
 	}
 
 	public class Button : Selectable

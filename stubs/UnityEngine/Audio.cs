@@ -64,7 +64,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in Engine.AllComponents())
 			{
-				if (!(c is AudioSource s) || !s.playing || s.destroyed) continue;
+				if (!(c is AudioSource s) || !s.playing) continue;
 				if (!s.isActiveAndEnabled || s.clip == null) { s.Stop(); continue; }
 				s.position += dt;
 				float end = s.clip.length;

@@ -86,7 +86,7 @@ namespace UnityEngine
 			bool hit = false;
 			foreach (Component c in Engine.AllComponents())
 			{
-				if (!(c is BoxCollider box) || !box || !box.enabled || !box.gameObject.activeInHierarchy) continue;
+				if (!(c is BoxCollider box) || !box.enabled || !box.gameObject.activeInHierarchy) continue;
 				if (!box.bounds.IntersectRay(ray, out float d) || d < 0f || d >= hitInfo.distance) continue;
 				hitInfo.distance = d;
 				hitInfo.point = ray.GetPoint(d);

@@ -10,50 +10,40 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Values keep their type: a getter of another type gives its default, as in Unity. The file has
-	/// one key a line: "int|float|string", tab, key, tab, value; backslash, tab and line breaks escaped.
+	/// one key a line: "int" or "string", tab, key, tab, value; backslash, tab and line breaks escaped.
 	/// </summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-
-		/// <summary>Host: the file Save() writes; null keeps the prefs in memory only.</summary>
-		public static string FilePath;
+		// The file Save() writes; null keeps the prefs in memory only.
+		static string filePath;
 
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 
 		public static void SetInt(string key, int value) { values[key] = value; }
 
-		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-
-		public static void SetFloat(string key, float value) { values[key] = value; }
-
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-
 		public static void DeleteKey(string key) { values.Remove(key); }
-
-		public static void DeleteAll() { values.Clear(); }
 
 		public static void Save()
 		{
-			if (string.IsNullOrEmpty(FilePath)) return;
+			if (string.IsNullOrEmpty(filePath)) return;
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, string> kv in All())
 			{
-				string type = values[kv.Key] is int ? "int" : values[kv.Key] is float ? "float" : "string";
-				sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
+				sb.Append(values[kv.Key] is int ? "int" : "string").Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(kv.Value)).Append('\n');
 			}
-			File.WriteAllText(FilePath, sb.ToString());
+			File.WriteAllText(filePath, sb.ToString());
 		}
 
 		/// <summary>Host: forgets the prefs in memory, reads them from path (a missing file is empty) and saves there from now on.</summary>
 		public static void LoadFrom(string path)
 		{
 			values.Clear();
-			FilePath = path;
+			filePath = path;
 			if (!File.Exists(path)) return;
 			int lineNo = 0;
 			foreach (string line in File.ReadAllLines(path))
@@ -61,10 +51,9 @@ namespace UnityEngine
 				lineNo++;
 				if (line.Length == 0) continue;
 				string[] parts = line.Split('\t');
-				string key = parts.Length == 3 ? Unescape(parts[1]) : null, value = parts.Length == 3 ? Unescape(parts[2]) : null;
-				if (parts.Length == 3 && parts[0] == "int" && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) values[key] = i;
-				else if (parts.Length == 3 && parts[0] == "float" && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) values[key] = f;
-				else if (parts.Length == 3 && parts[0] == "string") values[key] = value;
+				string value = parts.Length == 3 ? Unescape(parts[2]) : null;
+				if (parts.Length == 3 && parts[0] == "int" && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) values[Unescape(parts[1])] = i;
+				else if (parts.Length == 3 && parts[0] == "string") values[Unescape(parts[1])] = value;
 				else Debug.LogWarning("PlayerPrefs: skipped line " + lineNo + " of " + path);
 			}
 		}
@@ -74,17 +63,13 @@ namespace UnityEngine
 		{
 			List<string> keys = new List<string>(values.Keys);
 			keys.Sort(StringComparer.Ordinal);
-			foreach (string key in keys)
-			{
-				object v = values[key];
-				yield return new KeyValuePair<string, string>(key, v is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture));
-			}
+			foreach (string key in keys) yield return new KeyValuePair<string, string>(key, Convert.ToString(values[key], CultureInfo.InvariantCulture));
 		}
 
 		internal static void Reset()
 		{
 			values.Clear();
-			FilePath = null;
+			filePath = null;
 		}
 
 		static string Escape(string s)

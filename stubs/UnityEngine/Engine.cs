@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { IPhonePlayer, Android }
 
 	public static class Engine
 	{
@@ -28,19 +28,15 @@ namespace UnityEngine
 		internal static bool assetMode;
 		static string pendingLoad;
 
-		public static int frameCount;
+		internal static int frameCount;
+		internal static string loadedLevelName = "";
 		public static bool quitRequested;
 		public static string appVersion = "1.0.0";
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static string loadedLevelName = "";
 		/// <summary>Exceptions thrown by scripts, printed and kept here as Unity's console would.</summary>
 		public static readonly List<Exception> errors = new List<Exception>();
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
-
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-
-		public static IEnumerable<string> SceneNames { get { return scenes.Keys; } }
 
 		/// <summary>Forgets every object, coroutine and timer, and resets the clock: a fresh start.</summary>
 		public static void Reset()
@@ -119,7 +115,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in AllComponents())
 			{
-				if (c is MonoBehaviour mb && !mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, message, value);
+				if (c is MonoBehaviour mb && mb.gameObject.activeInHierarchy) Send(mb, message, value);
 			}
 		}
 
@@ -130,11 +126,10 @@ namespace UnityEngine
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour mb in pendingStart.ToArray())
 			{
-				if (mb.destroyed) { pendingStart.Remove(mb); continue; }
 				if (!mb.isActiveAndEnabled) continue;
 				pendingStart.Remove(mb);
 				mb.started = true;
-				Call(mb, "Start", null, true);
+				if (Call(mb, "Start", null) is IEnumerator routine) StartCoroutine(mb, routine);
 			}
 			ForEachRunning("Update");
 			foreach (Coroutine co in coroutines.ToArray()) Resume(co);
@@ -174,7 +169,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray())
 			{
-				if (c is MonoBehaviour mb && mb.started && !mb.destroyed && mb.isActiveAndEnabled) Call(mb, message, null);
+				if (c is MonoBehaviour mb && mb.started && mb.isActiveAndEnabled) Call(mb, message, null);
 			}
 		}
 
@@ -211,27 +206,20 @@ namespace UnityEngine
 			return found;
 		}
 
-		internal static object Call(MonoBehaviour mb, string name, object value, bool startIfRoutine = false)
+		/// <summary>Calls the message if mb has it, with value as its one parameter when given (or withArg); returns its result.</summary>
+		internal static object Call(MonoBehaviour mb, string name, object value, bool withArg = false)
 		{
-			MethodInfo m = Find(mb.GetType(), name, value != null);
+			MethodInfo m = Find(mb.GetType(), name, withArg || value != null);
 			if (m == null) return null;
-			object[] args = m.GetParameters().Length == 0 ? null : new object[] { value ?? Type.Missing };
-			object result = null;
-			try { result = m.Invoke(mb, args); }
+			ParameterInfo[] ps = m.GetParameters();
+			try { return m.Invoke(mb, ps.Length == 0 ? null : new object[] { ConvertArg(value, ps[0]) }); }
 			catch (Exception e) { Report(e); return null; }
-			if (startIfRoutine && result is IEnumerator routine) StartCoroutine(mb, routine);
-			return result;
 		}
 
+		/// <summary>SendMessage: a method with no parameter or one takes it; a coroutine method is started.</summary>
 		internal static void Send(MonoBehaviour mb, string name, object value)
 		{
-			MethodInfo m = Find(mb.GetType(), name, true);
-			if (m == null) return;
-			object[] args = m.GetParameters().Length == 0 ? null : new object[] { ConvertArg(value, m.GetParameters()[0]) };
-			object result = null;
-			try { result = m.Invoke(mb, args); }
-			catch (Exception e) { Report(e); return; }
-			if (result is IEnumerator routine) StartCoroutine(mb, routine);
+			if (Call(mb, name, value, true) is IEnumerator routine) StartCoroutine(mb, routine);
 		}
 
 		static object ConvertArg(object value, ParameterInfo p)
@@ -319,14 +307,13 @@ namespace UnityEngine
 		{
 			if (obj is GameObject go)
 			{
-				bool active = go.activeInHierarchy;
 				List<Component> all = Hierarchy(go, false);
 				if (notify)
 				{
 					foreach (Component c in all)
 					{
 						if (!(c is MonoBehaviour mb) || !awoken.Contains(mb)) continue;
-						if (active && mb.enabled && mb.gameObject.activeInHierarchy) Call(mb, "OnDisable", null);
+						if (mb.isActiveAndEnabled) Call(mb, "OnDisable", null);
 						Call(mb, "OnDestroy", null);
 					}
 				}
@@ -362,6 +349,11 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
+			if (!owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+				return null;
+			}
 			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
@@ -374,7 +366,16 @@ namespace UnityEngine
 			try { more = co.routine.MoveNext(); }
 			catch (Exception e) { Report(e); more = false; }
 			co.lastFrame = frameCount;
-			if (!more) { Finish(co); return; }
+			if (!more)
+			{
+				Finish(co);
+				// As in Unity, a coroutine waiting on this one goes on at once, in the same frame.
+				foreach (Coroutine waiting in coroutines.ToArray())
+				{
+					if (waiting.waitingFor == co) Resume(waiting);
+				}
+				return;
+			}
 			object current = co.routine.Current;
 			co.waitingFor = current;
 			if (current is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
@@ -429,16 +430,12 @@ namespace UnityEngine
 
 		internal static void Invoke(MonoBehaviour mb, string methodName, float delay)
 		{
-			invokes.Add(new KeyValuePair<float, Action>(Time.time + delay, () => { if (mb) Call(mb, methodName, null); }));
+			Schedule(delay, () => { if (mb) Call(mb, methodName, null); });
 		}
 
 		// ---- serializer and Instantiate ----
 
-		static bool IsSerialized(FieldInfo f)
-		{
-			if (f.IsStatic || f.IsNotSerialized || f.IsInitOnly) return false;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
-		}
+		static bool IsSerialized(FieldInfo f) { return f.IsPublic && !f.IsStatic && !f.IsNotSerialized && !f.IsInitOnly; }
 
 		static bool IsSerializableClass(Type t)
 		{
@@ -493,7 +490,6 @@ namespace UnityEngine
 		{
 			GameObject copy = source.transform is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.SetActiveSilently(source.activeSelf);
 			map[source] = copy;
 			map[source.transform] = copy.transform;
@@ -501,7 +497,7 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.destroyed) continue;
 				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.AttachClone(cc);
+				copy.Attach(cc);
 				map[c] = cc;
 			}
 			foreach (Transform child in source.transform.children)
@@ -584,7 +580,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 
 		internal static void Advance(float dt)
 		{
@@ -606,7 +601,6 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return Engine.IsLoading; } }
 		public static RuntimePlatform platform { get { return Engine.platform; } }
 		public static string version { get { return Engine.appVersion; } }
-		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
 

@@ -78,10 +78,9 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keepOnLoad;
 		bool active = true;
-		Transform cachedTransform;
+		readonly Transform cachedTransform;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -99,8 +98,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return cachedTransform; } }
-
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return active; } }
 
@@ -122,10 +119,9 @@ namespace UnityEngine
 
 		internal void SetActiveSilently(bool value) { active = value; }
 
-		void Attach(Component c)
+		internal void Attach(Component c)
 		{
 			c.gameObject = this;
-			c.name = name;
 			components.Add(c);
 		}
 
@@ -133,24 +129,12 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
-			if (type == typeof(RectTransform) && !(cachedTransform is RectTransform))
-			{
-				RectTransform rt = new RectTransform();
-				cachedTransform.ReplaceWith(rt);
-				components[components.IndexOf(cachedTransform)] = rt;
-				rt.gameObject = this;
-				cachedTransform = rt;
-				return rt;
-			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			Engine.FillSerialized(c);
 			Engine.Added(c);
 			return c;
 		}
-
-		internal void AttachClone(Component c) { Attach(c); }
-
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
@@ -173,13 +157,14 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		/// <summary>As in Unity, only components on active objects are found.</summary>
 		public T GetComponentInChildren<T>()
 		{
+			if (!activeInHierarchy) return default(T);
 			T own = GetComponent<T>();
-			if (own != null && (object)own is Object o && o) return own;
+			if (own != null) return own;
 			foreach (Transform child in transform)
 			{
-				if (!child.gameObject.activeInHierarchy) continue;
 				T found = child.gameObject.GetComponentInChildren<T>();
 				if (found != null) return found;
 			}
@@ -199,9 +184,8 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			string[] parts = name.TrimStart('/').Split('/');
-			foreach (GameObject root in Engine.roots.ToArray())
+			foreach (GameObject root in Engine.roots)
 			{
-				if (root.transform.parent != null) continue;
 				GameObject found = FindIn(root, parts, name.StartsWith("/"));
 				if (found != null) return found;
 			}
@@ -245,7 +229,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return owner.transform; } }
 
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public string tag { get { return owner.tag; } }
 
 		public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 
@@ -258,10 +242,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 
 		public bool CompareTag(string tag) { return owner.CompareTag(tag); }
-
-		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
-
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -304,11 +284,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, methodName); }
 
-		public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
-
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }
@@ -317,7 +293,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool stopped;
 		internal bool done;
 		internal object waitingFor;
@@ -335,16 +310,7 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }

@@ -46,8 +46,6 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool value) && value; }
-
 		/// <summary>Plays the clip the trigger leads to: each of its events is sent to this object after its delay.</summary>
 		public void SetTrigger(string name)
 		{

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -23,22 +21,7 @@ namespace UnityEngine
 			localScale = other.localScale;
 		}
 
-		/// <summary>Hands this transform's place in the hierarchy to other (a plain Transform becoming a RectTransform).</summary>
-		internal void ReplaceWith(Transform other)
-		{
-			other.CopyFrom(this);
-			other.parentTransform = parentTransform;
-			if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(this)] = other;
-			other.children.AddRange(children);
-			foreach (Transform child in children) child.parentTransform = other;
-			children.Clear();
-		}
-
-		public Transform parent
-		{
-			get { return parentTransform; }
-			set { SetParent(value, true); }
-		}
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
@@ -146,11 +129,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform != null ? Inverse(parentTransform.rotation) * value : value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 localEulerAngles
 		{
@@ -159,8 +138,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 up { get { return rotation * Vector3.up; } }
-
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -180,7 +157,6 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta;
 		public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 offsetMin;
 		public Vector2 offsetMax;
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
