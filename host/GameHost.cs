@@ -79,13 +79,17 @@ namespace Host
 				case "gui": GUI.Click(line.Trim().Substring(3).Trim()); Frames(1); break;
 				case "dialog": Native.AnswerDialog(w[1] == "1"); Frames(1); break;
 				case "signin": Social.SignInFails = w[1] == "fail"; break;
+				case "server":
+					if (w[1] == "ok") ServerAPI.StatusError = null;
+					else ServerAPI.SetStatusError(w[2] == "1", w[3] == "1", string.Join(" ", w.Skip(4)));
+					break;
 				case "pause": UnityEngine.Engine.Broadcast("OnApplicationPause", w[1] == "1"); Frames(1); break;
 				case "focus": UnityEngine.Engine.Broadcast("OnApplicationFocus", w[1] == "1"); Frames(1); break;
 				case "send":
 					Find(w[1]).SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
 					Frames(1);
 					break;
-				case "load": Application.LoadLevel(Rest(w)); Frames(1); break;
+				case "load": Application.LoadLevel(Rest(w)); Frames(2); break;
 				case "show": return Dump.Show(w.Length > 1 ? Rest(w) : null);
 				case "prefs": return Dump.Prefs();
 				case "quit": Application.Quit(); break;

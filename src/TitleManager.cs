@@ -67,6 +67,7 @@ public class TitleManager : MonoBehaviour
 		}
 		TextID ();
 		TextVersion ();
+		ServerAPI.StatusCheck (new ServerManager.Response (json => {}), new ServerManager.ResponseOnError (ShowVersionUpPanel));
 	}
 	
 	/// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the Garvevik framework's game-server client (ServerAPI, ServerManager's callback types,
-// GarvevikWWWERROR): each call answers at once through its callback with a dictionary of its arguments.
+// GarvevikWWWERROR): each call answers at once through its callback with a dictionary of its arguments;
+// StatusCheck answers the error the host set (`server error A U MESSAGE`).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,6 +31,15 @@ namespace Garvevik
 		const long FirstUserId = 100000001;
 		static long nextUserId = FirstUserId;
 
+		/// <summary>Host: StatusCheck answers this error, or success while it is null (`server ok|error A U MESSAGE`).</summary>
+		public static GarvevikWWWERROR StatusError;
+
+		/// <summary>Host: an update notice with the stand-in's own store url and button labels.</summary>
+		public static void SetStatusError(bool showAlert, bool urlFlag, string message)
+		{
+			StatusError = new GarvevikWWWERROR { message = message, show_alert = showAlert, url_flg = urlFlag, url = "https://store.example/app", url_button = "更新", cancel_button = "キャンセル" };
+		}
+
 		static void Answer(string api, ServerManager.Response onComplete, params object[] pairs)
 		{
 			Dictionary<string, object> json = new Dictionary<string, object> { { "result_code", 0 } };
@@ -55,7 +65,13 @@ namespace Garvevik
 
 		public static void StatusCheck(ServerManager.Response onComplete, ServerManager.ResponseOnError onError)
 		{
-			Answer("StatusCheck", onComplete);
+			if (StatusError == null)
+			{
+				Answer("StatusCheck", onComplete);
+				return;
+			}
+			Console.WriteLine("[ServerAPI] StatusCheck -> error: " + StatusError.message);
+			if (onError != null) onError(StatusError);
 		}
 
 		public static void ErrorReport(string type, string message, string trace, ServerManager.Response onComplete, ServerManager.ResponseOnError onError)
@@ -108,6 +124,10 @@ namespace Garvevik
 			Answer("SNSPostedNotify", onComplete, "sns", sns);
 		}
 
-		internal static void Reset() { nextUserId = FirstUserId; }
+		internal static void Reset()
+		{
+			nextUserId = FirstUserId;
+			StatusError = null;
+		}
 	}
 }

@@ -164,6 +164,10 @@ public class SampleSceneTests
 			Assert.Contains("[Dialog] \"Error\": Payment refused: garvevik_chogefw2_vmoney_000000 is unpaid [OK]", Do(host, "gui " + pay, "show"));
 			Do(host, "dialog 1");
 		}
+		Assert.Contains("[Dialog] \"\": 更新があります [更新/キャンセル]", Do(host, "server error 0 1 更新があります", "gui StatusCheck", "show"));
+		Assert.Contains("[Application] OpenURL https://store.example/app", Do(host, "dialog 1"));
+		Assert.Contains("[Dialog] \"Error\": 停止中 [OK]", Do(host, "server error 0 0 停止中", "gui StatusCheck", "show"));
+		Do(host, "dialog 1");
 		Do(host, "gui Hight Score++", "gui Hight Score++");
 		Assert.Contains("SAMPLE_HIGH_SCORE = 2", host.Run("prefs"));
 		Assert.Contains("IDText guitext=\"\"", Do(host, "gui Delete Highscore", "show"));

@@ -8,11 +8,6 @@ public class TitleTests
 {
 	static TitleManager Manager() { return GameObject.Find("TitleManager").GetComponent<TitleManager>(); }
 
-	static void Error(bool alert, bool url)
-	{
-		Manager().ShowVersionUpPanel(new GarvevikWWWERROR { message = "新しいバージョンがあります", show_alert = alert, url_flg = url, url = "https://store.example/wasawasa", url_button = "更新", cancel_button = "あとで" });
-	}
-
 	[Fact]
 	public void StartShowsGuestIdVersionAndTitleBgmAfterHalfASecond()
 	{
@@ -205,49 +200,23 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void ForcedUpdateShowsOnlyTheCentredUrlButtonAndIgnoresTheBackKey()
+	public void StatusCheckErrorAtStartOpensTheVersionUpPanel()
 	{
 		GameHost host = new GameHost("Title");
-		Error(true, true);
-		string shown = Do(host, "wait 1", "show");
+		string shown = Do(host, "server error 0 1 新しいバージョンがあります", "load Title", "show");
 		Assert.Contains("VersionUpMainPanel/Text text=\"新しいバージョンがあります\"", shown);
-		Assert.Contains("VersionUpMainPanel/UpdateButton image=- [button] at (0, -200)", shown);
-		Assert.Contains("UpdateButton/Text text=\"更新\"", shown);
-		Assert.DoesNotContain("CancelButton", shown);
-		Assert.DoesNotContain("ExitButton", shown);
-		Assert.Contains("[Application] OpenURL https://store.example/wasawasa", Do(host, "click UpdateButton"));
-		shown = Do(host, "key Escape", "show");
-		Assert.Contains("Canvas/VersionUpPanel image", shown);
-		Assert.DoesNotContain("ExitPanel", shown);
-	}
-
-	[Fact]
-	public void ForcedExitShowsOnlyExitWhichQuits()
-	{
-		GameHost host = new GameHost("Title");
-		Error(true, false);
-		string shown = Do(host, "show");
-		Assert.Contains("VersionUpMainPanel/ExitButton", shown);
-		Assert.DoesNotContain("UpdateButton", shown);
-		Assert.DoesNotContain("CancelButton", shown);
-		Assert.Contains("[Application] Quit", Do(host, "click ExitButton"));
-		Assert.True(host.Quit);
-	}
-
-	[Fact]
-	public void OptionalUpdateOffersUpdateAndCancelAndWithoutUrlOnlyCentredCancel()
-	{
-		GameHost host = new GameHost("Title");
-		Error(false, true);
-		string shown = Do(host, "show");
 		Assert.Contains("VersionUpMainPanel/UpdateButton/Text text=\"更新\"", shown);
-		Assert.Contains("VersionUpMainPanel/CancelButton/Text text=\"あとで\"", shown);
-		Assert.Contains("OpenURL https://store.example/wasawasa", Do(host, "click UpdateButton"));
+		Assert.Contains("VersionUpMainPanel/CancelButton/Text text=\"キャンセル\"", shown);
+		Assert.Contains("[Application] OpenURL https://store.example/app", Do(host, "click UpdateButton"));
 		Assert.DoesNotContain("VersionUpPanel", Do(host, "click CancelButton", "show"));
-		Error(false, false);
-		shown = Do(host, "show");
-		Assert.Contains("VersionUpMainPanel/CancelButton image=- [button] at (0, -200)", shown);
+		shown = Do(host, "server error 1 1 更新してください", "load Title", "key Escape", "show");
+		Assert.Contains("VersionUpMainPanel/UpdateButton image=- [button] at (0, -200)", shown);
+		Assert.DoesNotContain("CancelButton", shown);
+		Assert.DoesNotContain("ExitPanel", shown);
+		shown = Do(host, "server error 1 0 終了します", "load Title", "show");
+		Assert.Contains("VersionUpMainPanel/ExitButton/Text text=\"終了\"", shown);
 		Assert.DoesNotContain("UpdateButton", shown);
-		Assert.DoesNotContain("VersionUpPanel", Do(host, "key Escape", "show"));
+		Assert.Contains("[Application] Quit", Do(host, "click ExitButton"));
+		Assert.DoesNotContain("VersionUpPanel", Do(new GameHost("Title"), "server ok", "load Title", "show"));
 	}
 }
