@@ -1,9 +1,11 @@
 // The console program's engine part: it registers the scenes and assets built in code, loads a
 // scene, steps frames and turns typed commands into input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Garvevik;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -103,23 +105,38 @@ namespace Host
 		/// <summary>The words after the command, as one name (object and scene names may hold spaces).</summary>
 		static string Rest(string[] w) { return string.Join(" ", w.Skip(1)); }
 
+		/// <summary>The active object at path; "path[N]" is the Nth active object whose path ends so.</summary>
 		static GameObject Find(string path)
 		{
-			GameObject go = GameObject.Find(path);
+			Match m = Regex.Match(path, @"^(.*)\[(\d+)\]$");
+			GameObject go = m.Success ? Matches(m.Groups[1].Value).ElementAtOrDefault(int.Parse(m.Groups[2].Value) - 1) : GameObject.Find(path);
 			if (go == null) throw new ArgumentException("no active object at " + path);
 			return go;
+		}
+
+		static IEnumerable<GameObject> Matches(string path)
+		{
+			Stack<Transform> open = new Stack<Transform>(UnityEngine.Engine.Roots.Reverse().Select(r => r.transform));
+			while (open.Count > 0)
+			{
+				Transform t = open.Pop();
+				if (!t.gameObject.activeInHierarchy) continue;
+				if (("/" + Dump.Path(t)).EndsWith("/" + path)) yield return t.gameObject;
+				foreach (Transform child in t.Cast<Transform>().Reverse()) open.Push(child);
+			}
 		}
 
 		/// <summary>A finger down on the object and up again: the UI events, and a press the gestures see too.</summary>
 		public void Click(string path)
 		{
-			GameObject go = Find(path);
+			GameObject go = EventSystem.PressTarget(Find(path));
 			EventSystem.PointerDown(go);
 			Input.SetMouse(Input.mousePosition, true);
 			Frames(1);
 			Input.SetMouse(Input.mousePosition, false);
 			EventSystem.Release(go);
-			Frames(1);
+			// The frame of the release, and the next one, where the one-frame tap and pan flags are read and cleared.
+			Frames(2);
 		}
 
 		public void Hold(float x, float y, float seconds)
@@ -134,7 +151,7 @@ namespace Host
 
 		public void Drag(string path, float x1, float y1, float x2, float y2)
 		{
-			GameObject go = path != null ? Find(path) : null;
+			GameObject go = path != null ? EventSystem.PressTarget(Find(path)) : null;
 			if (go != null) EventSystem.PointerDown(go);
 			else EventSystem.ClearSelection();
 			Input.SetMouse(new Vector2(x1, y1), true);
@@ -147,7 +164,8 @@ namespace Host
 			}
 			Input.SetMouse(new Vector2(x2, y2), false);
 			if (go != null) EventSystem.PointerUp(go);
-			Frames(1);
+			// Two frames, as after a click.
+			Frames(2);
 		}
 
 		public void Pinch(float factor)

@@ -149,7 +149,8 @@ public class BattleControlsTests
 		Assert.True(Garvevik.LobiManager.IsRecording());
 		Game.PlayerWin();
 		Assert.Contains("[Lobi] StopRecording", Do(host, "wait 5"));
-		Assert.Contains("== Party0", Show(host, "click Canvas/SubCanvas/StageClearMenu/Panel/PartyButton", "wait 1.5"));
+		// The level-up and unit popups' Next covers the party button until both are gone.
+		Assert.Contains("== Party0", Show(host, "click Canvas/SubCanvas/UnitUnlocker/NextButton", "click Canvas/SubCanvas/UnitUnlocker/NextButton", "click Canvas/SubCanvas/StageClearMenu/Panel/PartyButton", "wait 1.5"));
 		Assert.Empty(UnityEngine.Engine.errors);
 	}
 

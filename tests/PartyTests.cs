@@ -76,7 +76,7 @@ public class PartyTests
 	[Fact]
 	public void TappingAUnitOpensItsFilledStatusPanelOneAtATimeAndItCloses()
 	{
-		GameHost host = Party(true, new[] { 3, 4 }, "Ashigaru", "null", "null", "null", "null");
+		GameHost host = Party(true, new[] { 3, 4 }, "Take", "null", "null", "null", "null");
 		string shown = Tap(host, "Take") + Do(host, "show");
 		Assert.Contains("[Audio] play se02_popup", shown);
 		Assert.Contains("Canvas/StatusPanels/StatusPanelTake image=status_frame at (0, -90)", shown);
@@ -84,8 +84,10 @@ public class PartyTests
 		Assert.Contains("StatusPanelTake/AttackType sprite=Deffence", shown);
 		Assert.Contains("StatusPanelTake/NameText text=\"竹束兵\"", shown);
 		Assert.Contains("StatusPanelTake/HPText text=\"800\"", shown);
-		// Kunoichi comes before Take, so Take's panel closes and takes its model with it.
-		shown = Tap(host, "Kunoichi") + Do(host, "show");
+		// The open panel covers Kunoichi until it is closed.
+		Tap(host, "Kunoichi");
+		Assert.Contains("StatusPanelTake", Do(host, "show"));
+		shown = Do(host, "click Canvas/StatusPanels/StatusPanelTake/CloseButton") + Tap(host, "Kunoichi") + Do(host, "show");
 		Assert.DoesNotContain("StatusPanelTake", shown);
 		Assert.Contains("StatusPanelKunoichi/MainPanel/KunoichiModel(Clone) sprite=Kunoichi_model", shown);
 		Assert.Contains("StatusPanelKunoichi/AttackType sprite=Attack", shown);
@@ -93,9 +95,15 @@ public class PartyTests
 		Assert.Equal(Color.yellow, TextColor("StatusPanelKunoichi/MoveSpeedText"));
 		Assert.Equal(new Color(1f, 0f, 10f / 255f, 1f), TextColor("StatusPanelKunoichi/AttackSpeedText"));
 		Assert.Equal(new Color(0f, 202f / 255f, 1f, 1f), TextColor("StatusPanelKunoichi/AttackRangeText"));
-		shown = Do(host, "click Canvas/StatusPanels/StatusPanelKunoichi/CloseButton", "show");
+		// Ashigaru, left of the panel, comes before Kunoichi, so Kunoichi's panel closes and takes its model with it.
+		shown = Tap(host, "Ashigaru") + Do(host, "show");
+		Assert.DoesNotContain("StatusPanelKunoichi", shown);
+		Assert.Contains("StatusPanelAshigaru/NameText", shown);
+		shown = Do(host, "click Canvas/StatusPanels/StatusPanelAshigaru/CloseButton", "show");
 		Assert.Contains("[Audio] play se01_button_no", shown);
 		Assert.DoesNotContain("StatusPanel", shown);
+		// A tap right after a drag still counts.
+		Assert.Contains("StatusPanelYari", Do(host, "drag " + Units + "Yari 360 420 760 820", "click " + Units + "Yari", "wait 0.5", "show"));
 		Assert.Empty(UnityEngine.Engine.errors);
 	}
 
@@ -143,6 +151,8 @@ public class PartyTests
 		Assert.Contains("Canvas/ConfirmButton image=- [button disabled]", shown);
 		Assert.Contains("Canvas/BackButton image=- [button disabled]", shown);
 		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (560, 820)", shown);
+		// The black panel covers Yari until the tutorial asks for the drag.
+		Assert.Contains(Units + "Yari image=party_Yari [button] at (360, 420)", Drag(host, "Yari", "960 540", "760 820") + Do(host, "show"));
 		shown = Do(host, "click " + Tutorial + "NextButton", "show");
 		Assert.Contains("Text text=\"それでは\\n新たに仲間に加わった\\n<color=red>槍兵</color>を編成してみるでござる\"", shown);
 		Assert.Contains(Tutorial + "Hand0", shown);

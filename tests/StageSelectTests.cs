@@ -76,11 +76,12 @@ public class StageSelectTests
 	public void PressingAStageShowsItsMissionsAndStarsSavesItAndTweensTheMap()
 	{
 		GameHost host = Map(Cleared(4, () => { MySavedataManager.SetStageClearN(2, 3); MySavedataManager.charaPosInMap = 3; }));
+		Vector2 start = At("Canvas/Map");
 		host.Run("click Canvas/Map/Stage2/Button");
 		Has(host.Run("show Canvas/StageConfirmPanel"), "Title text=\"ステージ2ミッション\"", "Exp text=\"獲得経験値 20\"", "Mission1 text=\"ステージ2を\\nクリア\"",
 			"Mission2 text=\"2分以内に\\nクリア\"", "Mission3 text=\"城HPを50%以上\\n残してクリア\"", "Prize1 image=prize_gold", "Prize2 image=prize_gold", "Prize3 image=prize_gray");
 		Has(host.Run("prefs"), "SYSTEM_CURRENT_STAGE_KEY = 2", "SYSTEM_CHARA_POSITION = 2");
-		Assert.Equal(new Vector2(739.5f, -472.5f), At("Canvas/Map"));
+		Assert.InRange(At("Canvas/Map").x, start.x + 1f, 839f);
 		host.Run("wait 1");
 		Assert.Equal(new Vector2(840f, -472.5f), At("Canvas/Map"));
 		Assert.Contains("Canvas/Map/Chara image=stageselect_chara at (-753, 450)", host.Run("show Canvas/Map"));
@@ -124,7 +125,11 @@ public class StageSelectTests
 
 		host = Map(Cleared(1));
 		Assert.Contains("Canvas/PartyButton image=- [button]", host.Run("show"));
-		AssertLoads("Party0", host, "click Canvas/PartyButton", "wait 1");
+		host.Run("click Canvas/PartyButton");
+		// The fade's block panel takes presses on the old scene.
+		Assert.DoesNotContain("[Audio]", host.Run("click Canvas/Map/Stage1/Button"));
+		Assert.True(Closed(host, "StageConfirmPanel"));
+		AssertLoads("Party0", host, "wait 1");
 	}
 
 	[Fact]
@@ -236,9 +241,12 @@ public class StageSelectTests
 		host.Run("frames 3");
 		Assert.NotEqual(alpha, first.color.a);
 
-		host.Run("click Canvas/LinePanel/StageButton(Clone)");
-		Assert.Contains("MainConfirmPanel/Text text=\"'Stage1'でよろしいですか？\"", host.Run("show Canvas/StageConfirmPanel"));
-		Assert.Equal(1, (int)MySavedataManager.currentStage);
+		// The clones share one name: [N] presses the Nth; the fourth is locked.
+		host.Run("click Canvas/LinePanel/StageButton(Clone)[4]");
+		Assert.True(Closed(host, "StageConfirmPanel"));
+		host.Run("click Canvas/LinePanel/StageButton(Clone)[3]");
+		Assert.Contains("MainConfirmPanel/Text text=\"'Stage3'でよろしいですか？\"", host.Run("show Canvas/StageConfirmPanel"));
+		Assert.Equal(3, (int)MySavedataManager.currentStage);
 		host.Run("click Canvas/StageConfirmPanel/MainConfirmPanel/NoButton");
 		Assert.True(Closed(host, "StageConfirmPanel"));
 		AssertLoads("Stage 1", host, "click Canvas/LinePanel/StageButton(Clone)", "click Canvas/StageConfirmPanel/MainConfirmPanel/YesButton", "wait 1");

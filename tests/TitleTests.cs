@@ -90,11 +90,12 @@ public class TitleTests
 	public void BackKeyClosesTheFirstOpenPanelInOrderThenOpensExit()
 	{
 		GameHost host = new GameHost("Title");
-		Do(host, "click GoogleButton", "click OptionButton", "click InquiryButton");
-		Assert.DoesNotContain("InquiryPanel", Do(host, "key Escape", "show"));
+		Do(host, "click OptionButton", "click InquiryButton");
 		string shown = Do(host, "key Escape", "show");
-		Assert.DoesNotContain("OptionPanel", shown);
-		Assert.Contains("CompletePanel", shown);
+		Assert.DoesNotContain("InquiryPanel", shown);
+		Assert.Contains("OptionPanel", shown);
+		Assert.DoesNotContain("OptionPanel", Do(host, "key Escape", "show"));
+		Assert.Contains("CompletePanel", Do(host, "click GoogleButton", "show"));
 		Assert.DoesNotContain("CompletePanel", Do(host, "key Escape", "show"));
 		Assert.Contains("Canvas/ExitPanel image", Do(host, "key Escape", "show"));
 		Assert.DoesNotContain("ExitPanel", Do(host, "key Escape", "show"));
@@ -190,13 +191,13 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void TapToStartPlaysTheJingleSavesTheDoorFlagAndLoadsStageSelect()
+	public void TapToStartPlaysTheJingleAndLoadsStageSelectWithItsDoorsOpening()
 	{
 		GameHost host = new GameHost("Title");
-		string printed = Do(host, "click TapToStart", "prefs");
-		Assert.Contains("[Audio] play jingle03_gamestart", printed);
-		Assert.Contains("SYSTEM_TITLE_STAGESELECT_FLAG = 1", printed);
+		Assert.Contains("[Audio] play jingle03_gamestart", Do(host, "click TapToStart"));
 		Assert.Equal("StageSelect0", Application.loadedLevelName);
+		// StageSelect0 read the door flag (and reset it): the doors slide open.
+		Assert.Contains("Canvas/DoorLeft image=husuma_left at (-1440, 0)", Do(host, "wait 2", "show"));
 	}
 
 	[Fact]

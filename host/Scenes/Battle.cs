@@ -253,6 +253,8 @@ namespace Host.Scenes
 			Transform sub = s.subCanvas;
 
 			menu.pauseMenu = Panel("PauseMenu", sub, "ポーズ");
+			// No dimmer: the pause button beside the menu stays pressable, and resumes.
+			menu.pauseMenu.GetComponent<Image>().enabled = false;
 			menu.confirmMenu = Panel("ConfirmMenu", sub, null);
 			menu.confirmText = Build.Text("Text", menu.confirmMenu.transform, "");
 

@@ -21,6 +21,8 @@ namespace Host.Scenes
 		{
 			GameObject root = Build.Canvas("FadeCanvas");
 			FadeManager fade = root.AddComponent<FadeManager>();
+			// Drawn above every scene's canvas, so its block panel covers them.
+			root.GetComponent<Canvas>().sortingOrder = 100;
 			fade.blockPanel = Build.Inactive(Build.Cover("BlockPanel", root.transform, 0).gameObject);
 			fade.DebugMode = debugMode;
 			return fade;

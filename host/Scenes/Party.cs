@@ -124,7 +124,7 @@ namespace Host.Scenes
 			m.tutorialObj = Host.Build.Inactive(t.gameObject);
 			m.blackPanel = Host.Build.Cover("BlackPanel", t, 0.6f, 960, 540).gameObject;
 			m.navi = new iTweenMoveController[2];
-			m.navi[0] = Navigator(t, "Navigator1", -300, 250, 250);
+			m.navi[0] = Navigator(t, "Navigator1", -300, 250, 150);
 			m.navi[1] = Navigator(t, "Navigator2", 2220, 600, 1700);
 			Image window = Host.Build.Image("TextWindow", t, "text_window", 960, 150, 1400, 240);
 			Host.Build.Text("Text", window.transform, "ここでは合戦に連れて行く\n部隊を編成するでござる", 0, 0);
@@ -149,10 +149,13 @@ namespace Host.Scenes
 			return navi;
 		}
 
-		/// <summary>An inactive hand image with its mover T (HandController shakes it, HandMove slides it).</summary>
+		/// <summary>An inactive hand image with its mover T (HandController shakes it, HandMove slides it). It hangs below
+		/// its fingertip, so a press on what it points at still reaches that.</summary>
 		static T Hand<T>(string name, Transform parent, float x, float y) where T : Component
 		{
-			return Host.Build.Inactive(Host.Build.Image(name, parent, "tutorial_hand", x, y, 100, 100).gameObject).AddComponent<T>();
+			Image hand = Host.Build.Image(name, parent, "tutorial_hand", x, y, 100, 100);
+			hand.rectTransform.pivot = new Vector2(0.5f, 1.2f);
+			return Host.Build.Inactive(hand.gameObject).AddComponent<T>();
 		}
 
 		/// <summary>An inactive dimmed panel whose window slides in (POPUPController), with a Text; the window comes out.</summary>

@@ -51,7 +51,9 @@ namespace Host.Scenes
 			};
 			m.stage = new GameObject[StagePos.Length];
 			for (int i = 0; i < m.stage.Length; i++) m.stage[i] = Stage(map.transform, i + 1, StagePos[i]);
+			// The character stands on the icon's upper edge, so the stage's button stays pressable below it.
 			m.chara = Host.Build.Image("Chara", map.transform, "stageselect_chara", 0, 0, 80, 100).gameObject;
+			((RectTransform)m.chara.transform).pivot = new Vector2(0.5f, -0.6f);
 
 			// Player info: PlayerInfoManager finds Castle/Value, Exp/Value and HP/Value.
 			Image info = Host.Build.Image("PlayerInfo", c, "playerinfo_panel", -700, 440, 480, 180);

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.EventSystems: the EventSystem's selection, pointer events sent to the
-// handlers on an object, and EventTrigger. The host presses UI objects through EventSystem's statics.
+// handlers on an object, the raycast that finds what a press reaches, and EventTrigger. The host presses
+// UI objects through EventSystem's statics.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -105,6 +107,70 @@ namespace UnityEngine.EventSystems
 		{
 			if (go == null || !go.activeInHierarchy) return;
 			Send(go, EventTriggerType.PointerUp, new PointerEventData());
+		}
+
+		/// <summary>Host: the object a press on go reaches. It lands at the centre of go's rect; the topmost active graphic
+		/// drawn above go there (a canvas of a higher sortingOrder, or later in the same canvas's hierarchy) takes it, and it
+		/// goes up to that graphic's first ancestor that handles the event.</summary>
+		public static GameObject PressTarget(GameObject go)
+		{
+			RectTransform rt = go.transform as RectTransform;
+			List<Canvas> canvases = new List<Canvas>();
+			foreach (GameObject root in Engine.roots) Canvases(root.transform, canvases);
+			if (rt == null || canvases.Count == 0) return go;
+			Vector3 point = rt.TransformPoint(new Vector3(rt.rect.x + rt.rect.width / 2f, rt.rect.y + rt.rect.height / 2f, 0f));
+			point = go.transform.root.InverseTransformPoint(point);
+			// Drawn from the lowest sortingOrder up, in hierarchy order within one order.
+			canvases = canvases.Select((c, i) => new { c, i }).OrderBy(e => e.c.sortingOrder).ThenBy(e => e.i).Select(e => e.c).ToList();
+			bool above = false;
+			Graphic cover = null;
+			foreach (Canvas canvas in canvases)
+			{
+				Transform t = canvas.transform;
+				while (t != null && t != go.transform) t = t.parent;
+				// A canvas inside go is part of go.
+				if (t == null) Raycast(canvas.transform, go.transform, point, ref above, ref cover);
+			}
+			if (cover == null) return go;
+			for (Transform t = cover.transform; t != null; t = t.parent)
+			{
+				foreach (Component c in t.GetComponents<Component>())
+				{
+					if ((c is EventTrigger || c is IEventSystemHandler || c is Selectable) && ((Behaviour)c).isActiveAndEnabled) return t.gameObject;
+				}
+			}
+			return cover.gameObject;
+		}
+
+		static void Canvases(Transform t, List<Canvas> found)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			Canvas canvas = t.GetComponent<Canvas>();
+			if (canvas != null && canvas.enabled) found.Add(canvas);
+			foreach (Transform child in t) Canvases(child, found);
+		}
+
+		/// <summary>Walks one canvas's graphics in drawing order (nested canvases are their own groups); after target has
+		/// been passed, the last graphic that holds point (in target's root's space) is the cover.</summary>
+		static void Raycast(Transform t, Transform target, Vector3 point, ref bool above, ref Graphic cover)
+		{
+			if (!t.gameObject.activeInHierarchy) return;
+			if (t == target)
+			{
+				above = true;
+				return;
+			}
+			Graphic graphic = t.GetComponent<Graphic>();
+			if (above && graphic != null && graphic.enabled && graphic.rectTransform != null)
+			{
+				Rect r = graphic.rectTransform.rect;
+				Vector3 local = t.InverseTransformPoint(t.root.TransformPoint(point));
+				if (local.x >= r.x && local.x <= r.x + r.width && local.y >= r.y && local.y <= r.y + r.height) cover = graphic;
+			}
+			foreach (Transform child in t)
+			{
+				if (child.GetComponent<Canvas>() == null) Raycast(child, target, point, ref above, ref cover);
+			}
 		}
 
 		/// <summary>Host: a press on the field, outside the UI, clears the selection.</summary>
