@@ -12,6 +12,13 @@ namespace Host
 	{
 		static string N(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
 
+		/// <summary>" color=(r, g, b, a)", or nothing for opaque white.</summary>
+		static string Colour(Color c)
+		{
+			if (c.r == 1f && c.g == 1f && c.b == 1f && c.a == 1f) return "";
+			return " color=(" + N(c.r) + ", " + N(c.g) + ", " + N(c.b) + ", " + N(c.a) + ")";
+		}
+
 		public static string Path(Transform t)
 		{
 			return t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name;
@@ -36,6 +43,10 @@ namespace Host
 			if (path == null)
 			{
 				foreach (string entry in GUI.Shown) sb.Append(entry).Append('\n');
+				foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+				{
+					if (source.isPlaying) sb.Append("[Playing] ").Append(source.clip.name).Append(" volume=").Append(N(source.volume * AudioListener.volume)).Append('\n');
+				}
 				if (Native.PendingDialog != null) sb.Append("[Dialog] ").Append(Native.PendingDialog).Append('\n');
 			}
 			return sb.ToString();
@@ -53,18 +64,27 @@ namespace Host
 		{
 			StringBuilder sb = new StringBuilder();
 			Text text = go.GetComponent<Text>();
-			if (text != null && text.enabled) sb.Append(" text=\"").Append(text.text.Replace("\n", "\\n")).Append('"');
+			if (text != null && text.enabled) sb.Append(" text=\"").Append(text.text.Replace("\n", "\\n")).Append('"').Append(Colour(text.color));
 			GUIText guiText = go.GetComponent<GUIText>();
 			if (guiText != null && guiText.enabled) sb.Append(" guitext=\"").Append(guiText.text.Replace("\n", "\\n")).Append('"');
 			Image image = go.GetComponent<Image>();
+			Button button = go.GetComponent<Button>();
 			if (image != null && image.enabled)
 			{
 				sb.Append(" image=").Append(image.sprite != null ? image.sprite.name : "-");
-				if (image.color.a < 1f) sb.Append(" alpha=").Append(N(image.color.a));
+				// An interactable button tints its image with its normal colour, as its colour transition does.
+				Color tint = button != null && button.interactable ? button.colors.normalColor : new Color(1f, 1f, 1f, 1f);
+				sb.Append(Colour(new Color(image.color.r * tint.r, image.color.g * tint.g, image.color.b * tint.b, image.color.a * tint.a)));
 			}
 			SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-			if (sr != null) sb.Append(" sprite=").Append(sr.sprite != null ? sr.sprite.name : "-");
-			Button button = go.GetComponent<Button>();
+			if (sr != null) sb.Append(" sprite=").Append(sr.sprite != null ? sr.sprite.name : "-").Append(Colour(sr.color));
+			if (sb.Length > 0 && go.transform.localScale != Vector3.one)
+			{
+				Vector3 s = go.transform.localScale;
+				sb.Append(" scale=(").Append(N(s.x)).Append(", ").Append(N(s.y)).Append(", ").Append(N(s.z)).Append(')');
+			}
+			// A block stretched over its button from anchorMin.y up (the skill's cooldown): its fill is that edge.
+			if (image != null && image.enabled && image.rectTransform.anchorMin.y != 0.5f) sb.Append(" fill=").Append(N(image.rectTransform.anchorMin.y));
 			if (button != null) sb.Append(button.interactable ? " [button]" : " [button disabled]");
 			Slider slider = go.GetComponent<Slider>();
 			if (slider != null) sb.Append(" slider=").Append(N(slider.value));

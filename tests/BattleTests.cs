@@ -90,12 +90,10 @@ public class BattleTests
 		GameHost host = Start(party: "Ashigaru,,Yari");
 		Play(host);
 		string shown = Show(host);
-		Has(shown, "UnitButton1 image=Ashigaru_icon_0 [button] at (-400, -10)", "UnitButton1/Text text=\"10\"", "UnitButton2/Text text=\"20\"");
+		Has(shown, "UnitButton1 image=Ashigaru_icon_0", "UnitButton1/Text text=\"10\"", "UnitButton2/Text text=\"20\"");
 		Assert.DoesNotContain("UnitButton3", shown);
-		host.Run("wait 1");
-		GUIController gui = Helper.guiController;
-		Assert.Equal(gui.summonableColors.normalColor, gui.unitButtons[0].colors.normalColor);
-		Assert.Equal(gui.unsummonableColors.normalColor, gui.unitButtons[1].colors.normalColor);
+		// Money for Ashigaru but not yet for Yari: Yari's button is tinted grey.
+		Has(Show(host, "wait 1"), "UnitButton1 image=Ashigaru_icon_0 [button] at (-400, -10)", "UnitButton2 image=Yari_icon_0 color=(0.5, 0.5, 0.5, 1) [button]");
 		Assert.Contains("UnitButton1 image=Ashigaru_icon_0 [button] at (-400, 10)", Show(host, "tap 200 680", "click Canvas/UnitButtons/UnitButton1"));
 		Assert.Equal(0, Count(Show(host, "tap 1500 680"), "sprite=Ashigaru_blue"));
 		Assert.Equal(1, Count(Show(host, "tap 200 680", "tap 200 680"), "sprite=Ashigaru_blue at (-8."));
@@ -194,8 +192,7 @@ public class BattleTests
 	{
 		GameHost host = Start();
 		Play(host);
-		host.Run("wait 15");
-		Assert.InRange(Helper.guiController.skillButtonBlock.anchorMin.y, 0.49f, 0.51f);
+		Assert.Contains("SkillButton/Block image=- color=(0, 0, 0, 0.5) fill=0.5", Show(host, "wait 15"));
 		Assert.Contains("ShellHolder/Shell1 sprite=shell at (-99999", Show(host, "click Canvas/SkillButton", "wait 0.5"));
 		Assert.DoesNotContain("SkillButton/Block", Show(host, "wait 15"));
 		UnitController close = Put("Ashigaru_red", -15f, 0f), far = Put("Ashigaru_red", -5f, -1f);

@@ -11,7 +11,7 @@ public class OpeningTests
 	{
 		GameHost host = new GameHost("Opening");
 		host.Run("wait 4");
-		Assert.Contains("Canvas/BlackPanel image=- alpha=0.6", host.Run("show"));
+		Assert.Contains("Canvas/BlackPanel image=- color=(0, 0, 0, 0.6)", host.Run("show"));
 		float y = TextY();
 		Assert.InRange(y, -400f, -300f);
 		host.Run("wait 1");

@@ -37,8 +37,8 @@ public class PartyTests
 	{
 		GameHost host = Party("Yari", "null", "Ashigaru", "null", "null");
 		string shown = Do(host, "frames 1", "show");
-		Assert.Contains(Units + "Yari image=party_Yari [button] at (560, 820)", shown);
-		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (960, 820)", shown);
+		Assert.Contains(Units + "Yari image=party_Yari scale=(1.2, 1.2, 1) [button] at (560, 820)", shown);
+		Assert.Contains(Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (960, 820)", shown);
 		Assert.Contains(Units + "Kunoichi image=party_Kunoichi [button disabled] at (560, 420)", shown);
 		Assert.Equal(1.2f, GameObject.Find(Units + "Yari").transform.localScale.x);
 		Drag(host, "Kunoichi", "560 420", "1160 820");
@@ -56,11 +56,11 @@ public class PartyTests
 		Assert.InRange(GameObject.Find(Units + "Yari").transform.localScale.x, 1.001f, 1.5f);
 		Do(host, "wait 1");
 		Assert.Equal(1.2f, GameObject.Find(Units + "Yari").transform.localScale.x, 3);
-		Assert.Contains(Units + "Yari image=party_Yari [button] at (760, 820)", Do(host, "show"));
+		Assert.Contains(Units + "Yari image=party_Yari scale=(1.2, 1.2, 1) [button] at (760, 820)", Do(host, "show"));
 		// Ashigaru from the first slot onto Yari's: the two swap.
 		string shown = Drag(host, "Ashigaru", "560 820", "760 820") + Do(host, "show");
-		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (760, 820)", shown);
-		Assert.Contains(Units + "Yari image=party_Yari [button] at (560, 820)", shown);
+		Assert.Contains(Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (760, 820)", shown);
+		Assert.Contains(Units + "Yari image=party_Yari scale=(1.2, 1.2, 1) [button] at (560, 820)", shown);
 		// Yari dropped outside the slots leaves the party and goes home at its own size.
 		shown = Drag(host, "Yari", "560 820", "1000 300") + Do(host, "show");
 		Assert.Contains("[Audio] play se01_button_no", shown);
@@ -68,7 +68,7 @@ public class PartyTests
 		Assert.Equal(1f, GameObject.Find(Units + "Yari").transform.localScale.x);
 		// Yari onto Ashigaru's slot: Ashigaru is replaced and goes home.
 		shown = Drag(host, "Yari", "360 420", "770 800") + Do(host, "show");
-		Assert.Contains(Units + "Yari image=party_Yari [button] at (760, 820)", shown);
+		Assert.Contains(Units + "Yari image=party_Yari scale=(1.2, 1.2, 1) [button] at (760, 820)", shown);
 		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (160, 420)", shown);
 		Assert.Empty(UnityEngine.Engine.errors);
 	}
@@ -150,7 +150,7 @@ public class PartyTests
 		Assert.Contains(Tutorial + "TextWindow/Text text=\"ここでは合戦に連れて行く\\n部隊を編成するでござる\"", shown);
 		Assert.Contains("Canvas/ConfirmButton image=- [button disabled]", shown);
 		Assert.Contains("Canvas/BackButton image=- [button disabled]", shown);
-		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (560, 820)", shown);
+		Assert.Contains(Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (560, 820)", shown);
 		// The black panel covers Yari until the tutorial asks for the drag.
 		Assert.Contains(Units + "Yari image=party_Yari [button] at (360, 420)", Drag(host, "Yari", "960 540", "760 820") + Do(host, "show"));
 		shown = Do(host, "click " + Tutorial + "NextButton", "show");
@@ -188,7 +188,7 @@ public class PartyTests
 		Drag(host, "Yari", "360 420", "560 820");
 		string shown = Drag(host, "Yari", "360 420", "960 820") + Do(host, "show");
 		Assert.Contains(Units + "Kunoichi image=party_Kunoichi [button] at (560, 420)", shown);
-		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (560, 820)", shown);
+		Assert.Contains(Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (560, 820)", shown);
 		Assert.Contains(Units + "Yari image=party_Yari [button] at (360, 420)", shown);
 		Assert.Contains("Text text=\"槍兵のアイコンを", shown);
 		// Closing the confirm popup in the tutorial brings the hand on the confirm button back.
@@ -204,7 +204,7 @@ public class PartyTests
 	{
 		GameHost host = Party();
 		string shown = Do(host, "frames 10", "show", "prefs");
-		Assert.Contains(Units + "Ashigaru image=party_Ashigaru [button] at (560, 820)", shown);
+		Assert.Contains(Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (560, 820)", shown);
 		Assert.Contains("SYSTEM_PARTY_LIST0_KEY = Ashigaru\nSYSTEM_PARTY_LIST1_KEY = null", shown);
 		Assert.InRange(TextColor("Canvas/ConfirmButton/Text").a, 0.4f, 0.9f);
 		Drag(host, "Ashigaru", "560 820", "1000 300");

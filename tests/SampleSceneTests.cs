@@ -116,7 +116,7 @@ public class SampleSceneTests
 		string printed = Do(host, new[] { "gui 5 SNSShare" }.Concat(labels.Select(l => "gui " + l)).ToArray());
 		Assert.Equal(8, printed.Split("[SNSShare]").Length - 1);
 		Assert.Contains("[SNSShare] Twitter text=\"twitter\" url=http://twitter.com/ tags=\"dortedor,garvevik\" image=(screenshot)", printed);
-		Assert.Contains("[SNSShare] LINE image=TestShareResourcesImgToTwitter (not in Resources)", printed);
+		Assert.Contains("[SNSShare] LINE image=TestShareResourcesImgToTwitter\n", printed);
 		Assert.Contains("[SNSShare] GooglePlus text=\"google\" url=http://www.google.co.jp/ image=(screenshot)", printed);
 	}
 
@@ -190,13 +190,13 @@ public class SampleSceneTests
 		Do(host, "gui 9 Kamcord", "wait 1.1");
 		string shown = host.Run("show");
 		Assert.StartsWith("== KamcordTest", shown);
-		Assert.Contains("Canvas/PauseMenu/StopButton image=- alpha=0.5 [button]", shown);
+		Assert.Contains("Canvas/PauseMenu/StopButton image=- color=(0.78, 0.78, 0.78, 0.5) [button]", shown);
 		Assert.DoesNotContain("ShowView", Do(host, "click Canvas/PauseMenu/StopShareButton"));
 		Assert.Contains("[Lobi] StartRecording", Do(host, "click Canvas/PauseMenu/RecordButton"));
 		Assert.Equal(0f, AudioListener.volume);
 		shown = host.Run("show");
-		Assert.Contains("RecordButton image=- alpha=0.5", shown);
-		Assert.Contains("ShareButton image=- alpha=0.5", shown);
+		Assert.Contains("RecordButton image=- color=(0.78, 0.78, 0.78, 0.5)", shown);
+		Assert.Contains("ShareButton image=- color=(0.78, 0.78, 0.78, 0.5)", shown);
 		Assert.Contains("StopButton image=- [button]", shown);
 		Assert.Equal("", Do(host, "click Canvas/PauseMenu/RecordButton", "click Canvas/PauseMenu/ShareButton"));
 		Assert.Equal("[Lobi] StopRecording\n", Do(host, "click Canvas/PauseMenu/StopButton"));

@@ -37,12 +37,12 @@ public class StageSelectTests
 		GameHost host = Map(Cleared(3, () => MySavedataManager.charaPosInMap = 3));
 		string show = host.Run("show");
 		Has(show, "Stage1 image=stage_icon_clear", "Stage3 image=stage_icon_clear", "Stage4 image=stage_icon_next", "Stage4/NEW text=\"NEW\"",
-			"Stage5 image=stage_icon_boss_lock", "Stage6/Button image=- alpha=0 [button disabled]");
+			"Stage5 image=stage_icon_boss_lock", "Stage6/Button image=- color=(1, 1, 1, 0) [button disabled]");
 		Assert.DoesNotContain("Stage3/NEW", show);
 		Assert.Equal(0.5f, GameObject.Find("Canvas/Map/Stage6/StageText").GetComponent<Text>().color.a);
 		Assert.Equal(1f, GameObject.Find("Canvas/Map/Stage4/StageText").GetComponent<Text>().color.a);
 		// The character beside stage 3 (-500, 400); the map centred on it, clamped to y -472.5.
-		Has(show, "Canvas/Map/Chara image=stageselect_chara at (-493, 380)", "Canvas/Map image=stageselect_map at (739.5, -472.5)");
+		Has(show, "Canvas/Map/Chara image=stageselect_chara at (-493, 380)", "Canvas/Map image=stageselect_map scale=(1.5, 1.5, 1) at (739.5, -472.5)");
 		Assert.DoesNotContain("Door", show);
 		Assert.DoesNotContain("TutorialPanel", show);
 		Assert.Empty(UnityEngine.Engine.errors);
@@ -125,7 +125,7 @@ public class StageSelectTests
 
 		host = Map(Cleared(1));
 		Assert.Contains("Canvas/PartyButton image=- [button]", host.Run("show"));
-		host.Run("click Canvas/PartyButton");
+		Assert.Contains("[Texture] WhiteTexture alpha=0.07", Do(host, "click Canvas/PartyButton", "show"));
 		// The fade's block panel takes presses on the old scene.
 		Assert.DoesNotContain("[Audio]", host.Run("click Canvas/Map/Stage1/Button"));
 		Assert.True(Closed(host, "StageConfirmPanel"));

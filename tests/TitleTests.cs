@@ -118,14 +118,15 @@ public class TitleTests
 	public void SoundButtonTogglesTextSavesMuteAndMutesTheGame()
 	{
 		GameHost host = new GameHost("Title");
-		string shown = Do(host, "click SoundButton", "show");
+		string shown = Do(host, "wait 1", "click SoundButton", "show");
 		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:OFF\"", shown);
+		Assert.Contains("[Playing] bgm00_title volume=0\n", shown);
 		Assert.Contains("IS_MUTE = 1", Do(host, "prefs"));
-		Assert.Equal(0f, AudioListener.volume);
 		Assert.True(Garvevik.MySoundManager.doesPlayerSetMute);
-		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:ON\"", Do(host, "wait 0.2", "click SoundButton", "show"));
+		shown = Do(host, "wait 0.2", "click SoundButton", "show");
+		Assert.Contains("Canvas/SoundButton/Text text=\"サウンド:ON\"", shown);
+		Assert.Contains("[Playing] bgm00_title volume=1\n", shown);
 		Assert.Contains("IS_MUTE = 0", Do(host, "prefs"));
-		Assert.Equal(1f, AudioListener.volume);
 	}
 
 	[Fact]

@@ -17,6 +17,8 @@ namespace Host.Scenes
 		{
 			foreach (string name in bgm) Resources.Register("Sound/BGM/" + name, Assets.Clip(name));
 			foreach (string name in se) Resources.Register("Sound/SE/" + name, Assets.Clip(name));
+			// The image the sample's Twitter and LINE shares name.
+			Resources.Register("TestShareResourcesImgToTwitter", Assets.Sprite("TestShareResourcesImgToTwitter"));
 			UnityEngine.Engine.RegisterScene("SampleScene", BuildSample);
 			UnityEngine.Engine.RegisterScene("KamcordTest", BuildKamcord);
 		}

@@ -1,5 +1,5 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUISkin), GUIText and TextAsset. The host clicks an
-// IMGUI button by its label and reads what the last OnGUI pass drew.
+// IMGUI button by its label and reads what the last OnGUI pass drew (labels, buttons, textures with GUI.color's alpha).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,7 +31,10 @@ namespace UnityEngine
 
 		public static void Box(Rect position, string text) { drawn.Add("[Box] " + text); }
 
-		public static void DrawTexture(Rect position, Texture image) { }
+		public static void DrawTexture(Rect position, Texture image)
+		{
+			drawn.Add("[Texture] " + image.name + " alpha=" + color.a.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+		}
 
 		/// <summary>Engine: a click waits for the next OnGUI pass.</summary>
 		internal static bool ClickPending { get { return pendingClick != null; } }
