@@ -339,8 +339,8 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
             }
         }
 
-        // Once 5 copies of this clip are already playing, further copies are skipped.
-        if(clickCount >= 5){
+        // Once more than 5 copies of this clip are already playing, further copies are skipped.
+        if(clickCount > 5){
             return;
         }
             //その瞬間に同じ音が再生しているかどうかリストで調べる

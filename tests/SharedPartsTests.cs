@@ -37,7 +37,7 @@ public class SharedPartsTests
 	}
 
 	[Fact]
-	public void SePoolCapsSourcesAtFiftyReusesFinishedOnesAndPlaysAtMostFiveCopiesOfAClip()
+	public void SePoolCapsSourcesAtFiftyReusesFinishedOnesAndSkipsACopyOnceMoreThanFivePlay()
 	{
 		GameHost host = new GameHost("Title");
 		string printed = Out(() =>
@@ -58,7 +58,8 @@ public class SharedPartsTests
 				host.Frames(7);
 			}
 		});
-		Assert.Equal(5, Count(printed, "[Audio] play se02_popup"));
+		// The sixth copy plays, the seventh does not.
+		Assert.Equal(6, Count(printed, "[Audio] play se02_popup"));
 		Assert.Equal(50, Sound.seSources.Count);
 	}
 

@@ -217,7 +217,7 @@ public class StageSelectTests
 	[Fact]
 	public void UnitReleaseAnnouncesTheFirstUnreleasedUnitOnceAndOkClosesIt()
 	{
-		GameHost host = Map(() => { for (int i = 2; i <= 4; i++) MySavedataManager.SetUnitReleaseFlagN(i, 1); });
+		GameHost host = Grid(() => { for (int i = 2; i <= 4; i++) MySavedataManager.SetUnitReleaseFlagN(i, 1); });
 		Assert.Contains("UnitReleasePanel/Text text=\"<color=red>くノ一</color>\\nが使えるようになりました！\"", host.Run("show"));
 		string prefs = host.Run("prefs");
 		Assert.Contains("SYSTEM_UNIT_RELEASE5 = 1", prefs);

@@ -67,11 +67,6 @@ namespace Host.Scenes
 
 			m.partyButton = Host.Build.Button("PartyButton", c, m.PartyButtonManager, "編成", 800, -430);
 
-			// The unit release notice: UnitReleaseController announces the next unit as it wakes.
-			GameObject release = Host.Build.Image("UnitReleasePanel", c, "popup_window", 560, 330, 600, 200).gameObject;
-			Host.Build.Text("Text", release.transform, "", 0, 30).gameObject.AddComponent<UnitReleaseController>().obj = release;
-			Host.Build.Button("OKButton", release.transform, release.transform.Find("Text").GetComponent<UnitReleaseController>().DestroyMe, "OK", 0, -60);
-
 			// The first-visit tutorial: navigator, text window with its next button, and the hand over stage 1.
 			GameObject tutorial = Host.Build.Inactive(Host.Build.Ui("TutorialPanel", c, 0, 0, 1920, 1080));
 			m.tutorialPanel = tutorial;

@@ -50,6 +50,13 @@ namespace Host.Scenes
 			Host.Build.Text("Text", m.tutorialPanel2.transform, "クリアすると次のステージに進めます", 0, 250);
 			Host.Build.Button("CloseButton", m.tutorialPanel2.transform, () => m.tutorialPanel2.SetActive(false), "閉じる", 450, -280);
 
+			// The unit release notice: UnitReleaseController announces the next unit as it wakes.
+			GameObject release = Host.Build.Image("UnitReleasePanel", c, "popup_window", 0, -330, 600, 200).gameObject;
+			UnitReleaseController notice = Host.Build.Text("Text", release.transform, "", 0, 30).gameObject.AddComponent<UnitReleaseController>();
+			notice.obj = release;
+			notice.ss = m;
+			Host.Build.Button("OKButton", release.transform, notice.DestroyMe, "OK", 0, -60);
+
 			m.notReleasePanel = StageSelect0.NotReleasePanel(c, m.DestroyNotReleasePanel, out m.notReleasePanelPop);
 			m.doors = StageSelect0.Doors(c);
 			m.doorsMoveTime = 1f;
