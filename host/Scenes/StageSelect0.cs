@@ -1,6 +1,6 @@
 // The StageSelect0 scene: the stage-select map (StageSelectMapManager) with its 15 stages, the
 // character, the doors, the confirm and not-release popups, the first-visit tutorial, the player
-// info, the unit release notice and the party button.
+// info and the party button.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

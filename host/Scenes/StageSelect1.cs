@@ -1,6 +1,7 @@
 // The StageSelect1 scene: StageSelectManager's grid of stage buttons (made from a prefab under
 // LinePanel), the doors, the confirm panels (a stage, and the tutorial stage with
-// StageSelect1ConfirmManager), the tutorial panels, the not-release panel and the party button.
+// StageSelect1ConfirmManager), the tutorial panels, the unit release notice, the not-release panel
+// and the party button.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
