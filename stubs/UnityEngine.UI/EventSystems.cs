@@ -120,11 +120,10 @@ namespace UnityEngine.EventSystems
 			if (rt == null || canvases.Count == 0) return go;
 			Vector3 point = rt.TransformPoint(new Vector3(rt.rect.x + rt.rect.width / 2f, rt.rect.y + rt.rect.height / 2f, 0f));
 			point = go.transform.root.InverseTransformPoint(point);
-			// Drawn from the lowest sortingOrder up, in hierarchy order within one order.
-			canvases = canvases.Select((c, i) => new { c, i }).OrderBy(e => e.c.sortingOrder).ThenBy(e => e.i).Select(e => e.c).ToList();
 			bool above = false;
 			Graphic cover = null;
-			foreach (Canvas canvas in canvases)
+			// Drawn from the lowest sortingOrder up, in hierarchy order within one order (OrderBy keeps that order).
+			foreach (Canvas canvas in canvases.OrderBy(c => c.sortingOrder))
 			{
 				Transform t = canvas.transform;
 				while (t != null && t != go.transform) t = t.parent;
