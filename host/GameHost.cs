@@ -129,14 +129,28 @@ namespace Host
 		/// <summary>A finger down on the object and up again: the UI events, and a press the gestures see too.</summary>
 		public void Click(string path)
 		{
-			GameObject go = EventSystem.PressTarget(Find(path));
+			GameObject pressed = Find(path);
+			GameObject go = EventSystem.PressTarget(pressed);
+			// The finger lands at the centre of PATH and the pointer stays there after it lifts.
+			Vector2 point = ScreenPoint(pressed, Input.mousePosition);
 			EventSystem.PointerDown(go);
-			Input.SetMouse(Input.mousePosition, true);
+			Input.SetMouse(point, true);
 			Frames(1);
-			Input.SetMouse(Input.mousePosition, false);
+			Input.SetMouse(point, false);
 			EventSystem.Release(go);
 			// The frame of the release, and the next one, where the one-frame tap and pan flags are read and cleared.
 			Frames(2);
+		}
+
+		/// <summary>The screen pixel (origin bottom left) at the centre of a UI object, through its root canvas's rect;
+		/// otherwise for an object outside a canvas.</summary>
+		static Vector2 ScreenPoint(GameObject go, Vector2 otherwise)
+		{
+			RectTransform rt = go.transform as RectTransform;
+			RectTransform root = go.transform.root as RectTransform;
+			if (rt == null || root == null) return otherwise;
+			Vector3 p = root.InverseTransformPoint(rt.TransformPoint(new Vector3(rt.rect.x + rt.rect.width / 2f, rt.rect.y + rt.rect.height / 2f, 0f)));
+			return new Vector2((p.x - root.rect.x) / root.rect.width * Screen.width, (p.y - root.rect.y) / root.rect.height * Screen.height);
 		}
 
 		public void Hold(float x, float y, float seconds)

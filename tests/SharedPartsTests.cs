@@ -126,7 +126,7 @@ public class SharedPartsTests
 		Assert.Contains("TapEffect(Clone)", Do(host, "wait 0.4", "show"));
 		Assert.DoesNotContain("TapEffect(Clone)", Do(host, "wait 0.1", "show"));
 		shown = Do(host, "click OptionButton", "show");
-		Assert.Contains("\nButtonTapEffect(Clone) sprite=button_tap_effect", shown);
+		Assert.Contains("\nButtonTapEffect(Clone) sprite=button_tap_effect at (4.28, -2.46, -5)\n", shown);
 		Assert.DoesNotContain("\nTapEffect(Clone)", shown);
 		Assert.DoesNotContain("TapEffect(Clone)", Do(host, "wait 0.5", "show"));
 	}
