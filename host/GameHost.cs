@@ -149,7 +149,7 @@ namespace Host
 			RectTransform rt = go.transform as RectTransform;
 			RectTransform root = go.transform.root as RectTransform;
 			if (rt == null || root == null) return otherwise;
-			Vector3 p = root.InverseTransformPoint(rt.TransformPoint(new Vector3(rt.rect.x + rt.rect.width / 2f, rt.rect.y + rt.rect.height / 2f, 0f)));
+			Vector3 p = EventSystem.PressPoint(rt);
 			return new Vector2((p.x - root.rect.x) / root.rect.width * Screen.width, (p.y - root.rect.y) / root.rect.height * Screen.height);
 		}
 

@@ -118,8 +118,7 @@ namespace UnityEngine.EventSystems
 			List<Canvas> canvases = new List<Canvas>();
 			foreach (GameObject root in Engine.roots) Canvases(root.transform, canvases);
 			if (rt == null || canvases.Count == 0) return go;
-			Vector3 point = rt.TransformPoint(new Vector3(rt.rect.x + rt.rect.width / 2f, rt.rect.y + rt.rect.height / 2f, 0f));
-			point = go.transform.root.InverseTransformPoint(point);
+			Vector3 point = PressPoint(rt);
 			bool above = false;
 			Graphic cover = null;
 			// Drawn from the lowest sortingOrder up, in hierarchy order within one order (OrderBy keeps that order).
@@ -139,6 +138,12 @@ namespace UnityEngine.EventSystems
 				}
 			}
 			return cover.gameObject;
+		}
+
+		/// <summary>Host: where a press on rt lands, the centre of its rect, in its root's space.</summary>
+		public static Vector3 PressPoint(RectTransform rt)
+		{
+			return rt.root.InverseTransformPoint(rt.TransformPoint(new Vector3(rt.rect.x + rt.rect.width / 2f, rt.rect.y + rt.rect.height / 2f, 0f)));
 		}
 
 		static void Canvases(Transform t, List<Canvas> found)
