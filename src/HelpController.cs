@@ -80,7 +80,9 @@ public class HelpController : MonoBehaviour
 	}
 	
 	public void PushRightArrrow(){
-		if(isCompleteTweenRight){
+		// Either slide still running blocks both arrows, since the completion handlers find
+		// the old page from the shared index.
+		if(isCompleteTweenRight && isCompleteTweenLeft){
 			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2); // サウンドを鳴らす
 			//現在ページを左にスライド
 			Hashtable ht = new Hashtable();
@@ -106,7 +108,7 @@ public class HelpController : MonoBehaviour
 	}
 	
 	public void PushLeftArrrow(){
-		if(isCompleteTweenLeft){
+		if(isCompleteTweenRight && isCompleteTweenLeft){
 			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2); // サウンドを鳴らす
 			//現在ページを右にスライド
 			Hashtable ht = new Hashtable();

@@ -66,6 +66,7 @@ public class StageSelectMapManager : MonoBehaviour
     Vector3 charaAjust = new Vector3(7f, -20f, 0f);
     Vector3 prePos;
     bool isFlickMove;
+    IEnumerator flickMove;
     /// <summary>
     /// A flick glides over 30 frames, and each step is scaled by slideCoef.
     /// </summary>
@@ -115,9 +116,12 @@ public class StageSelectMapManager : MonoBehaviour
         {
             MoveByPan();
         }
-        else if (myTouch.isPanCompleted)
+        else if (myTouch.isPanCompleted && !isFlickMove)
         {
-            StartCoroutine(FlickMove(myTouch.panCompletedPos));
+            // The completed flag can last two frames; the glide started on the first is kept, so
+            // that the next pan can stop it.
+            flickMove = FlickMove(myTouch.panCompletedPos);
+            StartCoroutine(flickMove);
         }
     }
 
@@ -306,9 +310,8 @@ public class StageSelectMapManager : MonoBehaviour
     {
         if (isFlickMove)
         {
-            // This StopCoroutine call is given a new enumerator, and the clearing of isFlickMove
-            // is what the rest of the code relies on.
-            StopCoroutine(FlickMove(myTouch.panCompletedPos));
+            // Stops the running glide, so only the pan moves the map.
+            StopCoroutine(flickMove);
             isFlickMove = false;
         }
 

@@ -84,7 +84,8 @@ public class BattleControlsTests
 		Assert.Contains("HelpPanel/Content2/Page1 image=help2_1", Show(host, "wait 0.5", "click " + Help + "Topic2"));
 		shown = Show(host, "click " + Help + "Content2/Page1/RightArrow", "frames 10");
 		Has(shown, "Content2/Page1 image=help2_1 at (-", "Content2/Page2 image=help2_2 at (");
-		shown = Show(host, "wait 1");
+		// The left arrow is not taken while the right slide runs.
+		shown = Show(host, "click " + Help + "Content2/Page2/LeftArrow", "wait 1");
 		Assert.Contains("Content2/Page2 image=help2_2\n", shown);
 		Assert.DoesNotContain("Page1", shown);
 		Assert.DoesNotContain("Page2/RightArrow", shown);

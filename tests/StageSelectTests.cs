@@ -155,6 +155,13 @@ public class StageSelectTests
 		host.Run("drag 1500 300 700 700");
 		host.Run("wait 1");
 		Assert.Equal(centred, At("Canvas/Map"));
+		// A pan right after a flick stops its glide, so a flick back lands past the start.
+		host = Map(Cleared(1, () => MySavedataManager.charaPosInMap = 12));
+		start = At("Canvas/Map");
+		host.Run("drag 1000 500 1400 500");
+		host.Run("drag 1400 500 1000 500");
+		host.Run("wait 1");
+		Assert.True(At("Canvas/Map").x < start.x - 5f);
 	}
 
 	[Fact]
