@@ -23,8 +23,10 @@ public class ButtonScaler : MonoBehaviour
 
 	public void PointerUp(Transform sender)
 	{
-		// Throws if PointerDown never stored this button, for example when it returned early
-		// during a multi-touch.
-		sender.localScale = defaultButtonScales[sender.GetInstanceID()];
+		// A press that PointerDown skipped during a multi-touch stored no scale, so there is
+		// nothing to restore.
+		Vector3 defaultScale;
+		if (defaultButtonScales.TryGetValue (sender.GetInstanceID (), out defaultScale))
+			sender.localScale = defaultScale;
 	}
 }

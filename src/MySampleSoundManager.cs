@@ -119,9 +119,9 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
     // SEとBGMのハンドルを確保する
     public void Init( int SEMax, int BGMMax)
     {
-        // A zero or negative count keeps the previous table; otherwise SE is reallocated and every
-        // loaded clip is dropped.
-        if (SEMax <= 0 || BGMMax <= 0)
+        // A negative count keeps the previous table; otherwise SE is reallocated, even with no BGM,
+        // and every loaded clip is dropped.
+        if (SEMax < 0 || BGMMax < 0)
         {
             return;
         }
@@ -195,8 +195,9 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
     // BGM再生：loopをオフにすると一度だけ再生
     public void PlayBGM(int index, bool loop = true)
     {
-        // Asking for the BGM that is already playing does nothing, so it does not restart.
-        if(BGMIndexInPlaying == index){
+        // Asking for the BGM that is already playing does nothing, so it does not restart; one
+        // that ended or was paused plays again.
+        if(BGMIndexInPlaying == index && BGMInfoDict[index].BGMsource.isPlaying){
             return;
         }
 

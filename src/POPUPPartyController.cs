@@ -33,7 +33,7 @@ public class POPUPPartyController : MonoBehaviour {
 
     IEnumerator EaseIn() {
         startTime = Time.time;
-        while ((Time.time - startTime) < moveTime || stopFlag) {
+        while ((Time.time - startTime) < moveTime && !stopFlag) {
             float time = (Time.time - startTime) / moveTime;
             // This is an ease-out curve t(2-t) over the 1410-unit span from -1500 to -90. For
             // example, at t = 0.5 the panel is at -1500 + 0.75*1410 = -442.5.

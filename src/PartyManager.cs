@@ -283,7 +283,7 @@ public class PartyManager : MonoBehaviour {
 			//足軽が入ってる最初の枠に槍を入れてあげたときに、足軽と槍兵を入れ替える
 			if (partyList[0] == "Yari" && partyList[1] == "null") {
 				partyList[0] = "Ashigaru";
-				partyList[1] = "null";
+				partyList[1] = "Yari";
 			}
 		}
 

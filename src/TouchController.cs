@@ -193,8 +193,8 @@ public class TouchController : MonoBehaviour
     }
 
     /// <summary>
-    /// Matches by exact screen position, so returns -1 if the finger has moved since the gesture
-    /// recorded it.
+    /// The touch's index for Input.GetTouch, not its fingerId. Matches by exact screen position, so
+    /// returns -1 if the finger has moved since the gesture recorded it.
     /// </summary>
     private int GetFingerID(Gesture press)
     {
@@ -205,7 +205,7 @@ public class TouchController : MonoBehaviour
             Vector2 displacement = touch.position - press.ScreenPosition;
             if (Mathf.Abs(displacement.x) < Mathf.Epsilon && Mathf.Abs(displacement.y) < Mathf.Epsilon)
             {
-                fingerID = touch.fingerId;
+                fingerID = i;
             }
         }
         return fingerID;

@@ -26,11 +26,12 @@ public class TouchEffectSpawner : MonoBehaviour
                 NewTouchEffect();    
             }
 
-            foreach (Touch touch in Input.touches)
+            // The effect follows the touch by its index, which GetTouch takes, not by its fingerId.
+            for (int i = 0; i < Input.touchCount; i++)
             {
-                if(touch.phase == TouchPhase.Began)
+                if(Input.GetTouch(i).phase == TouchPhase.Began)
                 {
-                    NewTouchEffect(touch.fingerId);
+                    NewTouchEffect(i);
                 }    
             }
         }

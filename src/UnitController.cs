@@ -77,7 +77,7 @@ public class UnitController : MonoBehaviour {
         axis = Vector3.up;
         // Tilts the spin axis to match the camera pitch, so the death spin reads as flat on
         // screen.
-        axis.z = -Mathf.Tan(Mathf.Deg2Rad * Camera.main.transform.eulerAngles.x + 90f);
+        axis.z = -Mathf.Tan(Mathf.Deg2Rad * (Camera.main.transform.eulerAngles.x + 90f));
         
         miniUnit = Helper.miniMapController.NewMiniUnit(cachedTransform);
 

@@ -99,6 +99,14 @@ public class BattleTests
 		Assert.Equal(1, Count(Show(host, "tap 200 680", "tap 200 680"), "sprite=Ashigaru_blue at (-8."));
 		Assert.InRange(Count(Show(host, "hold 200 680 3"), "sprite=Ashigaru_blue"), 4, 7);
 		Assert.Equal(new[] { 2 }, Lanes("Ashigaru_blue"));
+		// A finger whose id is not its place among the touches summons where it is held.
+		int summoned = Count(Show(host), "sprite=Ashigaru_blue");
+		Input.SetTouches(new Touch { fingerId = 1, position = new Vector2(200, 680) });
+		host.Run("wait 1");
+		Input.SetTouches();
+		Assert.True(Count(Show(host, "frames 1"), "sprite=Ashigaru_blue") > summoned);
+		Assert.Equal(new[] { 2 }, Lanes("Ashigaru_blue"));
+		Assert.Empty(UnityEngine.Engine.errors);
 	}
 
 	[Fact]

@@ -33,6 +33,9 @@ public class SharedPartsTests
 		printed += Out(() => Sound.PlayBGM(0));
 		Assert.DoesNotContain("bgm00_title", printed);
 		Assert.True(bgm.isPlaying && bgm.volume == 1f && bgm.time > time + 0.5f);
+		// Paused, the same BGM asked again plays.
+		Sound.PauseBGM(0);
+		Assert.Contains("bgm00_title", Out(() => Sound.PlayBGM(0)));
 		Assert.Empty(UnityEngine.Engine.errors);
 	}
 
@@ -61,6 +64,13 @@ public class SharedPartsTests
 		// The sixth copy plays, the seventh does not.
 		Assert.Equal(6, Count(printed, "[Audio] play se02_popup"));
 		Assert.Equal(50, Sound.seSources.Count);
+		// A manager with SE clips and no BGM plays its SE.
+		new GameHost("Otameshi");
+		GameObject go = Build.Inactive(Build.Go("MySampleSoundManager"));
+		MySampleSoundManager sound = go.AddComponent<MySampleSoundManager>();
+		sound.seClip.Add(Host.Scenes.Common.ClipHolder(go.transform, "se00_button_yes", "se00_button_yes"));
+		go.SetActive(true);
+		Assert.Contains("[Audio] play se00_button_yes", Out(() => sound.PlaySE(0)));
 	}
 
 	[Fact]
