@@ -180,19 +180,20 @@ public class PartyTests
 	}
 
 	[Fact]
-	public void TutorialTakesOnlyYariAndOnlyIntoTheSecondOfTwoSlots()
+	public void TutorialTakesOnlyYariAndPutsItInTheSecondOfTwoSlots()
 	{
 		GameHost host = Party(false, new[] { 3 });
 		Do(host, "frames 1", "click " + Tutorial + "NextButton", "click " + Tutorial + "NextButton");
 		Drag(host, "Kunoichi", "560 420", "760 820");
-		Drag(host, "Yari", "360 420", "560 820");
 		string shown = Drag(host, "Yari", "360 420", "960 820") + Do(host, "show");
 		Assert.Contains(Units + "Kunoichi image=party_Kunoichi [button] at (560, 420)", shown);
 		Assert.Contains(Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (560, 820)", shown);
 		Assert.Contains(Units + "Yari image=party_Yari [button] at (360, 420)", shown);
 		Assert.Contains("Text text=\"槍兵のアイコンを", shown);
+		// Dropped on Ashigaru's slot, Yari goes into the second.
+		shown = Drag(host, "Yari", "360 420", "560 820") + Do(host, "show");
+		Has(shown, Units + "Ashigaru image=party_Ashigaru scale=(1.2, 1.2, 1) [button] at (560, 820)", Units + "Yari image=party_Yari scale=(1.2, 1.2, 1) [button] at (760, 820)");
 		// Closing the confirm popup in the tutorial brings the hand on the confirm button back.
-		Drag(host, "Yari", "360 420", "760 820");
 		shown = Do(host, "click " + Tutorial + "ConfirmButtonTuto", "wait 1", "click Canvas/PartyConfirmPanel/Window/NoButton", "show");
 		Assert.DoesNotContain("PartyConfirmPanel", shown);
 		Assert.Contains(Tutorial + "Hand2", shown);
