@@ -285,7 +285,7 @@ public class GUIController : MonoBehaviour
 	{
 		if(sender != null)
 		{
-			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(14);
+			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se07_battle_button);
 			sender.transform.localScale = pressedScale;
 		}
 	}

@@ -29,11 +29,11 @@ public class HelpController : MonoBehaviour
 	}
 
 	public void ShowHelpMenu(){
-		SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(34); // サウンドを鳴らす
+		SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se10_button_show_popup); // サウンドを鳴らす
 		helpPanel.SetActive(true);
 	}
 	public void DestroyHelpMenu(){
-		SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(1); // サウンドを鳴らす
+		SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se01_button_no); // サウンドを鳴らす
 		if(CheckActiveHelpPanel() != null){
 			// The content panel is hidden, but the topic index is not reset to 0.
 			contentPanel[activePanelIndex[0] - 1].SetActive(false);
@@ -43,7 +43,7 @@ public class HelpController : MonoBehaviour
 
 	public void ShowHelpContent(int index){
 		if(menuPanelPop.isCompleteTween && isCompleteTweenRight && isCompleteTweenLeft && !contentPanel[index - 1].activeInHierarchy){
-			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(34); // サウンドを鳴らす
+			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se10_button_show_popup); // サウンドを鳴らす
 			if(CheckActiveHelpPanel() != null){
 				// Hides the current page before the indexes are switched, since
 				// CheckActiveHelpPanel reads them.
@@ -83,7 +83,7 @@ public class HelpController : MonoBehaviour
 		// Either slide still running blocks both arrows, since the completion handlers find
 		// the old page from the shared index.
 		if(isCompleteTweenRight && isCompleteTweenLeft){
-			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2); // サウンドを鳴らす
+			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup); // サウンドを鳴らす
 			//現在ページを左にスライド
 			Hashtable ht = new Hashtable();
 			ht.Add ("x", -slidePos);
@@ -109,7 +109,7 @@ public class HelpController : MonoBehaviour
 	
 	public void PushLeftArrrow(){
 		if(isCompleteTweenRight && isCompleteTweenLeft){
-			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2); // サウンドを鳴らす
+			SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup); // サウンドを鳴らす
 			//現在ページを右にスライド
 			Hashtable ht = new Hashtable();
 			ht.Add ("x", slidePos);

@@ -146,9 +146,9 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
                     if (kvp.Value.BGMsource.volume <= kvp.Value.BGMFadeVol)
                     {
                         kvp.Value.BGMsource.volume = kvp.Value.BGMFadeVol;
-                        // Resets the flag to 0 (Idol) so the fade ends once it reaches the target
+                        // Resets the flag to Idol so the fade ends once it reaches the target
                         // volume.
-                        kvp.Value.BGMFadeFlag = 0; //ここで設定遷移
+                        kvp.Value.BGMFadeFlag = (int)BgmFade.Idol; //ここで設定遷移
                     }
                 }
                 else if (kvp.Value.BGMFadeFlag == (int)BgmFade.In){
@@ -157,7 +157,7 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
                     if (kvp.Value.BGMsource.volume >= kvp.Value.BGMFadeVol)
                     {
                         kvp.Value.BGMsource.volume = kvp.Value.BGMFadeVol;
-                        kvp.Value.BGMFadeFlag = 0; //ここで設定遷移
+                        kvp.Value.BGMFadeFlag = (int)BgmFade.Idol; //ここで設定遷移
                     }
             }
             }
@@ -187,7 +187,7 @@ public class MySampleSoundManager : SingletonMonoBehaviour<MySampleSoundManager>
             MySampleSoundManager.instance.gameObject.AddComponent<AudioSource>();
         AS.loop = true;
         AS.clip = bgm;
-        int fadeFlag = 0;
+        int fadeFlag = (int)BgmFade.Idol;
         float fadeVol = 1.0f;
         BGMInfoDict.Add(index, new BGMInfo(AS, fadeFlag, fadeVol, bgm));    // BGMInfoDictに読み込んだBGMを登録
     }

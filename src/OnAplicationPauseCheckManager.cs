@@ -11,12 +11,12 @@ public class OnAplicationPauseCheckManager : MonoBehaviour {
         // Signs out of the leaderboard before quitting so the session is closed while the app is
         // still running.
         LeaderBoardRankingManager.SignOut();
-        MySampleSoundManager.Instance.PlaySE(1);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
         Application.Quit();
 	}
 
 	public void DestroyNoConncetPanel() {
-		MySampleSoundManager.Instance.PlaySE(1);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
 		noConnectPanel.SetActive(false);
 	}
 }

@@ -87,8 +87,8 @@ public class PartyManager : MonoBehaviour {
 		初期設定
 	*/
 	void Start () {
-        if (MySampleSoundManager.Instance.BGMIndexInPlaying != 0) {
-            MySampleSoundManager.Instance.PlayBGM(0, true);
+        if (MySampleSoundManager.Instance.BGMIndexInPlaying != SoundIndex.bgm00_title) {
+            MySampleSoundManager.Instance.PlayBGM(SoundIndex.bgm00_title, true);
         }
         //編成可能なunitPanelのRectTransformを取得
         rectTranStartingPanel = new RectTransform[startingMemPanel.Length];
@@ -163,7 +163,7 @@ public class PartyManager : MonoBehaviour {
 		if (myTouch.isTapped) {
 			if (myTouch.pickObj != null) {
 				if (myTouch.pickObj.tag == "Unit") {
-					MySampleSoundManager.Instance.PlaySE(2);
+					MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
 					ShowStatusPanel(myTouch.pickObj.name);
 				}
 			}
@@ -261,7 +261,7 @@ public class PartyManager : MonoBehaviour {
 			// the drop point, replacing that slot's unit.
 			for (int i = 0; i < startingMemPanel.Length; i++) {
 				if (partyList[i] == myTouch.pickObj.name) {
-                    MySampleSoundManager.Instance.PlaySE(1);
+                    MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
                     partyList[i] = "null"; //編成枠から抜けさせる
 				}
 
@@ -301,7 +301,7 @@ public class PartyManager : MonoBehaviour {
 					// The bounce animation and sound play only for the dropped unit, and only once
 					// its pan has finished.
 					if (candidateMemPanel[i].name == myTouch.pickObj.name && myTouch.isPanCompleted) {
-						MySampleSoundManager.Instance.PlaySE(3);
+						MySampleSoundManager.Instance.PlaySE(SoundIndex.se03_form_set);
 						iTween.ScaleTo(candidateMemPanel[i], table);
 					}
 					isMemPanelValid = true; //有効判定完了				
@@ -443,7 +443,7 @@ public class PartyManager : MonoBehaviour {
 		string sentence = text.text.Substring(0, 6);
 
 		if (sentence == "ここでは合戦"){
-			MySampleSoundManager.Instance.PlaySE(35);
+			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
 			//１回目のチュートリアル
 			string sent = "それでは\n新たに仲間に加わった\n<color=red>槍兵</color>を編成してみるでござる";
             tutorialHands[0].SetActive(true);
@@ -451,7 +451,7 @@ public class PartyManager : MonoBehaviour {
 			tutorialHands[0].transform.position = candidateMemPanel[1].transform.position +  new Vector3(0.08f, 0.13f);
 			text.text = sent;
 		} else if (sentence == "それでは\n新"){
-			MySampleSoundManager.Instance.PlaySE(35);
+			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
 			//移動後のチュートリアル
 			
 			tutorialHands[0].SetActive(false);
@@ -466,7 +466,7 @@ public class PartyManager : MonoBehaviour {
 		} else if (sentence == "槍兵のアイコ"){
 			navi[0].MoveBack();
 			navi[1].Execute();
-			MySampleSoundManager.Instance.PlaySE(35);
+			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
 			tutorialHands[1].SetActive(false);
 			tutorialHands[2].SetActive(true);
             blackPanel.SetActive(true);
@@ -478,7 +478,7 @@ public class PartyManager : MonoBehaviour {
             string text3 = "<color=red>確定</color>をタップするでござる";
 			text.text = text3;
 		} else if (sentence == "<color"){
-			MySampleSoundManager.Instance.PlaySE(35);
+			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
             certifyButtonTuto.gameObject.SetActive(false);
 			tutorialHands[2].SetActive(false);
             iTween.Stop(partyConfirmPanelPop.obj);
@@ -489,7 +489,7 @@ public class PartyManager : MonoBehaviour {
 			string text4 = "編成の手順は\nこれだけでござる";
 			text.text = text4;
 		} else if (sentence == "編成の手順は"){
-			MySampleSoundManager.Instance.PlaySE(35);
+			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
 			string text5 = "それでは\n引き続き頑張ってくだされ！";
 			text.text = text5;
 		} else if (sentence == "それでは\n引"){
@@ -506,7 +506,7 @@ public class PartyManager : MonoBehaviour {
 
 	public void PartyCertificationYes(){
 		if (MySavedataManager.isCompletedPartyTutorial == 0){
-			MySampleSoundManager.Instance.PlaySE(0);
+			MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 			ChangeTutorialText();
 		} else {
 			ss.PartyDecision2StageSelect0 ();
@@ -514,7 +514,7 @@ public class PartyManager : MonoBehaviour {
 	}
 
 	public void ShowPartyPanel() {
-		MySampleSoundManager.Instance.PlaySE(34);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se10_button_show_popup);
 		// An empty party opens the cancel popup instead of the confirm popup.
 		if (isPartyEmpty()) {
 			partyCancelPanel.SetActive(true);
@@ -529,7 +529,7 @@ public class PartyManager : MonoBehaviour {
 	}
 
 	public void DestroyPartyConfirmPanel() {
-		MySampleSoundManager.Instance.PlaySE(1);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
 		iTween.Stop(partyConfirmPanelPop.obj);
 		partyConfirmPanel.SetActive(false);
 		if (MySavedataManager.isCompletedPartyTutorial == 0) {
@@ -542,13 +542,13 @@ public class PartyManager : MonoBehaviour {
 	}
 
 	public void DestroyPartyCancelPanel() {
-		MySampleSoundManager.Instance.PlaySE(1);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
 		iTween.Stop(partyCancelPanelPop.obj);
 		partyCancelPanel.SetActive(false);
 	}
 
 	public void DestroyUnitStatusPanel(int i) {
-		MySampleSoundManager.Instance.PlaySE(1);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
 		iTween.Stop(unitStatusPanelPop[i].gameObject);
 		unitStatusPanel[i].SetActive(false);
 	}

@@ -15,7 +15,7 @@ public class SceanSwitch : MonoBehaviour
     public void Here2Title()
     {
         // The sound effect plays before the fade starts, so it is heard over the transition.
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(1);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se01_button_no);
 
         FadeManager.Instance.LoadLevel("Title", 0.5f, false);
     }
@@ -27,21 +27,21 @@ public class SceanSwitch : MonoBehaviour
 
     public void Here2StageSelectFromParty()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(1);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se01_button_no);
 
         FadeManager.Instance.LoadLevel("StageSelect0", 0.5f, true);
     }
 
     public void Here2StageSelect0()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(0);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se00_button_yes);
 
         FadeManager.Instance.LoadLevel("StageSelect0", 0.5f, true);
     }
 
     public void Here2Battle()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(0);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se00_button_yes);
 
         // The music fades to silence over one second while the scene fades, which leaves the
         // Battle scene to start its own music.
@@ -57,14 +57,14 @@ public class SceanSwitch : MonoBehaviour
 
     public void Here2Party()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(0);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se00_button_yes);
 
         FadeManager.Instance.LoadLevel("Party0", 0.5f, true);
     }
 
     public void FromStageSelect2Opening()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(0);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se00_button_yes);
         // This fade lasts two seconds, so the music is still fading when the 0.5 second scene fade
         // ends.
         SingletonMonoBehaviour<MySampleSoundManager>.Instance.FadeBGMTo(0.0f, 2.0f);
@@ -76,7 +76,7 @@ public class SceanSwitch : MonoBehaviour
     {
         // The StageSelect0 scene reads this flag to decide whether to play the door opening
         // animation, and then resets it to 0.
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(26);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.jingle03_gamestart);
         MySavedataManager.title2StageselectFlag = 1;
         // This loads the scene directly, without going through FadeManager, so there is no fade
         // from the title.
@@ -118,7 +118,7 @@ public class SceanSwitch : MonoBehaviour
 
     public void PartyDecision2StageSelect0()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(0);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se00_button_yes);
 
         PartyManager pm = GameObject.Find("PartyManager").GetComponent<PartyManager>();
 

@@ -32,7 +32,7 @@ public class ShellController : MonoBehaviour
     {
       // On arrival the shell stops and is parked out of sight; only a launcher shell then triggers
       // the castle skill.
-      if (Helper.IsCloseEnough(transform.localPosition, targetPosition, 0.01f))
+      if (Helper.IsCloseEnough(transform.localPosition, targetPosition, Helper.epsilon))
       {
         running = false;
         transform.position = Helper.invalidPosition;
@@ -50,7 +50,7 @@ public class ShellController : MonoBehaviour
 
   public void Launch()
   {
-    MySampleSoundManager.Instance.PlaySE(10);
+    MySampleSoundManager.Instance.PlaySE(SoundIndex.se06_battle_cannon);
     running = true;
     transform.localPosition = bornPosition;
     Instantiate(launchEffect, transform.position, Quaternion.identity);

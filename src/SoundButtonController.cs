@@ -22,7 +22,7 @@ public class SoundButtonController : MonoBehaviour
 
     public void ButtonChange()
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(0);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se00_button_yes);
 
         // The saved flag, the SoundManager static and the player mute flag are all switched
         // together, so they have to stay in step.

@@ -38,11 +38,11 @@ public class StageSelectManager : MonoBehaviour {
 
     void Start()
     {
-        // Music index 0 is restarted only if it is not already playing, so it continues without a
+        // The title BGM is restarted only if it is not already playing, so it continues without a
         // break across scenes.
-        if (SingletonMonoBehaviour<MySampleSoundManager>.Instance.BGMIndexInPlaying != 0)
+        if (SingletonMonoBehaviour<MySampleSoundManager>.Instance.BGMIndexInPlaying != SoundIndex.bgm00_title)
         {
-            SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlayBGM(0, true);
+            SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlayBGM(SoundIndex.bgm00_title, true);
         }
         // The stage buttons are parented to LinePanel, so that object has to exist before
         // StageButtonInit runs.

@@ -94,9 +94,9 @@ public class StageSelectMapManager : MonoBehaviour
             stageText[i] = stage[i].transform.FindChild("StageText").GetComponent<Text>();
         }
 
-        if (SingletonMonoBehaviour<MySampleSoundManager>.Instance.BGMIndexInPlaying != 0)
+        if (SingletonMonoBehaviour<MySampleSoundManager>.Instance.BGMIndexInPlaying != SoundIndex.bgm00_title)
         {
-            SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlayBGM(0, true);
+            SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlayBGM(SoundIndex.bgm00_title, true);
         }
 
         OpenTheDoor();

@@ -61,8 +61,8 @@ public class TitleManager : MonoBehaviour
 			SoundManager.IsMute = true;
 		}
 		SoundManager.Instance.SetVolumeMute();
-		// Title BGM is started only when track 0 is not already the one playing.
-		if (MySampleSoundManager.Instance.BGMIndexInPlaying != 0) {
+		// Title BGM is started only when it is not already the one playing.
+		if (MySampleSoundManager.Instance.BGMIndexInPlaying != SoundIndex.bgm00_title) {
 			Invoke ("PlayTitleBGM", 0.5f);
 		}
 		TextID ();
@@ -97,60 +97,60 @@ public class TitleManager : MonoBehaviour
 	}
 
 	public void PlayTitleBGM() {
-		MySampleSoundManager.Instance.PlayBGM (0, true);
+		MySampleSoundManager.Instance.PlayBGM (SoundIndex.bgm00_title, true);
 	}
 	
 	public void ShowOptionPanel() {
-		MySampleSoundManager.Instance.PlaySE (34);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se10_button_show_popup);
 		
 		optionPanel.SetActive(true);
 	}
 
 	public void DestroyOptionPanel() {
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		// Stops the popup tween before hiding so it does not keep animating the inactive panel.
 		iTween.Stop (optionPanelPop.obj);
 		optionPanel.SetActive(false);
 	}
 
 	public void ShowExitPanel() {
-		MySampleSoundManager.Instance.PlaySE (2);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se02_popup);
 		
 		exitPanel.SetActive(true);
 	}
 	
 	public void DestroyExitPanel() {
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		iTween.Stop (exitPanelPop.obj);
 		exitPanel.SetActive(false);
 	}
 
 	public void ShowOtoiawasePanel() {
-		MySampleSoundManager.Instance.PlaySE (34);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se10_button_show_popup);
 		otoiawasePanel.SetActive(true);
 	}
 
 	public void DestroyOtoiawasePanel() {
-		MySampleSoundManager.Instance.PlaySE(1);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
 		// This uses the option panel's tween object, not one of its own.
 		iTween.Stop (optionPanelPop.obj);
 		otoiawasePanel.SetActive (false);
 	}
 
 	public void DestroyFailedPanel() {
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		iTween.Stop (failedPanelPop.obj);
 		failedPanel.SetActive (false);
 	}
 
 	public void DestroyCompletePanel() {
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		iTween.Stop (completePanelPop.obj);
 		completeConnectPanel.SetActive (false);
 	}
 
 	public void DestroyNoConncetPanel() {
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		iTween.Stop (noConncetPanelPop.obj);
 		noConnectPanel.SetActive (false);
 	}
@@ -200,7 +200,7 @@ public class TitleManager : MonoBehaviour
 		}
 	}
 	public void DestroyVesionUppanel() {
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		iTween.Stop (versionUpPanelPop.obj);
 		versionUpPanel.SetActive (false);
 	}
@@ -208,31 +208,31 @@ public class TitleManager : MonoBehaviour
 	public void GameExit() {
 		// Signs out of the leaderboard service before quitting.
 		LeaderBoardRankingManager.SignOut ();
-		MySampleSoundManager.Instance.PlaySE (1);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se01_button_no);
 		Application.Quit();
 	}
 
 	//ツイッターボタンを押したとき
 
 	public void PushTwitter() {
-		MySampleSoundManager.Instance.PlaySE (0);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se00_button_yes);
 		// Sharing also registers achievement 3.
 		LeaderBoardRankingManager.AchievementRegister (3);
 		snsShare.ShareResourcesImgToTwitter(text, url, tag, filename);
 	}
 
 	public void PushGoogleSignInButton() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 		LeaderBoardRankingManager.SignIn (googleButton, onConnectPanel, completeConnectPanel, failedPanel);
 	}
 
 	public void PushRankingButton() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 		LeaderBoardRankingManager.ShowLeaderBoard (googleButton, onConnectPanel, completeConnectPanel, failedPanel);	
 	}
 
 	public void PushTorophyButton() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 		LeaderBoardRankingManager.ShowAchievement (googleButton, onConnectPanel, completeConnectPanel, failedPanel);	
 	}
 }

@@ -75,7 +75,7 @@ public class TutorialStage1Controller : MonoBehaviour
         touchController.cameraLock = true;
 
         info1.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info1, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info1.SetActive(false);
@@ -83,7 +83,7 @@ public class TutorialStage1Controller : MonoBehaviour
         //STEP2
         info2.SetActive(true);
         hand2.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info2, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info2.SetActive(false);
@@ -106,7 +106,7 @@ public class TutorialStage1Controller : MonoBehaviour
 
         info3.SetActive(true);
         hand3.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info3, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info3.SetActive(false);
@@ -115,7 +115,7 @@ public class TutorialStage1Controller : MonoBehaviour
         //STEP4
         info4.SetActive(true);
         hand4.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info4, waitForOperationTable);
 
         // Step 4 ends once a unit is selected.
@@ -130,7 +130,7 @@ public class TutorialStage1Controller : MonoBehaviour
         //STEP5
         info5.SetActive(true);
         hand5.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info5, waitForOperationTable);
 
         // Step 5 ends once any player unit has been placed.
@@ -148,14 +148,14 @@ public class TutorialStage1Controller : MonoBehaviour
         gameController.PauseGame();
 
         info6.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info6, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info6.SetActive(false);
         
         //STEP7
         info7.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info7, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info7.SetActive(false);
@@ -164,7 +164,7 @@ public class TutorialStage1Controller : MonoBehaviour
         info8.SetActive(true);
         hand8a.SetActive(true);
         hand8b.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info8, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info8.SetActive(false);
@@ -173,7 +173,7 @@ public class TutorialStage1Controller : MonoBehaviour
 
         //STEP9
         info9.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info9, waitForOperationTable);
 
         gameController.ResumeGame();
@@ -212,7 +212,7 @@ public class TutorialStage1Controller : MonoBehaviour
 
         //STEP10
         info10.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info10, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info10.SetActive(false);
@@ -235,7 +235,7 @@ public class TutorialStage1Controller : MonoBehaviour
             yield return null;
         }
 
-        MySampleSoundManager.Instance.PlaySE(35);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
     }
 
     void EnableNextButton()

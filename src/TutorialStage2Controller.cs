@@ -82,7 +82,7 @@ public class TutorialStage2Controller : MonoBehaviour
         gameController.PauseGame();
 
         info1.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info1, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info1.SetActive(false);
@@ -92,7 +92,7 @@ public class TutorialStage2Controller : MonoBehaviour
 
         //STEP2
         info2.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info2, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info2.SetActive(false);
@@ -113,7 +113,7 @@ public class TutorialStage2Controller : MonoBehaviour
         skillButton.gameObject.SetActive(true);
         info3.SetActive(true);
         hand3.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info3, waitForOperationTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info3.SetActive(false);
@@ -130,14 +130,14 @@ public class TutorialStage2Controller : MonoBehaviour
 
         //STEP4
         info4.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info4, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info4.SetActive(false);
 
         //STEP5
         info5.SetActive(true);
-        MySampleSoundManager.Instance.PlaySE(2);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info5, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info5.SetActive(false);
@@ -159,7 +159,7 @@ public class TutorialStage2Controller : MonoBehaviour
             yield return null;
         }
 
-        MySampleSoundManager.Instance.PlaySE(35);
+        MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
     }
 
     void EnableNextButton()

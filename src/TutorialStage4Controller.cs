@@ -74,7 +74,7 @@ public class TutorialStage4Controller : MonoBehaviour {
         // state.
         yield return null;
         info.SetActive(true);
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info.SetActive(false);
@@ -93,7 +93,7 @@ public class TutorialStage4Controller : MonoBehaviour {
         {
             yield return null;
         }
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(35);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se11_read_message);
     }
     
     private void EnableNextButton()

@@ -43,17 +43,17 @@ public class TutorialStage6Controller : MonoBehaviour {
         navi.Execute();
         gameController.PauseGame();
         info1.SetActive(true);
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info1, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info1.SetActive(false);
         info2.SetActive(true);
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info2, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info2.SetActive(false);
         info3.SetActive(true);
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup);
         iTween.ScaleFrom(info3, waitForNextButtonTable);
         yield return StartCoroutine(WaitForNextButtonClicked());
         info3.SetActive(false);
@@ -72,7 +72,7 @@ public class TutorialStage6Controller : MonoBehaviour {
         {
             yield return null;
         }
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(35);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se11_read_message);
     }
     
     private void EnableNextButton()

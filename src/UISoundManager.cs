@@ -129,20 +129,21 @@ public class UISoundManager : MonoBehaviour {
 	}
 
 	public void onPointerDownPositive() {
-		MySampleSoundManager.Instance.PlaySE (0);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se00_button_yes);
 	}
 	public void onPointerUpPositive() {
-		MySampleSoundManager.Instance.PlaySE (0);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se00_button_yes);
 	}
 
 	public void onPointerDownNegative() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 	}
 	/// <summary>
-	/// Press plays 0 on every kind; the release sound is what tells them apart, 1 to 5 by code.
+	/// Press plays the yes sound on every kind; the release sound is what tells them apart, SE 1
+	/// to 5 by code.
 	/// </summary>
 	public void onPointerUpNegative() {
-		MySampleSoundManager.Instance.PlaySE(1);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se01_button_no);
 	}
 
 	/// <summary>
@@ -151,29 +152,29 @@ public class UISoundManager : MonoBehaviour {
 	public void onPointerDownTouchStart() {
 	}
 	public void onPointerUpTouchStart() {
-		MySampleSoundManager.Instance.PlaySE (2);
+		MySampleSoundManager.Instance.PlaySE (SoundIndex.se02_popup);
 	}
 
 
 	public void onPointerDownPopUp() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 	}
 	public void onPointerUpPopUp() {
-		MySampleSoundManager.Instance.PlaySE(3);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se03_form_set);
 	}
 
 	public void onPointerDownSlide() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 	}
 	public void onPointerUpSlide() {
-		MySampleSoundManager.Instance.PlaySE(4);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se04_battle_put);
 	}
 
 	public void onPointerDownStart() {
-		MySampleSoundManager.Instance.PlaySE(0);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se00_button_yes);
 	}
 	public void onPointerUpStart() {
-		MySampleSoundManager.Instance.PlaySE(5);
+		MySampleSoundManager.Instance.PlaySE(SoundIndex.se05_battle_attack01);
 	}
 
 }

@@ -189,7 +189,7 @@ public class UnitController : MonoBehaviour {
             position.y = cachedTransform.position.y;
         }
         position.z = 0f;
-        moving = !Helper.IsCloseEnough(cachedTransform.position, position, 0.01f);
+        moving = !Helper.IsCloseEnough(cachedTransform.position, position, Helper.epsilon);
         // Once the unit has arrived, it turns back toward the attack direction.
         FaceTo(moving ? position : finalTargetPosition);
         if(cachedTransform.position != position)
@@ -306,17 +306,17 @@ public class UnitController : MonoBehaviour {
             Helper.miniMapController.MiniUnitDie(miniUnit);
             if(CompareTag("Boss"))
             {
-                SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(28);
+                SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se05_battle_boss_dead);
                 gameController.bossDead = true;
             }
             else
             {
-                SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(20);
+                SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se05_battle_dead);
             }
         }
         else
         {
-            SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(9);
+            SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se06_battle_damage);
         }
     }
 }

@@ -111,7 +111,7 @@ public class UnitUnlocker : MonoBehaviour {
     
     private void Popup(GameObject panel)
     {
-        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(2);
+        SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundIndex.se02_popup);
         panel.SetActive(true);
         panel.GetComponent<RectTransform>().anchoredPosition = fromPosition;
         iTween.MoveTo(panel, toPosition, breakInTime);
