@@ -103,7 +103,7 @@ public class GUIController : MonoBehaviour
 		{
 			// Only party entries whose "_blue" prefab loads get a button; valid ones are packed to
 			// the front so unitButtons[k] matches unitControllers[k].
-			string unitPrefabName = (string) MySavedataManager.GetpartyListN(i);
+			string unitPrefabName = MySavedataManager.GetpartyListN(i);
 			GameObject unitPrefab = Resources.Load(unitPrefabName + "_blue") as GameObject;
 
 			if(unitPrefab != null)

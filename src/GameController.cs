@@ -80,8 +80,8 @@ public class GameController : MonoBehaviour
 
 	void Awake() {
 		Helper.gameController = this;//ゲームコントローラースクリプトを代入
-		if ((int)MySavedataManager.castleHP > 0) {
-			playerCastleMaxHP = (int)MySavedataManager.castleHP;
+		if (MySavedataManager.castleHP > 0) {
+			playerCastleMaxHP = MySavedataManager.castleHP;
 		}
 		// The cooldown is infinite until Ready() sets a real time, so CastleSkill cannot fire
 		// during the intro. The "CastleSkill" key is also only created in Ready(), so CastleSkill
@@ -157,7 +157,7 @@ public class GameController : MonoBehaviour
 
 		gameState = state;
 
-		int stageNo = (int)MySavedataManager.currentStage;
+		int stageNo = MySavedataManager.currentStage;
 		int star =  0;
 		bool allStageClear = false;
 
@@ -186,7 +186,7 @@ public class GameController : MonoBehaviour
 			}
 
 			// The new mask is ORed with the saved one, so stars earned earlier are never lost.
-			MySavedataManager.SetStageClearN(stageNo, star | (int)MySavedataManager.GetStageClearN(stageNo));
+			MySavedataManager.SetStageClearN(stageNo, star | MySavedataManager.GetStageClearN(stageNo));
 			MySavedataManager.tutorialFlag = 99;
 
 			// レベルアップしたかどうか
@@ -216,7 +216,7 @@ public class GameController : MonoBehaviour
 		// Stars are counted over stages 1..15 with 3 bits each, for at most 45. This matches the
 		// highest threshold below.
 		for (int i = 1; i <= 15; ++i) {
-			int s =  (int)MySavedataManager.GetStageClearN(i);
+			int s =  MySavedataManager.GetStageClearN(i);
 			for (int j = 0; j < 3; ++j) {
 				if ((s & (1 << j)) != 0) {
 					stars += 1;
@@ -246,13 +246,13 @@ public class GameController : MonoBehaviour
 		if (stars >= 45) {
 			LeaderBoardRankingManager.AchievementRegister(18);
 		}
-		if ((int)MySavedataManager.winCounter >= 10) {
+		if (MySavedataManager.winCounter >= 10) {
 			LeaderBoardRankingManager.AchievementRegister(19);
 		}
-		if ((int)MySavedataManager.winCounter >= 30) {
+		if (MySavedataManager.winCounter >= 30) {
 			LeaderBoardRankingManager.AchievementRegister(20);
 		}
-		if ((int)MySavedataManager.winCounter >= 50) {
+		if (MySavedataManager.winCounter >= 50) {
 			LeaderBoardRankingManager.AchievementRegister(21);
 		}
 	}
@@ -271,13 +271,13 @@ public class GameController : MonoBehaviour
 		shutsujinPosition.x = 0f;
 		// The final zoom depth depends on the stage group: 1–5, 6–10 and 11–15. Other stage
 		// numbers keep the current z.
-		if ((int)MySavedataManager.currentStage > 0 && (int)MySavedataManager.currentStage <= 5) {
+		if (MySavedataManager.currentStage > 0 && MySavedataManager.currentStage <= 5) {
 			shutsujinPosition.z = -8f;
 		}
-		else if ((int)MySavedataManager.currentStage > 5 && (int)MySavedataManager.currentStage <= 10) {
+		else if (MySavedataManager.currentStage > 5 && MySavedataManager.currentStage <= 10) {
 			shutsujinPosition.z = -10f;
 		}
-		else if ((int)MySavedataManager.currentStage > 10 && (int)MySavedataManager.currentStage <= 15) {
+		else if (MySavedataManager.currentStage > 10 && MySavedataManager.currentStage <= 15) {
 			shutsujinPosition.z = -12f;
 		}
 		//プレイヤー城の位置までズームアウトする

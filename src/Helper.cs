@@ -85,11 +85,11 @@ public class Helper
 	{
 		// Recomputes only when the saved total changes, so repeated Level and Exp reads stay
 		// cheap.
-		if (lastTotalExp != (int)MySavedataManager.exp)
+		if (lastTotalExp != MySavedataManager.exp)
 		{
-			lastTotalExp = (int)MySavedataManager.exp;
+			lastTotalExp = MySavedataManager.exp;
 			_level = 0;
-			_exp = (int)MySavedataManager.exp;
+			_exp = MySavedataManager.exp;
 			
 			// A negative entry would stop levelling at that step; the length check keeps the index
 			// inside the table.

@@ -25,7 +25,7 @@ public class MiniMapController : MonoBehaviour {
 		// 30 it is 1500 wide.
 		Vector2 size = new Vector2(
 			(gameController.castleDistanceFromCenter + 5) * 2,
-			(float)(gameController.linesCount));
+			gameController.linesCount);
 		rectTransform.sizeDelta = size * mapScale;
 	}
 	

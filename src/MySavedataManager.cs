@@ -69,41 +69,41 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// </summary>
     public static ObscuredInt winCounter {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_WIN_COUNTER, 0);
+            return GetInt(SYSTEM_WIN_COUNTER, 0);
         }
 
         set {
-            SetInt(SYSTEM_WIN_COUNTER, (int)value);
+            SetInt(SYSTEM_WIN_COUNTER, value);
         }
     }
 
     public static ObscuredInt loseCounter {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_LOSE_COUNTER, 0);
+            return GetInt(SYSTEM_LOSE_COUNTER, 0);
         }
 
         set {
-            SetInt(SYSTEM_LOSE_COUNTER, (int)value);
+            SetInt(SYSTEM_LOSE_COUNTER, value);
         }
     }
 
     public static ObscuredInt sound {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_SOUND_KEY, 0);
+            return GetInt(SYSTEM_SOUND_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_SOUND_KEY, (int)value);
+            SetInt(SYSTEM_SOUND_KEY, value);
         }
     }
 
     public static ObscuredInt tutorialFlag {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_TUTORIAL_FLAG_KEY, 0);
+            return GetInt(SYSTEM_TUTORIAL_FLAG_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_TUTORIAL_FLAG_KEY, (int)value);
+            SetInt(SYSTEM_TUTORIAL_FLAG_KEY, value);
         }
     }
 
@@ -113,51 +113,51 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// </summary>
     public static ObscuredString partyList0 {
         get {
-            return (ObscuredString)GetString(SYSTEM_PARTY_LIST0_KEY, string.Empty);
+            return GetString(SYSTEM_PARTY_LIST0_KEY, string.Empty);
         }
 
         set {
-            SetString(SYSTEM_PARTY_LIST0_KEY, (string)value);
+            SetString(SYSTEM_PARTY_LIST0_KEY, value);
         }
     }
 
     public static ObscuredString partyList1 {
         get {
-            return (ObscuredString)GetString(SYSTEM_PARTY_LIST1_KEY, string.Empty);
+            return GetString(SYSTEM_PARTY_LIST1_KEY, string.Empty);
         }
 
         set {
-            SetString(SYSTEM_PARTY_LIST1_KEY, (string)value);
+            SetString(SYSTEM_PARTY_LIST1_KEY, value);
         }
     }
 
     public static ObscuredString partyList2 {
         get {
-            return (ObscuredString)GetString(SYSTEM_PARTY_LIST2_KEY, string.Empty);
+            return GetString(SYSTEM_PARTY_LIST2_KEY, string.Empty);
         }
 
         set {
-            SetString(SYSTEM_PARTY_LIST2_KEY, (string)value);
+            SetString(SYSTEM_PARTY_LIST2_KEY, value);
         }
     }
 
     public static ObscuredString partyList3 {
         get {
-            return (ObscuredString)GetString(SYSTEM_PARTY_LIST3_KEY, string.Empty);
+            return GetString(SYSTEM_PARTY_LIST3_KEY, string.Empty);
         }
 
         set {
-            SetString(SYSTEM_PARTY_LIST3_KEY, (string)value);
+            SetString(SYSTEM_PARTY_LIST3_KEY, value);
         }
     }
 
     public static ObscuredString partyList4 {
         get {
-            return (ObscuredString)GetString(SYSTEM_PARTY_LIST4_KEY, string.Empty);
+            return GetString(SYSTEM_PARTY_LIST4_KEY, string.Empty);
         }
 
         set {
-            SetString(SYSTEM_PARTY_LIST4_KEY, (string)value);
+            SetString(SYSTEM_PARTY_LIST4_KEY, value);
         }
     }
 
@@ -167,7 +167,7 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// pair address one shared slot per index.
     /// </summary>
     public static ObscuredString GetpartyListN(int n) {
-        return (ObscuredString)GetString(SYSTEM_PARTY_LISTN_KEY.Replace("N", n.ToString()), string.Empty);
+        return GetString(SYSTEM_PARTY_LISTN_KEY.Replace("N", n.ToString()), string.Empty);
     }
 
     /// <summary>
@@ -180,151 +180,151 @@ public class MySavedataManager : Garvevik.SaveDataManager {
 
     public static ObscuredInt stageClear1 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE1_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE1_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE1_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE1_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear2 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE2_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE2_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE2_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE2_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear3 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE3_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE3_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE3_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE3_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear4 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE4_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE4_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE4_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE4_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear5 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE5_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE5_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE5_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE5_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear6 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE6_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE6_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE6_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE6_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear7 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE7_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE7_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE7_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE7_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear8 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE8_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE8_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE8_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE8_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear9 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE9_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE9_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE9_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE9_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear10 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE10_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE10_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE10_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE10_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear11 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE11_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE11_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE11_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE11_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear12 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE12_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE12_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE12_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE12_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear13 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE13_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE13_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE13_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE13_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear14 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE14_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE14_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE14_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE14_CLEAR_KEY, value);
         }
     }
 
     public static ObscuredInt stageClear15 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_STAGE15_CLEAR_KEY, 0);
+            return GetInt(SYSTEM_STAGE15_CLEAR_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_STAGE15_CLEAR_KEY, (int)value);
+            SetInt(SYSTEM_STAGE15_CLEAR_KEY, value);
         }
     }
 
@@ -333,7 +333,7 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// slot as stageClear3; an unsaved stage reads as 0.
     /// </summary>
     public static ObscuredInt GetStageClearN(int n) {
-        return (ObscuredInt)GetInt(SYSTEM_STAGEN_CLEAR_KEY.Replace("N", n.ToString()), 0);
+        return GetInt(SYSTEM_STAGEN_CLEAR_KEY.Replace("N", n.ToString()), 0);
     }
 
     public static void SetStageClearN(int n, int i) {
@@ -343,91 +343,91 @@ public class MySavedataManager : Garvevik.SaveDataManager {
 
     public static ObscuredInt unitReleaseFlag1 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE1, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE1, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE1, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE1, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag2 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE2, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE2, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE2, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE2, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag3 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE3, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE3, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE3, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE3, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag4 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE4, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE4, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE4, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE4, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag5 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE5, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE5, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE5, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE5, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag6 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE6, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE6, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE6, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE6, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag7 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE7, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE7, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE7, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE7, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag8 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE8, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE8, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE8, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE8, value);
         }
     }
 
     public static ObscuredInt unitReleaseFlag9 {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASE9, 0);
+            return GetInt(SYSTEM_UNIT_RELEASE9, 0);
         }
 
         set {
-            SetInt(SYSTEM_UNIT_RELEASE9, (int)value);
+            SetInt(SYSTEM_UNIT_RELEASE9, value);
         }
     }
 
@@ -437,7 +437,7 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// too.
     /// </summary>
     public static ObscuredInt GetUnitReleaseFlagN(int n) {
-        return (ObscuredInt)GetInt(SYSTEM_UNIT_RELEASEN.Replace("NN", n.ToString()), 0);
+        return GetInt(SYSTEM_UNIT_RELEASEN.Replace("NN", n.ToString()), 0);
     }
 
     public static void SetUnitReleaseFlagN(int n, int i) {
@@ -446,59 +446,59 @@ public class MySavedataManager : Garvevik.SaveDataManager {
 
     public static ObscuredInt exp {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_EXP_KEY, 0);
+            return GetInt(SYSTEM_EXP_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_EXP_KEY, (int)value);
+            SetInt(SYSTEM_EXP_KEY, value);
         }
     }
 
     public static ObscuredInt currentStage {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_CURRENT_STAGE_KEY, 0);
+            return GetInt(SYSTEM_CURRENT_STAGE_KEY, 0);
         }
 
         set {
-            SetInt(SYSTEM_CURRENT_STAGE_KEY, (int)value);
+            SetInt(SYSTEM_CURRENT_STAGE_KEY, value);
         }
     }
 
     public static ObscuredInt title2StageselectFlag {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_TITLE_STAGESELECT_FLAG, 0);
+            return GetInt(SYSTEM_TITLE_STAGESELECT_FLAG, 0);
         }
         set {
-            SetInt(SYSTEM_TITLE_STAGESELECT_FLAG, (int)value);
+            SetInt(SYSTEM_TITLE_STAGESELECT_FLAG, value);
         }
     }
 
     public static ObscuredInt castleHP {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_CASTLE_HP, 0);
+            return GetInt(SYSTEM_CASTLE_HP, 0);
         }
         set {
-            SetInt(SYSTEM_CASTLE_HP, (int)value);
+            SetInt(SYSTEM_CASTLE_HP, value);
         }
     }
 
     public static ObscuredInt cost {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_COST, 0);
+            return GetInt(SYSTEM_COST, 0);
         }
 
         set {
-            SetInt(SYSTEM_COST, (int)value);
+            SetInt(SYSTEM_COST, value);
         }
     }
 
     public static ObscuredInt isCompletedPartyTutorial {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_PARTY_TUTORIAL, 0);
+            return GetInt(SYSTEM_PARTY_TUTORIAL, 0);
         }
 
         set {
-            SetInt(SYSTEM_PARTY_TUTORIAL, (int)value);
+            SetInt(SYSTEM_PARTY_TUTORIAL, value);
         }
     }
 
@@ -508,11 +508,11 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// </summary>
     public static ObscuredInt charaPosInMap {
         get {
-            return (ObscuredInt)GetInt(SYSTEM_CHARA_POSITION, 1);
+            return GetInt(SYSTEM_CHARA_POSITION, 1);
         }
 
         set {
-            SetInt(SYSTEM_CHARA_POSITION, (int)value);
+            SetInt(SYSTEM_CHARA_POSITION, value);
         }
     }
 
@@ -521,11 +521,11 @@ public class MySavedataManager : Garvevik.SaveDataManager {
     /// </summary>
     public static ObscuredInt IsMute {
         get {
-            return (ObscuredInt)GetInt(IS_MUTE, 0);
+            return GetInt(IS_MUTE, 0);
         }
 
         set {
-            SetInt(IS_MUTE, (int)value);
+            SetInt(IS_MUTE, value);
         }
     }
 

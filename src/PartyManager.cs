@@ -216,7 +216,7 @@ public class PartyManager : MonoBehaviour {
 		float cameraWidth  = 1.0f;
 		// The 16:9 reference ratio divided by the real screen ratio. This is 1 on a 16:9 screen;
 		// on 4:3 it is 16/9 / 4/3 = 1.333, stretching y to follow the finger.
-		float cameraHeight = (float)aspectX / (float)aspectY / sceneAspect; 
+		float cameraHeight = aspectX / aspectY / sceneAspect; 
 
         //パンにより算出した移動位置に動かす
         myTouch.pickObjRectTran.anchoredPosition = new Vector2(1920.0f * myTouch.pan.NormalizedScreenPosition.x * cameraWidth, 1080.0f * myTouch.pan.NormalizedScreenPosition.y * cameraHeight); 

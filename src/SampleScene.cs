@@ -330,7 +330,7 @@ public class SampleScene : MonoBehaviour {
             {
                 if (!socialManager.isLogin)
                 {
-                    socialManager.Login((System.Action<bool> )((bool isSuccessed) => {
+                    socialManager.Login((bool isSuccessed) => {
                         if (isSuccessed)
                         {
                             // show leaderboard
@@ -340,7 +340,7 @@ public class SampleScene : MonoBehaviour {
                         {
                             Garvevik.Debug.Log("FAILED to login CANT show leaderboard !!!");
                         }
-                    }));
+                    });
                 }
                 else
                 {
@@ -360,7 +360,7 @@ public class SampleScene : MonoBehaviour {
             {
                 if (!socialManager.isLogin)
                 {
-                    socialManager.Login((System.Action<bool>)((bool isSuccessed) =>
+                    socialManager.Login((bool isSuccessed) =>
                     {
                         if (isSuccessed)
                         {
@@ -371,7 +371,7 @@ public class SampleScene : MonoBehaviour {
                         {
                             Garvevik.Debug.Log("FAILED to login CANT show leaderboard !!!");
                         }
-                    }));
+                    });
                 }
                 else
                 {

@@ -20,7 +20,7 @@ public class UnitReleaseController : MonoBehaviour {
 		// Only units 2 to 9 are checked, in order; the first not yet released is shown and saved,
 		// then it stops.
 		for (int i = 2; i < 10; i++) {
-			if ((int)MySavedataManager.GetUnitReleaseFlagN (i) == (int)MySavedataManager.UnitReleaseFlag_N.Not_Release) {
+			if (MySavedataManager.GetUnitReleaseFlagN (i) == (int)MySavedataManager.UnitReleaseFlag_N.Not_Release) {
 				ModifyText (i);
 				// Saving here means the same unit is never announced twice.
 				MySavedataManager.SetUnitReleaseFlagN (i, (int)MySavedataManager.UnitReleaseFlag_N.Release);
