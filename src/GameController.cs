@@ -147,8 +147,7 @@ public class GameController : MonoBehaviour
 			timer += Time.deltaTime;
 			// Income per second grows with level. At level 1 it is 15, and at level 10 it is 60,
 			// capped at moneyMax.
-			int val = level * 5 + 10;
-			money = Mathf.Min(money + val * Time.deltaTime, moneyMax);
+			money = Mathf.Min(money + (level * 5 + 10) * Time.deltaTime, moneyMax);
 		}
 	}
 
@@ -816,7 +815,7 @@ public class GameController : MonoBehaviour
 		for (int i = enemyDefenseUnits.Count - 1; i >= 0; --i) {
 			Transform unit = enemyDefenseUnits[i];
 			if (unit != null) {
-				if (unit.transform.position.x <= castleSkillDummy.transform.position.x) {
+				if (unit.position.x <= castleSkillDummy.transform.position.x) {
 					UnitController enemyUnitController = unit.GetComponent<UnitController>();
 					if (enemyUnitController != null) {
 						enemyUnitController.TakeDamage(castleSkillPower);

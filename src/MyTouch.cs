@@ -35,7 +35,7 @@ public class MyTouch : MonoBehaviour {
 
 
     void Awake() {
-        tapGesture = GetComponent<TapGesture>(); ;
+        tapGesture = GetComponent<TapGesture>();
 		pressGesture = GetComponent<PressGesture>();
 		longPressGesture = GetComponent<LongPressGesture>();
 		panGesture = GetComponent<PanGesture>();

@@ -445,11 +445,10 @@ public class PartyManager : MonoBehaviour {
 		if (sentence == "ここでは合戦"){
 			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
 			//１回目のチュートリアル
-			string sent = "それでは\n新たに仲間に加わった\n<color=red>槍兵</color>を編成してみるでござる";
             tutorialHands[0].SetActive(true);
 			//すごいゆがんでるけど動かないので仕方なし
 			tutorialHands[0].transform.position = candidateMemPanel[1].transform.position +  new Vector3(0.08f, 0.13f);
-			text.text = sent;
+			text.text = "それでは\n新たに仲間に加わった\n<color=red>槍兵</color>を編成してみるでござる";
 		} else if (sentence == "それでは\n新"){
 			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
 			//移動後のチュートリアル
@@ -461,8 +460,7 @@ public class PartyManager : MonoBehaviour {
 			nextButton.SetActive(false);
 			blackPanel.SetActive(false);
 			tutorialArrow.SetActive(false);
-			string text2 = "槍兵のアイコンを\nスライドさせて\n上の編成枠に入れてくだされ";
-			text.text = text2;
+			text.text = "槍兵のアイコンを\nスライドさせて\n上の編成枠に入れてくだされ";
 		} else if (sentence == "槍兵のアイコ"){
 			navi[0].MoveBack();
 			navi[1].Execute();
@@ -475,8 +473,7 @@ public class PartyManager : MonoBehaviour {
                 StartCoroutine(tf.Blink(certifyButtonTuto));
             }
 
-            string text3 = "<color=red>確定</color>をタップするでござる";
-			text.text = text3;
+			text.text = "<color=red>確定</color>をタップするでござる";
 		} else if (sentence == "<color"){
 			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
             certifyButtonTuto.gameObject.SetActive(false);
@@ -486,12 +483,10 @@ public class PartyManager : MonoBehaviour {
             nextButton.SetActive(true);
 			tutorialArrow.SetActive(true);
 			
-			string text4 = "編成の手順は\nこれだけでござる";
-			text.text = text4;
+			text.text = "編成の手順は\nこれだけでござる";
 		} else if (sentence == "編成の手順は"){
 			MySampleSoundManager.Instance.PlaySE(SoundIndex.se11_read_message);
-			string text5 = "それでは\n引き続き頑張ってくだされ！";
-			text.text = text5;
+			text.text = "それでは\n引き続き頑張ってくだされ！";
 		} else if (sentence == "それでは\n引"){
 			navi[1].MoveBack();
 			// The tutorial is marked done and the party is saved before the scene changes, so the

@@ -72,8 +72,6 @@ public class StageSelectManager : MonoBehaviour {
             Button button = clone.GetComponent<Button>();
             TextFlussher tf = clone.GetComponent<TextFlussher>();
 
-            SceanSwitch ss = GameObject.Find("SceanManager").GetComponent<SceanSwitch>();
-
             // The first button is always enabled; a later one is disabled only when its index has
             // no clear record. Otherwise it keeps the prefab's state.
             if (i == 0)

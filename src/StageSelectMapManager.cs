@@ -389,8 +389,7 @@ public class StageSelectMapManager : MonoBehaviour
         if (temp == "ここではス")
         {
             SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE((int)MySamples.waiwai);
-            string changedText = ("\n\nをタップしてみてくだされ");
-            tutorialText.text = changedText;
+            tutorialText.text = "\n\nをタップしてみてくだされ";
             stageImage.SetActive(true);
             nextButton.SetActive(false);
             hand1.SetActive(true);
