@@ -391,10 +391,10 @@ public class GameController : MonoBehaviour
 	//カメラが自動で城に近づくコルーチン
 	private IEnumerator MoveCameraToCastle() {
 		//負けた場合、プレイヤー城の位置、勝った場合、エネミー城の位置
-		Vector3 finalCameramanPosition = new Vector3((castleDistanceFromCenter - 2f) * (gameState == GameState.Win ? 1f : -1f), -1f, -5f);
+		Vector3 finalCameraPosition = new Vector3((castleDistanceFromCenter - 2f) * (gameState == GameState.Win ? 1f : -1f), -1f, -5f);
 		float stopTime = Time.time + 3f;
 		while (Time.time < stopTime) {
-			touchController.MoveCameraTo(Vector3.MoveTowards(touchController.mainCamera.position, finalCameramanPosition, 30f * Time.deltaTime), true);
+			touchController.MoveCameraTo(Vector3.MoveTowards(touchController.mainCamera.position, finalCameraPosition, 30f * Time.deltaTime), true);
 			yield return null;
 		}
 		yield break;
@@ -774,7 +774,7 @@ public class GameController : MonoBehaviour
 
 	//スキルのエフェクトを出すコルーチン
 	public IEnumerator CastleSkillEffect() {
-		SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundSE.CastleAr2MAttack);//城から出てくる2m砲弾の攻撃SE再生
+		SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE(SoundSE.CastleShellAttack);//城から出てくる2m砲弾の攻撃SE再生
 		StartCoroutine(CastleSkillExecute());//実際に、城のスキルを発動するコルーチンを開始する
 		Vector3 position = Vector3.zero;
 		for (int i = 0; i < 25; ++i) {

@@ -36,9 +36,9 @@ public class OpeningManager : MonoBehaviour {
 		// seconds.
 		yield return new WaitForSeconds(waitTime);
 
-		//imageのアルファ値がblackAlpha以下の間、ControlPanelAiphaメソッドをupdate毎実行
+		//imageのアルファ値がblackAlpha以下の間、ControlPanelAlphaメソッドをupdate毎実行
 		while (image.color.a < blackAlpha) {
-			ControlPanelAipha();
+			ControlPanelAlpha();
 			yield return null;
 		}
 
@@ -74,7 +74,7 @@ public class OpeningManager : MonoBehaviour {
 		ただ変化して欲しいだけなのでimage.color.aは使わず
 		new Color()で自分で作る（色が変な風になってしまうため）
 	*/
-	void ControlPanelAipha() {
+	void ControlPanelAlpha() {
 		// This fades the panel toward black. Any RGB set on the panel in the editor is replaced by
 		// black here.
 		image.color = new Color(0, 0, 0, Mathf.Clamp(image.color.a + fadeBlackSpeed, 0, blackAlpha));

@@ -186,13 +186,13 @@ public class PartyManager : MonoBehaviour {
 			}
 		}
 		//一つのステータスパネルしか表示できないように
-		bool isTrue = false;
+		bool isPanelShown = false;
 		for (int i = 0; i < candidateMemPanel.Length; i++) {
 			if (unitStatusPanel[i].activeInHierarchy) {
-				if (isTrue) {
+				if (isPanelShown) {
 					unitStatusPanel[i].SetActive(false);
 				}
-				isTrue = true;
+				isPanelShown = true;
 			}
 		}
 

@@ -507,8 +507,8 @@ public class SampleScene : MonoBehaviour {
             {
                 string playerName = "garvevik";
                 int plusValue = UnityEngine.Random.Range( 0, 100 );
-                string plyerNameAndValue = playerName + plusValue.ToString();
-                ServerAPI.PlayerName(plyerNameAndValue,
+                string playerNameAndValue = playerName + plusValue.ToString();
+                ServerAPI.PlayerName(playerNameAndValue,
                                      new ServerManager.Response(OnComplete), new ServerManager.ResponseOnError(OnError));
             }
 

@@ -12,7 +12,7 @@ public class SoundSE
 	public const int UnitSummon = SoundIndex.se04_battle_put;
 	public const int AttackCastle = SoundIndex.se07_battle_damage_building;
 	public const int LevelUp = SoundIndex.jingle04_levelup;
-	public const int CastleAr2MAttack = SoundIndex.se07_battle_explosion;
+	public const int CastleShellAttack = SoundIndex.se07_battle_explosion;
 }
 
 /// <summary>

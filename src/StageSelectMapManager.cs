@@ -63,7 +63,7 @@ public class StageSelectMapManager : MonoBehaviour
     /// Offset that places the character sprite relative to a stage icon once the tutorial is
     /// finished.
     /// </summary>
-    Vector3 charaAjust = new Vector3(7f, -20f, 0f);
+    Vector3 charaAdjust = new Vector3(7f, -20f, 0f);
     Vector3 prePos;
     bool isFlickMove;
     IEnumerator flickMove;
@@ -292,7 +292,7 @@ public class StageSelectMapManager : MonoBehaviour
         if (MySavedataManager.stageClear1 != 0)
         {
             // charaPosInMap is numbered from 1; the tutorial uses a different vertical offset.
-            chara.transform.localPosition = stagePos[MySavedataManager.charaPosInMap - 1] + charaAjust;        
+            chara.transform.localPosition = stagePos[MySavedataManager.charaPosInMap - 1] + charaAdjust;        
         }
         else
         {
@@ -384,9 +384,9 @@ public class StageSelectMapManager : MonoBehaviour
         Text tutorialText = GameObject.Find("TextWindow/Text").GetComponent<Text>();
         // The tutorial step is identified by the first five characters of the text window, so the
         // text must be at least that long.
-        string temp = tutorialText.text.Substring(0, 5);
+        string sentence = tutorialText.text.Substring(0, 5);
 
-        if (temp == "ここではス")
+        if (sentence == "ここではス")
         {
             SingletonMonoBehaviour<MySampleSoundManager>.Instance.PlaySE((int)MySamples.waiwai);
             tutorialText.text = "\n\nをタップしてみてくだされ";
@@ -456,7 +456,7 @@ public class StageSelectMapManager : MonoBehaviour
 
         if (MySavedataManager.stageClear1 != 0)
         {
-            chara.transform.localPosition = stagePos[num - 1] + charaAjust;
+            chara.transform.localPosition = stagePos[num - 1] + charaAdjust;
         }
         else
         {

@@ -134,7 +134,7 @@ public class TouchController : MonoBehaviour
         {
             isLongPressing = true;
             LongPressGesture longPress = sender as LongPressGesture;
-            StartCoroutine(SummonUnitsWhilePressing(GetFingerID(longPress)));
+            StartCoroutine(SummonUnitsWhilePressing(GetTouchIndex(longPress)));
         }
     }
 
@@ -193,22 +193,22 @@ public class TouchController : MonoBehaviour
     }
 
     /// <summary>
-    /// The touch's index for Input.GetTouch, not its fingerId. Matches by exact screen position, so
+    /// The touch's index for Input.GetTouch. Matches by exact screen position, so
     /// returns -1 if the finger has moved since the gesture recorded it.
     /// </summary>
-    private int GetFingerID(Gesture press)
+    private int GetTouchIndex(Gesture press)
     {
-        int fingerID = -1;
-        for (int i = 0; fingerID == -1 && i < Input.touchCount; ++i)
+        int touchIndex = -1;
+        for (int i = 0; touchIndex == -1 && i < Input.touchCount; ++i)
         {
             Touch touch = Input.touches[i];
             Vector2 displacement = touch.position - press.ScreenPosition;
             if (Mathf.Abs(displacement.x) < Mathf.Epsilon && Mathf.Abs(displacement.y) < Mathf.Epsilon)
             {
-                fingerID = i;
+                touchIndex = i;
             }
         }
-        return fingerID;
+        return touchIndex;
     }
 
     private Vector2 GetPosition(int index)

@@ -35,7 +35,7 @@ public class TouchEffect : MonoBehaviour {
 	/// <summary>
 	/// タップエフェクトを表示する処理
 	/// </summary>
-	private void ShowTapEffect(bool flag)
+	private void ShowTapEffect(bool isButtonEffect)
 	{
 		//タップした位置を取得
 		Vector3 tapPoint = Input.mousePosition;
@@ -48,7 +48,7 @@ public class TouchEffect : MonoBehaviour {
 
 		//表示するエフェクトをぶっこむ	
 		GameObject tap = null;
-		if (flag) {
+		if (isButtonEffect) {
 			tap = buttonTapEffect;
 		} else {
 			tap = tapEffect;

@@ -33,10 +33,10 @@ public class TutorialStage3Controller : MonoBehaviour {
         waitForOperationTable = new Hashtable(waitForNextButtonTable);
         waitForOperationTable["oncomplete"] = "DisableNextButton";
         Helper.guiController.SetPauseButtonEnabled(false);
-        StartCoroutine(Tutorial1());
+        StartCoroutine(Tutorial3());
     }
     
-    private IEnumerator Tutorial1()
+    private IEnumerator Tutorial3()
     {
         // Waits one frame so GameController.Start has run before IsPlaying is checked.
         yield return null;

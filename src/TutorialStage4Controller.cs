@@ -27,10 +27,10 @@ public class TutorialStage4Controller : MonoBehaviour {
         waitForOperationTable = new Hashtable(waitForNextButtonTable);
         waitForOperationTable["oncomplete"] = "DisableNextButton";
         Helper.guiController.SetPauseButtonEnabled(false);
-        StartCoroutine(Tutorial1());
+        StartCoroutine(Tutorial4());
     }
     
-    private IEnumerator Tutorial1()
+    private IEnumerator Tutorial4()
     {
         yield return null;
         while(!gameController.IsPlaying())

@@ -28,10 +28,10 @@ public class TutorialStage6Controller : MonoBehaviour {
         waitForOperationTable = new Hashtable(waitForNextButtonTable);
         waitForOperationTable["oncomplete"] = "DisableNextButton";
         Helper.guiController.SetPauseButtonEnabled(false);
-        StartCoroutine(Tutorial1());
+        StartCoroutine(Tutorial6());
     }
     
-    private IEnumerator Tutorial1()
+    private IEnumerator Tutorial6()
     {
         // Skips a frame so GameController is ready before the playing check runs.
         yield return null;
