@@ -56,7 +56,7 @@ public class MiniMapController : MonoBehaviour {
 	private RectTransform NewObjectOnMiniMap(GameObject prefab) {
 		RectTransform miniUnit = null;
 		if (prefab != null) {
-			 miniUnit = (Instantiate(prefab) as GameObject).GetComponent<RectTransform>();
+			 miniUnit = Instantiate(prefab).GetComponent<RectTransform>();
 			if (miniUnit != null) {
 				miniUnit.SetParent(transform);
 				miniUnit.localEulerAngles = Vector3.zero;
