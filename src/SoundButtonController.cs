@@ -26,7 +26,7 @@ public class SoundButtonController : MonoBehaviour
 
         // The saved flag, the SoundManager static and the player mute flag are all switched
         // together, so they have to stay in step.
-        if (MySavedataManager.IsMute == 0)
+        if (MySavedataManager.IsMute == MySavedataManager.Mute.OFF)
         {
             BeOff();
             SoundManager.IsMute = true;
@@ -36,7 +36,7 @@ public class SoundButtonController : MonoBehaviour
         {
             BeOn();
             SoundManager.IsMute = false;
-            MySavedataManager.IsMute = 0;
+            MySavedataManager.IsMute = MySavedataManager.Mute.OFF;
         }
 
         // Called after the flags change, so the new mute state takes effect.
@@ -45,7 +45,7 @@ public class SoundButtonController : MonoBehaviour
 
     private void InitializeButton()
     {
-        if (MySavedataManager.IsMute == 0)
+        if (MySavedataManager.IsMute == MySavedataManager.Mute.OFF)
         {
             BeOn();
         }
